@@ -1,0 +1,25 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using SiteUtils;
+namespace helpdesk.helpdesk
+{
+    public partial class News_list : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (Request.QueryString["catid"] != null)
+            {
+                ContentPlaceHolder cph = (ContentPlaceHolder)Master.Master.FindControl("ContentPlaceHolder1");
+
+                //以下语句的作用是点亮相应的超级链接，这样做的效果比js的效果更好
+                NewsNav nav = cph.FindControl("News1") as NewsNav;
+                nav.CurrentIndex = 80;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Vote.Admin
+{
+    public partial class Imports_AD_Dept
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.Button btn_import;
+    }
+}

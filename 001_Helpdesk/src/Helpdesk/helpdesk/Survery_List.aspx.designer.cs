@@ -1,0 +1,16 @@
+namespace helpdesk.helpdesk {
+    
+    
+    public partial class Survery_List {
+        
+        /// <summary>
+        /// GridView1 控件。
+        /// </summary>
+        protected global::System.Web.UI.WebControls.GridView GridView1;
+        
+        /// <summary>
+        /// SqlDataSource1 控件。
+        /// </summary>
+        protected global::System.Web.UI.WebControls.SqlDataSource SqlDataSource1;
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using Helpdesk.BLL;
+
+namespace helpdesk.helpdesk
+{
+    public partial class dashboard : System.Web.UI.MasterPage
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!UserHelper.IsInAnyRoles(HelpdeskConst.Supporter))
+            { Response.Redirect("../deny.aspx"); }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace helpdesk.helpdesk
+{
+    public partial class pc_scaninf
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Worklog.Worklog
+{
+    public partial class ajax_delete
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

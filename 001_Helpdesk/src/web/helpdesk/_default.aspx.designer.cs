@@ -1,0 +1,7 @@
+namespace helpdesk
+{
+    public partial class _default
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}
