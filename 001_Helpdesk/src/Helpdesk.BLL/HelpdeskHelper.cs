@@ -28,6 +28,20 @@ namespace Helpdesk.BLL
             return true;
             
         }
+        /// <summary>
+        /// 是否允许在线管理文件(tool.xml的enableWebMgrFile为1)
+        /// </summary>
+        public static bool EnableWebMgrFile()
+        {
+            return Helper.ReadConfigValue(Helper.ReadConfigXml("~/app_data/tool.xml"), "enableWebMgrFile").ToString() == "1";
+        }
+        /// <summary>
+        /// 是否允许在线管理数据库(tool.xml的enableWebMgrDatabase为1)
+        /// </summary>
+        public static bool EnableWebMgrDatabase()
+        {
+            return Helper.ReadConfigValue(Helper.ReadConfigXml("~/app_data/tool.xml"), "enableWebMgrDatabase").ToString() == "1";
+        }
         public static int GetWorkDate(DateTime dt1, DateTime dt2)
         {
             string sql = @" select * from helpdesk_sday where" + @"   YEAR(sdate)=" + dt1.Year;

@@ -7,7 +7,6 @@ using System.Data;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Web.UI.WebControls;
-using DNHelper;
 using NPOI.SS.UserModel;
 using NPOI.HSSF.UserModel;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using helpdesk.garreza;
 using System.IO;
 using System.Data;
 using System.Data.OleDb;

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
-using helpdesk.garreza;
 namespace Dotnet.Admin
 {
     public partial class Imports_AD_Users : AdmBase

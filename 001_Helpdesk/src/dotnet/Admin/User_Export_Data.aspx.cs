@@ -3,7 +3,6 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using helpdesk.garreza;
 using System.Data;
 
 namespace Dotnet.Admin

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using helpdesk.garreza;
 namespace Dotnet.Admin
 {
     public partial class Users_Dept_Reset : AdmBase

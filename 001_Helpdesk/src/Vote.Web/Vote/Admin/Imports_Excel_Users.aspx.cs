@@ -3,7 +3,6 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using helpdesk.garreza;
 using System.IO;
 using System.Data;
 using System.Data.OleDb;
@@ -22,7 +21,7 @@ namespace Vote.Admin
         {
             if (cb_deletemember.Checked)
             {
-                DBHelper.Instance.ExeNonquery(" delete from users_users where username<>'" + ("" + helpdesk.garreza.UserHelper.GetLoginName).Replace("'", "''") + "'");
+                DBHelper.Instance.ExeNonquery(" delete from users_users where username<>'" + ("" + UserHelper.GetLoginName).Replace("'", "''") + "'");
             }
 
             if (string.IsNullOrEmpty(fudExcel.FileName))
@@ -37,7 +36,7 @@ namespace Vote.Admin
                 return;
             }
             string fileName = string.Empty;
-            string path = helpdesk.garreza.AppHelper.GetAppPath() + "temp/";
+            string path = AppHelper.GetAppPath() + "temp/";
             string withpath = Server.MapPath(path);
             string fullpath = DateTime.Now.ToString("yyyyMMddHHmmss") + Path.GetFileName(fudExcel.FileName);
             fileName = withpath + fullpath;

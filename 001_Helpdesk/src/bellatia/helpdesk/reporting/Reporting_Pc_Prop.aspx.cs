@@ -6,7 +6,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Helpdesk;
 using Helpdesk.BLL;
-using DNHelper;
 
 namespace helpdesk.helpdesk
 {

@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
 using Helpdesk;
-using DNHelper;
 
 namespace helpdesk.helpdesk
 {

@@ -8,8 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Helpdesk;
 using Helpdesk.BLL;
-using DNHelper;
-using helpdesk.UserControl;
 
 namespace helpdesk.helpdesk
 {

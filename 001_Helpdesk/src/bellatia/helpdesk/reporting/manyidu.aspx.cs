@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Data;
 using Helpdesk;
 using Helpdesk.BLL;
-using DNHelper;
 
 namespace helpdesk.helpdesk
 {
@@ -300,6 +299,22 @@ namespace helpdesk.helpdesk
         {
             ViewState["types"] = "year";
             Bind();
+        }
+    }
+
+    /// <summary>
+    /// 图表数据项 {name, value, group}
+    /// </summary>
+    public class c<T1, T2, T3>
+    {
+        public T1 name;
+        public T2 value;
+        public T3 group;
+        public c(T1 name, T2 value, T3 group)
+        {
+            this.name = name;
+            this.value = value;
+            this.group = group;
         }
     }
 }

@@ -71,7 +71,7 @@ public class Reporting_Ticket : System.Web.UI.Page
             DateTime dt = DateTime.Now;
             int month = dt.Month;
             ViewState["month"] = month;
-            Helper.InitYear(ddl_year);
+            ReportingHelper.InitYear(ddl_year);
             ddl_year.SelectedValue = DateTime.Today.Year.ToString();
             setCurrentMonth(month);
             Bind(DateTime.Now);

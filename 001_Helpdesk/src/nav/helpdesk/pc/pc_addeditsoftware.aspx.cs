@@ -4,8 +4,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-using DNHelper;
-using helpdesk.BLL;
+using Helpdesk.BLL;
 
 namespace helpdesk.helpdesk
 {
@@ -51,7 +50,7 @@ namespace helpdesk.helpdesk
         //恢复
         public void RestoreSoft(int _id)
         {
-            System.Data.DataSet ds = DNHelper.DBHelper.Instance.ExeDataSet((" select * from helpdesk_software where id=" + id));
+            System.Data.DataSet ds = DBHelper.Instance.ExeDataSet((" select * from helpdesk_software where id=" + id));
             System.Data.DataRow row = ds.Tables[0].Rows[0];
             string t = "";
             string v = "";
@@ -183,7 +182,7 @@ namespace helpdesk.helpdesk
             }
 
             s += "getdate() )   select SCOPE_IDENTITY() ";
-            object id = DNHelper.DBHelper.Instance.ExeScalar(s);
+            object id = DBHelper.Instance.ExeScalar(s);
             string okmsg = "Software Add";
             {
                 Helpdesk.BLL.HelpdeskHelper.InsertLog(okmsg, UserHelper.GetUserName + "于" + System.DateTime.Now + " 添加了ID为" +id + " 的软件", "");
@@ -232,7 +231,7 @@ namespace helpdesk.helpdesk
 
 
 
-            DNHelper.DBHelper.Instance.ExeNonquery(s);
+            DBHelper.Instance.ExeNonquery(s);
             string okmsg = "Software Update";
             {
                 Helpdesk.BLL.HelpdeskHelper.InsertLog(okmsg, UserHelper.GetUserName + "于" + System.DateTime.Now + " 更新了ID为" + id + " 的软件", "");
@@ -244,7 +243,7 @@ namespace helpdesk.helpdesk
         protected void del_Click(object sender, EventArgs e)
         {
             string s = "delete from helpdesk_software where id=" + id;
-            DNHelper.DBHelper.Instance.ExeNonquery(s);
+            DBHelper.Instance.ExeNonquery(s);
 
             string okmsg = "Software Delete";
             Helpdesk.BLL.HelpdeskHelper.InsertLog(okmsg, UserHelper.GetUserName + "于" + System.DateTime.Now + " 删除了ID为" + id + " 的软件", "");

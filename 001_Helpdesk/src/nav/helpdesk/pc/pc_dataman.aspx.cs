@@ -5,8 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.IO;
 
-using DNHelper;
-using helpdesk.BLL;
+using Helpdesk.BLL;
 
 namespace Helpdesk.Helpdesk
 {

@@ -5,9 +5,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-using helpdesk.BLL;
+using Helpdesk.BLL;
 using System.Data.OleDb;
-using DNHelper;
 
 namespace Helpdesk.Helpdesk
 {

@@ -85,17 +85,17 @@ namespace Worklog
             NPOI.SS.UserModel.IFont font2 = workbook.CreateFont();//创建字体样式
             font2.FontName = "微软雅黑";
             font2.FontHeightInPoints = 10; //字体大小
-            font2.Boldweight =(short)NPOI.SS.UserModel.FontBoldWeight.BOLD;
+            font2.Boldweight =(short)NPOI.SS.UserModel.FontBoldWeight.Bold;
             NPOI.SS.UserModel.ICellStyle style2 = workbook.CreateCellStyle();
             style2.SetFont(font2);
 
             NPOI.SS.UserModel.IFont font3 = workbook.CreateFont();//创建字体样式
             font3.FontName = "微软雅黑";
             font3.FontHeightInPoints = 10; //字体大小
-            font3.Boldweight = (short)NPOI.SS.UserModel.FontBoldWeight.BOLD;
+            font3.Boldweight = (short)NPOI.SS.UserModel.FontBoldWeight.Bold;
             NPOI.SS.UserModel.ICellStyle style3 = workbook.CreateCellStyle();
-            style3.VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment.CENTER;
-            style3.Alignment = NPOI.SS.UserModel.HorizontalAlignment.LEFT;
+            style3.VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment.Center;
+            style3.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Left;
             
             style3.SetFont(font3);
 
@@ -104,8 +104,8 @@ namespace Worklog
             font4.FontName = "微软雅黑";
             font4.FontHeightInPoints = 9; //字体大小
             NPOI.SS.UserModel.ICellStyle style4 = workbook.CreateCellStyle();
-            style4.VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment.CENTER;
-            style4.Alignment = NPOI.SS.UserModel.HorizontalAlignment.LEFT;
+            style4.VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment.Center;
+            style4.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Left;
             style4.SetFont(font4);
 
             int rowIndex = 0;

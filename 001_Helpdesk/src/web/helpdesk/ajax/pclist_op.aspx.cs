@@ -39,7 +39,7 @@ namespace Helpdesk.ajax
                     ddl_oplist.DataBind();
                     return;
                 }
-                Helpdesk.BLL.PCHelper.BindPcParam(ddl_oplist, t);
+                global::Helpdesk.BLL.PCHelper.BindPcParam(ddl_oplist, t);
 
 
 

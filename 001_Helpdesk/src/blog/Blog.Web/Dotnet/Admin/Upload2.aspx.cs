@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using helpdesk.garreza;
 using System.Drawing;
 using System.Drawing.Imaging;
 namespace Dotnet.Admin

@@ -1,0 +1,26 @@
+#!/usr/bin/env bash
+# Starts the site on 127.0.0.1 (nginx on :8080 in front of fastcgi-mono-server4 on :9000).
+# ./start.sh        start (builds first if the web root has no bin/Helpdesk.dll)
+# ./start.sh stop   stop what it started
+set -eu
+top=$(cd "$(dirname "$0")" && pwd)
+root=$top/001_Helpdesk/src/Helpdesk
+run=$top/.run
+stop() {
+    [ -f "$run/nginx.pid" ] && kill "$(cat "$run/nginx.pid")" 2>/dev/null || true
+    [ -f "$run/fastcgi.pid" ] && kill "$(cat "$run/fastcgi.pid")" 2>/dev/null || true
+    rm -f "$run"/*.pid
+}
+if [ "${1:-}" = stop ]; then stop; exit 0; fi
+stop
+mkdir -p "$run"
+[ -f "$root/bin/Helpdesk.dll" ] || dotnet build "$top/Helpdesk.slnx" -v q
+sed "s|@ROOT@|$root|g; s|@RUN@|$run|g" "$top/host/nginx.conf" > "$run/nginx.conf"
+MONO_IOMAP= nohup fastcgi-mono-server4 /applications=/:"$root" /socket=tcp:127.0.0.1:9000 /loglevels=Standard >"$run/fastcgi.log" 2>&1 &
+echo $! > "$run/fastcgi.pid"
+nginx -p "$run" -c "$run/nginx.conf"
+for i in $(seq 1 60); do
+    [ "$(curl -s -o /dev/null -w "%{http_code}" http://127.0.0.1:8080/Login.aspx)" = 200 ] && break
+    sleep 1
+done
+echo "helpdesk: http://127.0.0.1:8080/"

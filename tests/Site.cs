@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using System.Web;
+using System.Web.Hosting;
+using System.Web.SessionState;
+using System.Web.UI;
+
+namespace HelpdeskTests
+{
+    /// <summary>
+    /// The running site over HTTP, as a browser uses it: GET, then post back with the page's hidden fields.
+    /// </summary>
+    public class Browser
+    {
+        public const string Root = "http://127.0.0.1:8080/";
+        public readonly CookieContainer Cookies = new CookieContainer();
+        private readonly HttpClient _http;
+        public HttpResponseMessage Last;
+        public string Html;
+
+        public Browser()
+        {
+            _http = new HttpClient(new HttpClientHandler { CookieContainer = Cookies, AllowAutoRedirect = false });
+        }
+
+        public string Get(string url)
+        {
+            return Send(new HttpRequestMessage(HttpMethod.Get, Root + url));
+        }
+
+        /// <summary>Posts the form of the last page back with its hidden fields, the given fields and the button.</summary>
+        public string Post(string url, IDictionary<string, string> fields)
+        {
+            Dictionary<string, string> form = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(Html, "<input type=\"hidden\" name=\"([^\"]+)\"[^>]*value=\"([^\"]*)\""))
+            {
+                form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+            }
+            foreach (KeyValuePair<string, string> f in fields)
+            {
+                form[f.Key] = f.Value;
+            }
+            return Send(new HttpRequestMessage(HttpMethod.Post, Root + url) { Content = new FormUrlEncodedContent(form) });
+        }
+
+        private string Send(HttpRequestMessage req)
+        {
+            Last = _http.SendAsync(req).Result;
+            Html = Last.Content.ReadAsStringAsync().Result;
+            return Html;
+        }
+
+        public string Location
+        {
+            get { return Last.Headers.Location == null ? null : Last.Headers.Location.ToString(); }
+        }
+
+        public string Cookie(string name)
+        {
+            Cookie c = Cookies.GetCookies(new Uri(Root))[name];
+            return c == null ? null : c.Value;
+        }
+    }
+
+    /// <summary>
+    /// An ASP.NET host over the real web root, in its own AppDomain, where a page's own class is driven
+    /// behind the expiry checks: the test gives the page an HttpContext and calls the page's handlers.
+    /// </summary>
+    public class Site : MarshalByRefObject
+    {
+        public static readonly string WebRoot = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Site).Assembly.Location), "../../../../001_Helpdesk/src/Helpdesk"));
+        private static Site _host;
+
+        /// <summary>Runs a static lambda inside the ASP.NET host; its failure fails the test.</summary>
+        public static void Run(Action job)
+        {
+            if (_host == null)
+            {
+                _host = (Site)ApplicationHost.CreateApplicationHost(typeof(Site), "/", WebRoot);
+            }
+            string error = _host.Invoke(job);
+            if (error != null)
+            {
+                throw new Exception(error);
+            }
+        }
+
+        public string Invoke(Action job)
+        {
+            try
+            {
+                job();
+                return null;
+            }
+            catch (Exception e)
+            {
+                return e.ToString();
+            }
+        }
+
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+
+        /// <summary>Sets up HttpContext.Current for a request to the page as the user (uid, 0 = anonymous).</summary>
+        public static HttpContext Request(string page, string query, int uid)
+        {
+            StringWriter output = new StringWriter();
+            HttpContext ctx = new HttpContext(new SimpleWorkerRequest(page, query, output));
+            if (uid > 0)
+            {
+                ctx.User = new System.Security.Principal.GenericPrincipal(new System.Web.Security.FormsIdentity(new System.Web.Security.FormsAuthenticationTicket(uid.ToString(), true, 60)), new string[0]);
+            }
+            SessionStateUtility.AddHttpSessionStateToContext(ctx, new HttpSessionStateContainer("test", new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            HttpContext.Current = ctx;
+            return ctx;
+        }
+
+        /// <summary>The page's own class with the context of the current request and the controls the test fills.</summary>
+        public static T Page<T>() where T : Page, new()
+        {
+            T page = new T();
+            HttpContext ctx = HttpContext.Current;
+            Set(page, typeof(Page), "_context", ctx);
+            Set(page, typeof(Page), "_request", ctx.Request);
+            Set(page, typeof(Page), "_response", ctx.Response);
+            return page;
+        }
+
+        /// <summary>Gives a control field of the page (declared by its designer) a new control.</summary>
+        public static C Control<C>(object page, string field) where C : new()
+        {
+            C c = new C();
+            Set(page, page.GetType(), field, c);
+            return c;
+        }
+
+        public static void Call(object page, string method, params object[] args)
+        {
+            Find(page.GetType(), method).Invoke(page, args);
+        }
+
+        private static void Set(object o, Type t, string field, object value)
+        {
+            FieldInfo f = null;
+            for (Type x = t; f == null && x != null; x = x.BaseType)
+            {
+                f = x.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            }
+            f.SetValue(o, value);
+        }
+
+        private static MethodInfo Find(Type t, string method)
+        {
+            for (Type x = t; x != null; x = x.BaseType)
+            {
+                MethodInfo m = x.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (m != null)
+                {
+                    return m;
+                }
+            }
+            throw new MissingMethodException(t.FullName, method);
+        }
+    }
+}
