@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
-# Starts the site on 127.0.0.1 (nginx on :8080 in front of fastcgi-mono-server4 on :9000).
-# ./start.sh        start (builds first if the web root has no bin/Helpdesk.dll)
+# Starts the site on 127.0.0.1: the SQL Server stand-in on :1433 (data in $SQLDATA, default .run/sqldata),
+# fastcgi-mono-server4 on :9000 and nginx on :8080 in front of it.
+# ./start.sh        start (builds first if something is not built yet)
 # ./start.sh stop   stop what it started
 set -eu
 top=$(cd "$(dirname "$0")" && pwd)
@@ -9,12 +10,16 @@ run=$top/.run
 stop() {
     [ -f "$run/nginx.pid" ] && kill "$(cat "$run/nginx.pid")" 2>/dev/null || true
     [ -f "$run/fastcgi.pid" ] && kill "$(cat "$run/fastcgi.pid")" 2>/dev/null || true
+    [ -f "$run/sqlserver.pid" ] && kill "$(cat "$run/sqlserver.pid")" 2>/dev/null || true
     rm -f "$run"/*.pid
 }
 if [ "${1:-}" = stop ]; then stop; exit 0; fi
 stop
 mkdir -p "$run"
-[ -f "$root/bin/Helpdesk.dll" ] || dotnet build "$top/Helpdesk.slnx" -v q
+sql=$top/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll
+[ -f "$root/bin/Helpdesk.dll" ] && [ -f "$sql" ] || dotnet build "$top/Helpdesk.slnx" -v q
+nohup dotnet "$sql" "${SQLDATA:-$run/sqldata}" >"$run/sqlserver.log" 2>&1 &
+echo $! > "$run/sqlserver.pid"
 sed "s|@ROOT@|$root|g; s|@RUN@|$run|g" "$top/host/nginx.conf" > "$run/nginx.conf"
 MONO_IOMAP= nohup fastcgi-mono-server4 /applications=/:"$root" /socket=tcp:127.0.0.1:9000 /loglevels=Standard >"$run/fastcgi.log" 2>&1 &
 echo $! > "$run/fastcgi.pid"
