@@ -25,7 +25,7 @@ MONO_IOMAP= nohup fastcgi-mono-server4 /applications=/:"$root" /socket=tcp:127.0
 echo $! > "$run/fastcgi.pid"
 nginx -p "$run" -c "$run/nginx.conf"
 for i in $(seq 1 60); do
-    [ "$(curl -s -o /dev/null -w "%{http_code}" http://127.0.0.1:8080/Login.aspx)" = 200 ] && break
+    [ "$(curl -s -o /dev/null -w "%{http_code}" http://127.0.0.1:8080/login.aspx)" = 200 ] && break
     sleep 1
 done
 echo "helpdesk: http://127.0.0.1:8080/"

@@ -13,8 +13,19 @@ fi
 dotnet build Helpdesk.slnx -v q -nologo || exit 1
 out=tests/bin/Debug/net48
 cp $out/Helpdesk.Tests.dll $out/xunit.assert.dll $out/xunit.abstractions.dll $out/xunit.core.dll 001_Helpdesk/src/Helpdesk/bin/
-./start.sh || exit 1
-trap './start.sh stop' EXIT
+# the tests install the site into a database of their own; the install rewrites web.config and writes install/lock.txt
+web=001_Helpdesk/src/Helpdesk
+mkdir -p .run && cp $web/web.config .run/web.config.saved
+lock=$([ -f $web/install/lock.txt ] && echo keep || echo remove)
+cleanup() {
+    ./start.sh stop
+    cp .run/web.config.saved $web/web.config
+    [ "$lock" = remove ] && rm -f $web/install/lock.txt
+    rm -f $web/install/test_right.txt
+}
+trap cleanup EXIT
+rm -rf .run/test-sqldata
+SQLDATA=.run/test-sqldata ./start.sh || exit 1
 mono "$(find ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48 -name xunit.console.exe)" $out/Helpdesk.Tests.dll -noshadow | tee .run/tests.log
 summary=$(grep -o "Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*" .run/tests.log | tail -1)
 read -r total errors failed skipped <<<"$(echo "$summary" | tr -dc '0-9 ' | tr -s ' ')"

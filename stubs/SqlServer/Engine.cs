@@ -282,7 +282,12 @@ public sealed class Engine : IDisposable
         int i = 1;
         string type = d.Count > 1 && d[1].T != null ? d[1].T.Text : "";
         i = 2;
-        if (i < d.Count && d[i].IsParen) { type += "(" + string.Join(",", d[i].Kids.Where(k => !k.IsOp(",")).Select(k => k.T.Text)) + ")"; i++; }
+        if (i < d.Count && d[i].IsParen)
+        {
+            // nvarchar(max) has no length for SQLite
+            if (!d[i].Kids.Any(k => k.Is("MAX"))) type += "(" + string.Join(",", d[i].Kids.Where(k => !k.IsOp(",")).Select(k => k.T.Text)) + ")";
+            i++;
+        }
         bool identity = d.Any(n => n.Is("IDENTITY"));
         sb.Append(identity ? " INTEGER PRIMARY KEY AUTOINCREMENT" : " " + type);
         for (; i < d.Count; i++)
@@ -522,6 +527,7 @@ public sealed class Engine : IDisposable
 
     static char TypeOf(string decl, List<object> vals)
     {
+        if (vals.Count == 0 && decl is "INTEGER" or "REAL") return decl == "INTEGER" ? 'i' : 'f';
         string kind = decl is "INTEGER" or "REAL" or "TEXT" or "BLOB" ? "" : Values.Kind(decl);
         if (kind == "d" && vals.All(v => v is string s && (s.Trim() == "" || Values.IsCanonicalDate(s) || Values.CanonicalDate(s) != s))) return 'd';
         if (kind == "t") return 't';

@@ -37,7 +37,15 @@ public class Helper
 
     private static void Script(Page page, string js)
     {
-        ScriptManager.RegisterStartupScript(page, page.GetType(), "result" + Guid.NewGuid().ToString("N"), js, true);
+        string key = "result" + Guid.NewGuid().ToString("N");
+        if (ScriptManager.GetCurrent(page) == null)
+        {
+            page.ClientScript.RegisterStartupScript(page.GetType(), key, js, true);
+        }
+        else
+        {
+            ScriptManager.RegisterStartupScript(page, page.GetType(), key, js, true);
+        }
     }
     #endregion
 
