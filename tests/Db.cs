@@ -12,11 +12,11 @@ namespace HelpdeskTests
     {
         public const string Connection = "server=127.0.0.1,1433; database=helpdesk; uid=sa; pwd=helpdesk;";
         public static readonly string Lock = Path.Combine(Site.WebRoot, "install", "lock.txt");
-        private static bool _installed;
+        public static bool Installed;
 
         public static void Ensure()
         {
-            if (!_installed)
+            if (!Installed)
             {
                 Install();
             }
@@ -29,7 +29,7 @@ namespace HelpdeskTests
             Browser b = new Browser();
             b.Get("install/default.aspx");
             b.Post("install/default.aspx", new Dictionary<string, string> { { "svr", "127.0.0.1,1433" }, { "db", "helpdesk" }, { "uid", "sa" }, { "pwd", "helpdesk" }, { "Button1", "安装" } });
-            _installed = true;
+            Installed = true;
             WaitForSite();
             return b;
         }
@@ -48,6 +48,23 @@ namespace HelpdeskTests
             }
         }
 
+        /// <summary>A user with the password "pw" (and the role, when given), created once; returns the uid.</summary>
+        public static int User(string username, string role)
+        {
+            Ensure();
+            object uid = Scalar("select uid from users_users where username=@p0", username);
+            if (uid == null)
+            {
+                uid = Scalar("insert into users_users(username,password,displayname,department,email,tel) values(@p0,@p1,@p2,@p3,@p4,'8001') select scope_identity()",
+                    username, Helper.Encrypt("pw"), username + "名", "信息部", username + "@helpdesk.local");
+                if (role != null)
+                {
+                    Scalar("insert into users_usersinroles(uid,rolename) values(@p0,@p1)", Convert.ToInt32(uid), role);
+                }
+            }
+            return Convert.ToInt32(uid);
+        }
+
         public static object Scalar(string sql, params object[] args)
         {
             using (SqlConnection c = new SqlConnection(Connection))
@@ -58,7 +75,8 @@ namespace HelpdeskTests
                 {
                     cmd.Parameters.AddWithValue("@p" + i, args[i]);
                 }
-                return cmd.ExecuteScalar();
+                object o = cmd.ExecuteScalar();
+                return o == DBNull.Value ? null : o;
             }
         }
 

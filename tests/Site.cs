@@ -38,7 +38,7 @@ namespace HelpdeskTests
         public string Post(string url, IDictionary<string, string> fields)
         {
             Dictionary<string, string> form = new Dictionary<string, string>();
-            foreach (Match m in Regex.Matches(Html, "<input type=\"hidden\" name=\"([^\"]+)\"[^>]*value=\"([^\"]*)\""))
+            foreach (Match m in Regex.Matches(Html ?? "", "<input type=\"hidden\" name=\"([^\"]+)\"[^>]*value=\"([^\"]*)\""))
             {
                 form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
             }
@@ -47,6 +47,31 @@ namespace HelpdeskTests
                 form[f.Key] = f.Value;
             }
             return Send(new HttpRequestMessage(HttpMethod.Post, Root + url) { Content = new FormUrlEncodedContent(form) });
+        }
+
+        /// <summary>Logs in through the login page as that user.</summary>
+        public static Browser As(string user, string password)
+        {
+            Browser b = new Browser();
+            b.Get("login.aspx");
+            b.Post("login.aspx", new Dictionary<string, string> { { "txt_username", user }, { "txt_pwd", password }, { "Button1", "登录" } });
+            return b;
+        }
+
+        /// <summary>Posts the form of the last page back as multipart, with a file.</summary>
+        public string PostFile(string url, IDictionary<string, string> fields, string fileField, string fileName, byte[] content)
+        {
+            MultipartFormDataContent form = new MultipartFormDataContent();
+            foreach (Match m in Regex.Matches(Html ?? "", "<input type=\"hidden\" name=\"([^\"]+)\"[^>]*value=\"([^\"]*)\""))
+            {
+                form.Add(new StringContent(WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
+            }
+            foreach (KeyValuePair<string, string> f in fields)
+            {
+                form.Add(new StringContent(f.Value), f.Key);
+            }
+            form.Add(new ByteArrayContent(content), fileField, fileName);
+            return Send(new HttpRequestMessage(HttpMethod.Post, Root + url) { Content = form });
         }
 
         private string Send(HttpRequestMessage req)
@@ -80,6 +105,7 @@ namespace HelpdeskTests
         /// <summary>Runs a static lambda inside the ASP.NET host; its failure fails the test.</summary>
         public static void Run(Action job)
         {
+            Db.Ensure();
             if (_host == null)
             {
                 _host = (Site)ApplicationHost.CreateApplicationHost(typeof(Site), "/", WebRoot);
@@ -95,6 +121,7 @@ namespace HelpdeskTests
         {
             try
             {
+                Db.Installed = true;
                 job();
                 return null;
             }
@@ -109,11 +136,11 @@ namespace HelpdeskTests
             return null;
         }
 
-        /// <summary>Sets up HttpContext.Current for a request to the page as the user (uid, 0 = anonymous).</summary>
-        public static HttpContext Request(string page, string query, int uid)
+        /// <summary>Sets up HttpContext.Current for a request to the page as the user (uid, 0 = anonymous), with a posted form when form is given.</summary>
+        public static HttpContext Request(string page, string query, int uid, string form = null)
         {
             StringWriter output = new StringWriter();
-            HttpContext ctx = new HttpContext(new SimpleWorkerRequest(page, query, output));
+            HttpContext ctx = new HttpContext(form == null ? new SimpleWorkerRequest(page, query, output) : new PostRequest(page, query, output, form));
             if (uid > 0)
             {
                 ctx.User = new System.Security.Principal.GenericPrincipal(new System.Web.Security.FormsIdentity(new System.Web.Security.FormsAuthenticationTicket(uid.ToString(), true, 60)), new string[0]);
@@ -123,7 +150,29 @@ namespace HelpdeskTests
             return ctx;
         }
 
-        /// <summary>The page's own class with the context of the current request and the controls the test fills.</summary>
+        private class PostRequest : SimpleWorkerRequest
+        {
+            private readonly byte[] _body;
+
+            public PostRequest(string page, string query, TextWriter output, string form) : base(page, query, output)
+            {
+                _body = System.Text.Encoding.UTF8.GetBytes(form);
+            }
+
+            public override string GetHttpVerbName() { return "POST"; }
+
+            public override string GetKnownRequestHeader(int index)
+            {
+                if (index == HeaderContentType) return "application/x-www-form-urlencoded; charset=utf-8";
+                if (index == HeaderContentLength) return _body.Length.ToString();
+                return base.GetKnownRequestHeader(index);
+            }
+
+            public override byte[] GetPreloadedEntityBody() { return _body; }
+            public override bool IsEntireEntityBodyIsPreloaded() { return true; }
+        }
+
+        /// <summary>The page's own class with the context of the current request and the controls its class declares (as its markup creates them, with their IDs).</summary>
         public static T Page<T>() where T : Page, new()
         {
             T page = new T();
@@ -131,7 +180,30 @@ namespace HelpdeskTests
             Set(page, typeof(Page), "_context", ctx);
             Set(page, typeof(Page), "_request", ctx.Request);
             Set(page, typeof(Page), "_response", ctx.Response);
+            Fill(page, typeof(Page));
             return page;
+        }
+
+        /// <summary>Creates the control fields that a page, master or user control declares.</summary>
+        public static void Fill(Control owner, Type upTo)
+        {
+            for (Type t = owner.GetType(); t != upTo && t != null; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    if (!typeof(Control).IsAssignableFrom(f.FieldType) || f.GetValue(owner) != null || f.FieldType.GetConstructor(Type.EmptyTypes) == null)
+                    {
+                        continue;
+                    }
+                    Control c = (Control)Activator.CreateInstance(f.FieldType);
+                    c.ID = f.Name;
+                    f.SetValue(owner, c);
+                    if (c is UserControl)
+                    {
+                        Fill(c, typeof(UserControl));
+                    }
+                }
+            }
         }
 
         /// <summary>Gives a control field of the page (declared by its designer) a new control.</summary>
@@ -140,6 +212,28 @@ namespace HelpdeskTests
             C c = new C();
             Set(page, page.GetType(), field, c);
             return c;
+        }
+
+        /// <summary>A template as markup gives a data control (ListView layouts get their itemPlaceholder).</summary>
+        public class Template : ITemplate
+        {
+            private readonly bool _layout;
+            public Template(bool layout) { _layout = layout; }
+            public void InstantiateIn(Control container)
+            {
+                container.Controls.Add(_layout ? new System.Web.UI.WebControls.PlaceHolder { ID = "itemPlaceholder" } : new Control());
+            }
+        }
+
+        /// <summary>The ids of the rows a ListView shows.</summary>
+        public static List<int> Ids(System.Web.UI.WebControls.ListView lv)
+        {
+            List<int> ids = new List<int>();
+            foreach (System.Web.UI.WebControls.ListViewDataItem i in lv.Items)
+            {
+                ids.Add(Convert.ToInt32(DataBinder.Eval(i.DataItem, "id")));
+            }
+            return ids;
         }
 
         public static void Call(object page, string method, params object[] args)

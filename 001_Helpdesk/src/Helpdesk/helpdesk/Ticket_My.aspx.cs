@@ -164,7 +164,7 @@ public partial class Ticket_My : System.Web.UI.Page
         lst_del = string.Join(",", ids);
 
         // 删除
-        strSql = " delete from helpdesk_lists where id in ( " + lst_del + " ) ; ";
+        strSql = " delete from helpdesk_lists where id in ( " + lst_del + " ) and uid=" + uid + " ; ";
 
 
 

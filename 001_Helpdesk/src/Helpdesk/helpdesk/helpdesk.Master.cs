@@ -52,7 +52,7 @@ namespace helpdesk.helpdesk
 
         public string GetCss(string url)
         {
-            url = apppath + "/helpdesk/" + url;
+            url = apppath.TrimEnd('/') + "/helpdesk/" + url;
             if (Request.CurrentExecutionFilePath.StartsWith(url,StringComparison.OrdinalIgnoreCase))
             {
                 return "current_nav";

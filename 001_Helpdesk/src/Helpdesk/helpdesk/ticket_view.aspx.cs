@@ -139,7 +139,7 @@ namespace helpdesk.helpdesk
                 + " delete from helplist_reply where ticketid in (" + id + ") "; 
             DBHelper.Instance.ExeNonquery(sql);
             TicketsLog.InsertLogs(id.ToString(), "删除了Ticket");
-            Response.Redirect("Ticket_my.aspx");
+            Response.Redirect("Ticket_My.aspx");
 
         }
 
@@ -212,7 +212,7 @@ namespace helpdesk.helpdesk
             TicketsHelper.ChangeTicketProcessStatus(id, -1, "solved");
             TicketsHelper.CountHour(id.ToString());
             TicketsLog.InsertLog(id.ToString(), "解决并关闭了Ticket");
-            Helper.Result(this, "操作成功", "Ticket_my.aspx");
+            Helper.Result(this, "操作成功", "Ticket_My.aspx");
 
         }
 
@@ -253,7 +253,7 @@ namespace helpdesk.helpdesk
             int tuid = int.Parse(row["uid"].ToString());
             if (tuid != uid)
                 if (!issupport)
-                    Response.Redirect("deny.aspx");
+                    Response.Redirect("../deny.aspx");
 
             if (row["isclose"].ToString() == "1")
             {

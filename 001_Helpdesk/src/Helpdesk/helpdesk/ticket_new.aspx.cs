@@ -474,7 +474,7 @@ namespace helpdesk.helpdesk
                 }
             }
             Session["myticket"] = null;
-            Helper.Result(this, "提交成功", "Ticket_my.aspx");
+            Helper.Result(this, "提交成功", "Ticket_My.aspx");
         }
 
         /// <summary>
@@ -532,7 +532,7 @@ namespace helpdesk.helpdesk
                 int uid = int.Parse(dr["uid"].ToString());
                 if (uid != this.uid && !UserHelper.IsInAnyRoles(Helpdesk.BLL.HelpdeskConst.Supporter))
                 {
-                    Response.Redirect("deny.aspx");
+                    Response.Redirect("../deny.aspx");
                 }
 
                 serial.Text = dr["serial"].ToString();
