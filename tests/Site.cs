@@ -52,6 +52,7 @@ namespace HelpdeskTests
         /// <summary>Logs in through the login page as that user.</summary>
         public static Browser As(string user, string password)
         {
+            Db.Ensure();
             Browser b = new Browser();
             b.Get("login.aspx");
             b.Post("login.aspx", new Dictionary<string, string> { { "txt_username", user }, { "txt_pwd", password }, { "Button1", "登录" } });
@@ -99,7 +100,8 @@ namespace HelpdeskTests
     /// </summary>
     public class Site : MarshalByRefObject
     {
-        public static readonly string WebRoot = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Site).Assembly.Location), "../../../../001_Helpdesk/src/Helpdesk"));
+        public static readonly string WebRoot = HttpRuntime.AppDomainAppId != null ? HttpRuntime.AppDomainAppPath
+            : Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Site).Assembly.Location), "../../../../001_Helpdesk/src/Helpdesk"));
         private static Site _host;
 
         /// <summary>Runs a static lambda inside the ASP.NET host; its failure fails the test.</summary>
@@ -140,7 +142,7 @@ namespace HelpdeskTests
         public static HttpContext Request(string page, string query, int uid, string form = null)
         {
             StringWriter output = new StringWriter();
-            HttpContext ctx = new HttpContext(form == null ? new SimpleWorkerRequest(page, query, output) : new PostRequest(page, query, output, form));
+            HttpContext ctx = new HttpContext(new Worker(page, query, output, form));
             if (uid > 0)
             {
                 ctx.User = new System.Security.Principal.GenericPrincipal(new System.Web.Security.FormsIdentity(new System.Web.Security.FormsAuthenticationTicket(uid.ToString(), true, 60)), new string[0]);
@@ -150,26 +152,33 @@ namespace HelpdeskTests
             return ctx;
         }
 
-        private class PostRequest : SimpleWorkerRequest
+        /// <summary>A request for a page under the web root (GET, or POST of a url-encoded form).</summary>
+        private class Worker : SimpleWorkerRequest
         {
+            private readonly string _path;
             private readonly byte[] _body;
 
-            public PostRequest(string page, string query, TextWriter output, string form) : base(page, query, output)
+            public Worker(string page, string query, TextWriter output, string form) : base(page, query, output)
             {
-                _body = System.Text.Encoding.UTF8.GetBytes(form);
+                _path = "/" + page;
+                _body = form == null ? null : System.Text.Encoding.UTF8.GetBytes(form);
             }
 
-            public override string GetHttpVerbName() { return "POST"; }
+            public override string GetUriPath() { return _path; }
+            public override string GetFilePath() { return _path; }
+            public override string GetPathInfo() { return ""; }
+            public override string GetFilePathTranslated() { return Path.Combine(WebRoot, _path.TrimStart('/')); }
+            public override string GetHttpVerbName() { return _body == null ? "GET" : "POST"; }
 
             public override string GetKnownRequestHeader(int index)
             {
-                if (index == HeaderContentType) return "application/x-www-form-urlencoded; charset=utf-8";
-                if (index == HeaderContentLength) return _body.Length.ToString();
+                if (_body != null && index == HeaderContentType) return "application/x-www-form-urlencoded; charset=utf-8";
+                if (_body != null && index == HeaderContentLength) return _body.Length.ToString();
                 return base.GetKnownRequestHeader(index);
             }
 
             public override byte[] GetPreloadedEntityBody() { return _body; }
-            public override bool IsEntireEntityBodyIsPreloaded() { return true; }
+            public override bool IsEntireEntityBodyIsPreloaded() { return _body != null; }
         }
 
         /// <summary>The page's own class with the context of the current request and the controls its class declares (as its markup creates them, with their IDs).</summary>
@@ -180,8 +189,32 @@ namespace HelpdeskTests
             Set(page, typeof(Page), "_context", ctx);
             Set(page, typeof(Page), "_request", ctx.Request);
             Set(page, typeof(Page), "_response", ctx.Response);
+            page.AppRelativeVirtualPath = ctx.Request.AppRelativeCurrentExecutionFilePath;
             Fill(page, typeof(Page));
             return page;
+        }
+
+        /// <summary>The page's own class on its masters (built from their markup, not run): for pages that reach into Master.Master.</summary>
+        public static T Page<T>(string masterFile) where T : Page, new()
+        {
+            T page = Page<T>();
+            page.MasterPageFile = masterFile;
+            page.Master.AppRelativeVirtualPath = masterFile;
+            return page;
+        }
+
+        /// <summary>A control declared in the page's markup file (e.g. a SqlDataSource), parsed from it and added to the page.</summary>
+        public static Control Markup(Page page, string file, string id)
+        {
+            string text = File.ReadAllText(Path.Combine(WebRoot, file));
+            Match m = Regex.Match(text, "<asp:(\\w+) ID=\"" + id + "\"[^>]*?/>|<asp:(\\w+) ID=\"" + id + "\"[\\s\\S]*?</asp:\\2>");
+            // compiled as a user control in temp/, so that its expressions (<%$ ConnectionStrings %>) are evaluated as the page's are
+            string name = "temp/markup_" + Path.GetFileNameWithoutExtension(file) + "_" + id + ".ascx";
+            // the page's event handlers are the test's to wire
+            File.WriteAllText(Path.Combine(WebRoot, name), "<%@ Control Language=\"C#\" %>" + Regex.Replace(m.Value, " On\\w+=\"\\w+\"", ""));
+            Control uc = page.LoadControl("~/" + name);
+            page.Controls.Add(uc);
+            return uc.FindControl(id);
         }
 
         /// <summary>Creates the control fields that a page, master or user control declares.</summary>
@@ -234,6 +267,15 @@ namespace HelpdeskTests
                 ids.Add(Convert.ToInt32(DataBinder.Eval(i.DataItem, "id")));
             }
             return ids;
+        }
+
+        /// <summary>After the test changed web.config: forget Mono's cached configuration (the site itself restarts on such a change).</summary>
+        public static void ReloadConfig()
+        {
+            Type t = typeof(System.Web.Configuration.WebConfigurationManager);
+            ((System.Collections.Hashtable)t.GetField("configurations", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+            object cache = t.GetField("sectionCache", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            cache.GetType().GetMethod("Clear").Invoke(cache, null);
         }
 
         public static void Call(object page, string method, params object[] args)

@@ -83,7 +83,7 @@ public sealed class Engine : IDisposable
         }
         catch (ReturnSignal) { }
         catch (SqliteException e) { throw Map(e); }
-        finally { _tables.Clear(); }
+        finally { Reopen(); } // a dropped and re-created database is never seen through an old connection
     }
 
     static SqlError Map(SqliteException e)
@@ -554,6 +554,7 @@ public sealed class Engine : IDisposable
         }
         tx.Commit();
         BulkTable = null;
+        Reopen();
         return rows.Count;
     }
 

@@ -312,6 +312,7 @@ public sealed class Translator
                 items.RemoveRange(p, 2);
             }
         }
+        if (sel >= 0) items = AliasQualified(items, sel);
         int forXml = items.FindIndex(x => x.Is("FOR"));
         if (forXml >= 0 && forXml + 1 < items.Count && items[forXml + 1].Is("XML") && sel >= 0)
         {
@@ -322,6 +323,26 @@ public sealed class Translator
         var s = Flat(items);
         return limit == null ? s : s + " LIMIT " + limit;
     }
+
+    /// <summary>Select-list items t.col get their column name as alias: ORDER BY col binds to the select list first, as in SQL Server.</summary>
+    static List<Node> AliasQualified(List<Node> items, int sel)
+    {
+        int from = items.FindIndex(sel, x => x.Is("FROM"));
+        if (from < 0) return items;
+        var r = new List<Node>(items);
+        for (int i = from - 1; i > sel; i--)
+        {
+            bool start = r[i - 1].IsOp(",") || i - 1 == sel || r[i - 1].Is("DISTINCT");
+            bool end = i + 3 > from - 1 || r[i + 3].IsOp(",");
+            if (i + 2 < from && start && end && Name(r[i]) && r[i + 1].IsOp(".") && Name(r[i + 2]))
+            {
+                r.Insert(i + 3, new Node { T = new Tok(K.Raw, "AS \"" + r[i + 2].T.Text + "\"") });
+            }
+        }
+        return r;
+    }
+
+    static bool Name(Node n) => !n.IsParen && (n.T.Kind == K.Ident || n.T.Kind == K.Word && !Keywords.Contains(n.T.Text));
 
     string Flat(List<Node> items)
     {

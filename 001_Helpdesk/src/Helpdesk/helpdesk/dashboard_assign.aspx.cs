@@ -69,7 +69,7 @@ namespace helpdesk.helpdesk
               
                 _sql = "  delete from    helpdesk_iassign    where id in(" + _ids + ")";
 
-            DBHelper.Instance.ExeDataReader(_sql);
+            DBHelper.Instance.ExeNonquery(_sql);
             Session["myticketassignme"] = null;
             Session["myticketiassign"] = null;
         }
@@ -145,7 +145,7 @@ namespace helpdesk.helpdesk
 
             }
 
-            DBHelper.Instance.ExeDataReader(_sql);
+            DBHelper.Instance.ExeNonquery(_sql);
             Session["dashboardTicket"] = null;
             Bind();
 

@@ -172,7 +172,7 @@ namespace helpdesk.helpdesk
                     _sql = " select * from ( " + presql + " where  uids like '%;" + _uid + ";%' ";
                     _sql += " union " + presql + " where v_tickets.id in ( select  distinct(tid)  from helpdesk_assigntome   where touid=" + _uid + ") ";
 
-                    _sql += " ) A where 1=1  ";
+                    _sql += " ) v_tickets where 1=1  ";
 
 
                 }
@@ -243,7 +243,7 @@ namespace helpdesk.helpdesk
                     _sql = " select * from ( ";
 
                     _sql += presql + " where uids like '%;" + _uid + ";%' union ";
-                    _sql += presql + "  where v_tickets.id in ( select  distinct(tid)  from helpdesk_assigntome   where touid=" + _uid + ") ) A where isclose=1  ";
+                    _sql += presql + "  where v_tickets.id in ( select  distinct(tid)  from helpdesk_assigntome   where touid=" + _uid + ") ) v_tickets where isclose=1  ";
 
 
                 }
@@ -265,7 +265,7 @@ namespace helpdesk.helpdesk
                 if (isstrict)
                 {
                     _sql = " select * from (" + presql + " where   uids like '%;" + _uid + ";%' union ";
-                    _sql += presql + " where v_tickets.id in ( select  distinct(tid)  from helpdesk_assigntome   where touid=" + _uid + ") ) A  where isclose=0  ";
+                    _sql += presql + " where v_tickets.id in ( select  distinct(tid)  from helpdesk_assigntome   where touid=" + _uid + ") ) v_tickets  where isclose=0  ";
 
                 }
                 else
@@ -342,6 +342,7 @@ namespace helpdesk.helpdesk
         {
             LinkButton btn = (LinkButton)sender;
             string _ids = CleanIds(Request["hf_ids"]);
+            if (_ids == "") return;
             string _type = btn.CommandArgument;
 
             if (_type == "close")
@@ -373,6 +374,7 @@ namespace helpdesk.helpdesk
         protected void lb_solved_close_Click(object sender, EventArgs e)
         {
             string _ids = CleanIds(Request["hf_ids"]);
+            if (_ids == "") return;
 
             sql = " update helpdesk_lists set  status='solved', isclose=1, closeby='" + SqlText(_username) + "', handleby='" + SqlText(_username) + "', handleid=" + _uid + ", handledate=getdate(),closedate=getdate()   where id in(" + _ids + ")";
             DBHelper.Instance.ExeNonquery(sql);
@@ -395,6 +397,7 @@ namespace helpdesk.helpdesk
 
             LinkButton btn = (LinkButton)sender;
             string _ids = CleanIds(Request["hf_ids"]);
+            if (_ids == "") return;
             string _type = btn.CommandArgument;
 
             sql = " update helpdesk_lists set  status='" + _type + "' , handleby='" + SqlText(_username) + "', handleid=" + _uid + ", handledate=getdate()   where id in(" + _ids + ")";
@@ -422,6 +425,7 @@ namespace helpdesk.helpdesk
 
             LinkButton btn = (LinkButton)sender;
             string _ids = CleanIds(Request["hf_ids"]);
+            if (_ids == "") return;
             string _type = btn.CommandArgument;
 
             sql = " update helpdesk_lists set   priority='" + _type + "'    where id in(" + _ids + ")";
@@ -440,6 +444,7 @@ namespace helpdesk.helpdesk
         {
 
             string _ids = CleanIds(Request["hf_ids"]);
+            if (_ids == "") return;
 
             string sql = " insert into   helpdesk_favourite(uid,tid,favtitle,priority,subname)  select  " + _uid + ", id,title,'yellow.gif',contactname from helpdesk_lists where id in (" + _ids + ")";
             DBHelper.Instance.ExeNonquery(sql);
