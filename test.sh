@@ -26,7 +26,7 @@ cleanup() {
 trap cleanup EXIT
 rm -rf .run/test-sqldata
 SQLDATA=.run/test-sqldata ./start.sh || exit 1
-mono "$(find ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48 -name xunit.console.exe)" $out/Helpdesk.Tests.dll -noshadow | tee .run/tests.log
+timeout 2400 mono "$(find ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48 -name xunit.console.exe)" $out/Helpdesk.Tests.dll -noshadow | tee .run/tests.log
 summary=$(grep -o "Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*" .run/tests.log | tail -1)
 read -r total errors failed skipped <<<"$(echo "$summary" | tr -dc '0-9 ' | tr -s ' ')"
 total=${total:-0}; errors=${errors:-1}; failed=${failed:-0}; skipped=${skipped:-0}

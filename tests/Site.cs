@@ -189,6 +189,7 @@ namespace HelpdeskTests
             Set(page, typeof(Page), "_context", ctx);
             Set(page, typeof(Page), "_request", ctx.Request);
             Set(page, typeof(Page), "_response", ctx.Response);
+            Set(page, typeof(Page), "_cache", HttpRuntime.Cache);
             page.AppRelativeVirtualPath = ctx.Request.AppRelativeCurrentExecutionFilePath;
             Fill(page, typeof(Page));
             return page;

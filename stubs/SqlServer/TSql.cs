@@ -344,17 +344,31 @@ public sealed class Translator
 
     static bool Name(Node n) => !n.IsParen && (n.T.Kind == K.Ident || n.T.Kind == K.Word && !Keywords.Contains(n.T.Text));
 
+    static readonly HashSet<string> Comparisons = new() { "=", "<>", "!=", "<", ">", "<=", ">=" };
+
     string Flat(List<Node> items)
     {
-        var sb = new StringBuilder();
+        // chunks, and whether each is a lone variable or literal: comparing two of them converts as SQL Server does (no column gives the affinity)
+        var parts = new List<(string Text, bool Value)>();
         int i = 0;
         while (i < items.Count)
         {
-            if (StartsPrimary(items, i)) sb.Append(Additive(items, ref i));
-            else sb.Append(Emit(items[i++]));
-            sb.Append(' ');
+            if (StartsPrimary(items, i))
+            {
+                int start = i;
+                string text = Additive(items, ref i);
+                bool value = i == start + 1 && !items[start].IsParen && (items[start].T.Kind == K.Param || items[start].T.Kind == K.Str || items[start].T.Kind == K.Num);
+                if (value && parts.Count >= 2 && parts[^2].Value && Comparisons.Contains(parts[^1].Text))
+                {
+                    text = "tsql_cmp(" + parts[^2].Text + ", '" + parts[^1].Text + "', " + text + ")";
+                    parts.RemoveRange(parts.Count - 2, 2);
+                    value = false;
+                }
+                parts.Add((text, value));
+            }
+            else parts.Add((Emit(items[i++]), false));
         }
-        return sb.ToString().TrimEnd();
+        return string.Join(" ", parts.Select(p => p.Text));
     }
 
     string Emit(Node n)

@@ -252,6 +252,18 @@ public static class Values
         c.CreateFunction("day", (object v) => ToDate(v) is DateTime d ? d.Day : (long?)null, true);
         c.CreateFunction("tsql_objname", (string n) => n.Contains('.') ? n.Substring(n.LastIndexOf('.') + 1).Trim('[', ']') : n.Trim('[', ']'), true);
         c.CreateFunction("tsql_coerce", (object v, string kind) => Coerce(v, kind), true);
+        c.CreateFunction("tsql_cmp", (object a, string op, object b) => Compare(a, op, b), true);
+    }
+
+    /// <summary>Comparison of two values without a column: a number with a string converts the string, strings compare case-insensitively.</summary>
+    public static object Compare(object a, string op, object b)
+    {
+        if (a == null || a is DBNull || b == null || b is DBNull) return null;
+        int c;
+        if (a is string sa && b is string sb) c = string.Compare(sa.TrimEnd(' '), sb.TrimEnd(' '), StringComparison.OrdinalIgnoreCase);
+        else c = System.Convert.ToDouble(ToNumber(a, false)).CompareTo(System.Convert.ToDouble(ToNumber(b, false)));
+        bool r = op switch { "=" => c == 0, "<>" or "!=" => c != 0, "<" => c < 0, ">" => c > 0, "<=" => c <= 0, _ => c >= 0 };
+        return r ? 1L : 0L;
     }
 
     /// <summary>A value written into a column takes the column's type, as in SQL Server.</summary>

@@ -6,7 +6,7 @@ public class Poweruserbasepage : System.Web.UI.Page
     {
         if (!UserHelper.IsInAnyRoles(HelpdeskConst.PowerUsersRoles))
         {
-            Response.Redirect("deny.aspx");
+            Response.Redirect("../deny.aspx");
         }
     }
 }

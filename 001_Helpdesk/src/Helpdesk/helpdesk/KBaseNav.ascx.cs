@@ -37,7 +37,7 @@ namespace helpdesk.helpdesk
 
             dtOrg = BuildTree();
 
-            strHtml.Append(" <ul id='slidenews'  class='nav nav-list'>  <li>  <a cnode=0   class='dropdown-toggle' href='Kbase_list.aspx' >  ▉ 快速入口</a></li>  ");
+            strHtml.Append(" <ul id='slidenews'  class='nav nav-list'>  <li>  <a cnode=0   class='dropdown-toggle' href='kbase_list.aspx' >  ▉ 快速入口</a></li>  ");
             InitInfo();
 
 
@@ -101,13 +101,13 @@ namespace helpdesk.helpdesk
 
                     if (_cou > 0)
                     {
-                        strHtml.Append("  <a cnode=" + _idstr + "   class='dropdown-toggle' href='Kbase_list.aspx?kid=" + dr["id"].ToString() + "' >  ▶ " + dr["pagename"].ToString());
+                        strHtml.Append("  <a cnode=" + _idstr + "   class='dropdown-toggle' href='kbase_list.aspx?kid=" + dr["id"].ToString() + "' >  ▶ " + dr["pagename"].ToString());
                         strHtml.Append("<span class='caret p_arrow'></span>");
                        
                     }
                     else
                     {
-                        strHtml.Append("    <a cnode=" + _idstr + "  href='Kbase_list.aspx?kid=" + dr["id"].ToString() + "' >  ▶ " + dr["pagename"].ToString());
+                        strHtml.Append("    <a cnode=" + _idstr + "  href='kbase_list.aspx?kid=" + dr["id"].ToString() + "' >  ▶ " + dr["pagename"].ToString());
                     }
 
               
@@ -166,13 +166,13 @@ namespace helpdesk.helpdesk
 
                     if (_cou > 0)
                     {
-                        strHtml.Append("  <a cnode=" + _idstr + "   class='dropdown-toggle' href='Kbase_list.aspx?kId=" + dr["id"].ToString() + "' >  ▶ " + dr["pagename"].ToString());
+                        strHtml.Append("  <a cnode=" + _idstr + "   class='dropdown-toggle' href='kbase_list.aspx?kId=" + dr["id"].ToString() + "' >  ▶ " + dr["pagename"].ToString());
 
                         strHtml.Append("<span class='caret p_arrow'></span>");
                     }
                     else
                     {
-                        strHtml.Append("   <a cnode=" + _idstr + "  href='Kbase_list.aspx?kId=" + dr["id"].ToString() + "' >  ▶ " + dr["pagename"].ToString());
+                        strHtml.Append("   <a cnode=" + _idstr + "  href='kbase_list.aspx?kId=" + dr["id"].ToString() + "' >  ▶ " + dr["pagename"].ToString());
                     }
 
 

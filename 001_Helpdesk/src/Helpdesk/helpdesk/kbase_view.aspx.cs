@@ -58,7 +58,7 @@ namespace helpdesk.helpdesk
                     {
                         if (!kbasenote.Contains("all roles;") && !this.IsInAnyRoles(kbasenote))
                         {
-                            Response.Redirect("Deny.aspx");
+                            Response.Redirect("../deny.aspx");
                         }
                     }
 

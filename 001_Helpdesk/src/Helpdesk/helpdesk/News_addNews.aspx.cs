@@ -89,7 +89,7 @@ namespace helpdesk.helpdesk
                 sql = " update helpdesk_news  set catid=@catid,title=@title,contents=@contents,istop=@istop where id=@id";
                 DBHelper.Instance.ExeNonquery(sql, paras);
             }
-            Helper.Result(this, "操作成功", "news_mgr.aspx");
+            Helper.Result(this, "操作成功", "News_mgr.aspx");
         }
     }
 }

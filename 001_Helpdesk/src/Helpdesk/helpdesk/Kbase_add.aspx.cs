@@ -88,7 +88,7 @@ namespace helpdesk.helpdesk
                   title=@title, keyword=@keyword, contents=@contents, addby=@addby, kcatid=@kcatid, uid=@uid  where id=" + id;
             }
             DBHelper.Instance.ExeNonquery(strSql, parm);
-            Helper.Result(this, "操作成功", "Kbase_mgr.aspx");
+            Helper.Result(this, "操作成功", "kbase_mgr.aspx");
         }
     }
 }

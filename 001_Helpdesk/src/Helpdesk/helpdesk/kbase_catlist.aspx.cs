@@ -23,7 +23,7 @@ namespace helpdesk.helpdesk
             {
 
                 DataTable dt = DBHelper.Instance.ExeDataSet(" select * from helpdesk_kbcategory ").Tables[0];
-                CreateTreeViewRecursive(this.TreeView1, dt, 0, "Kbase_category.aspx");
+                CreateTreeViewRecursive(this.TreeView1, dt, 0, "kbase_category.aspx");
 
 
             }
