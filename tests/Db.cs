@@ -25,10 +25,15 @@ namespace HelpdeskTests
         /// <summary>Runs the install page with the stand-in's server, database and login; returns the browser.</summary>
         public static Browser Install()
         {
-            File.Delete(Lock);
             Browser b = new Browser();
-            b.Get("install/default.aspx");
-            b.Post("install/default.aspx", new Dictionary<string, string> { { "svr", "127.0.0.1,1433" }, { "db", "helpdesk" }, { "uid", "sa" }, { "pwd", "helpdesk" }, { "Button1", "安装" } });
+            // a test before may have changed web.config: the site restarts and answers 500 meanwhile
+            for (int i = 0; i < 3 && (b.Last == null || (int)b.Last.StatusCode != 302); i++)
+            {
+                WaitForSite();
+                File.Delete(Lock);
+                b.Get("install/default.aspx");
+                b.Post("install/default.aspx", new Dictionary<string, string> { { "svr", "127.0.0.1,1433" }, { "db", "helpdesk" }, { "uid", "sa" }, { "pwd", "helpdesk" }, { "Button1", "安装" } });
+            }
             Installed = true;
             WaitForSite();
             return b;
@@ -82,6 +87,12 @@ namespace HelpdeskTests
 
         public static DataRow Row(string sql, params object[] args)
         {
+            DataTable dt = Table(sql, args);
+            return dt.Rows.Count > 0 ? dt.Rows[0] : null;
+        }
+
+        public static DataTable Table(string sql, params object[] args)
+        {
             using (SqlConnection c = new SqlConnection(Connection))
             {
                 SqlCommand cmd = new SqlCommand(sql, c);
@@ -91,7 +102,7 @@ namespace HelpdeskTests
                 }
                 DataTable dt = new DataTable();
                 new SqlDataAdapter(cmd).Fill(dt);
-                return dt.Rows.Count > 0 ? dt.Rows[0] : null;
+                return dt;
             }
         }
     }

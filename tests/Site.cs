@@ -208,7 +208,7 @@ namespace HelpdeskTests
         public static Control Markup(Page page, string file, string id)
         {
             string text = File.ReadAllText(Path.Combine(WebRoot, file));
-            Match m = Regex.Match(text, "<asp:(\\w+) ID=\"" + id + "\"[^>]*?/>|<asp:(\\w+) ID=\"" + id + "\"[\\s\\S]*?</asp:\\2>");
+            Match m = Regex.Match(text, "<asp:(\\w+) ID=\"" + id + "\"(?:<%.*?%>|[^>])*?/>|<asp:(\\w+) ID=\"" + id + "\"[\\s\\S]*?</asp:\\2>");
             // compiled as a user control in temp/, so that its expressions (<%$ ConnectionStrings %>) are evaluated as the page's are
             string name = "temp/markup_" + Path.GetFileNameWithoutExtension(file) + "_" + id + ".ascx";
             // the page's event handlers are the test's to wire
@@ -282,6 +282,12 @@ namespace HelpdeskTests
         public static void Call(object page, string method, params object[] args)
         {
             Find(page.GetType(), method).Invoke(page, args);
+        }
+
+        /// <summary>Gives a field of the page (e.g. a control declared in its markup and parsed from it).</summary>
+        public static void Set(object page, string field, object value)
+        {
+            Set(page, page.GetType(), field, value);
         }
 
         private static void Set(object o, Type t, string field, object value)

@@ -27,7 +27,7 @@ namespace Worklog.Worklog
                 id = string.Join(",", id.Split(',').Select(s => s.Trim()).Where(s => int.TryParse(s, out n)));
                 if (id != "")
                 {
-                    DBHelper.Instance.ExeNonquery(" delete from helpdesk_report where id in ( " + id + " );  delete from whelpdesk_reportdetail where  rid in ( " + id + " ); ");
+                    DBHelper.Instance.ExeNonquery(" delete from helpdesk_report where id in ( " + id + " );  delete from helpdesk_reportdetail where  rid in ( " + id + " ); ");
                 }
             }
         }
