@@ -15,7 +15,7 @@ stop() {
 }
 if [ "${1:-}" = stop ]; then stop; exit 0; fi
 stop
-mkdir -p "$run"
+mkdir -p "$run" "$root/temp" "$root/uploads" "$root/dbback"
 sql=$top/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll
 [ -f "$root/bin/Helpdesk.dll" ] && [ -f "$sql" ] || dotnet build "$top/Helpdesk.slnx" -v q
 nohup dotnet "$sql" "${SQLDATA:-$run/sqldata}" >"$run/sqlserver.log" 2>&1 &

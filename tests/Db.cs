@@ -31,8 +31,15 @@ namespace HelpdeskTests
             {
                 WaitForSite();
                 File.Delete(Lock);
-                b.Get("install/default.aspx");
-                b.Post("install/default.aspx", new Dictionary<string, string> { { "svr", "127.0.0.1,1433" }, { "db", "helpdesk" }, { "uid", "sa" }, { "pwd", "helpdesk" }, { "Button1", "安装" } });
+                try
+                {
+                    b.Get("install/default.aspx");
+                    b.Post("install/default.aspx", new Dictionary<string, string> { { "svr", "127.0.0.1,1433" }, { "db", "helpdesk" }, { "uid", "sa" }, { "pwd", "helpdesk" }, { "Button1", "安装" } });
+                }
+                catch (AggregateException)
+                {
+                    Thread.Sleep(2000);
+                }
             }
             Installed = true;
             WaitForSite();

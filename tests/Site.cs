@@ -139,10 +139,10 @@ namespace HelpdeskTests
         }
 
         /// <summary>Sets up HttpContext.Current for a request to the page as the user (uid, 0 = anonymous), with a posted form when form is given.</summary>
-        public static HttpContext Request(string page, string query, int uid, string form = null)
+        public static HttpContext Request(string page, string query, int uid, string form = null, string fileField = null, string fileName = null, byte[] file = null)
         {
             StringWriter output = new StringWriter();
-            HttpContext ctx = new HttpContext(new Worker(page, query, output, form));
+            HttpContext ctx = new HttpContext(new Worker(page, query, output, form, fileField, fileName, file));
             if (uid > 0)
             {
                 ctx.User = new System.Security.Principal.GenericPrincipal(new System.Web.Security.FormsIdentity(new System.Web.Security.FormsAuthenticationTicket(uid.ToString(), true, 60)), new string[0]);
@@ -158,10 +158,30 @@ namespace HelpdeskTests
             private readonly string _path;
             private readonly byte[] _body;
 
-            public Worker(string page, string query, TextWriter output, string form) : base(page, query, output)
+            private readonly string _type = "application/x-www-form-urlencoded; charset=utf-8";
+
+            public Worker(string page, string query, TextWriter output, string form, string fileField, string fileName, byte[] file) : base(page, query, output)
             {
                 _path = "/" + page;
-                _body = form == null ? null : System.Text.Encoding.UTF8.GetBytes(form);
+                if (file == null)
+                {
+                    _body = form == null ? null : System.Text.Encoding.UTF8.GetBytes(form);
+                    return;
+                }
+                // a posted file: multipart/form-data with the form's fields
+                string boundary = "----helpdesk" + Guid.NewGuid().ToString("N");
+                _type = "multipart/form-data; boundary=" + boundary;
+                MemoryStream ms = new MemoryStream();
+                Action<string> write = t => { byte[] b = System.Text.Encoding.UTF8.GetBytes(t); ms.Write(b, 0, b.Length); };
+                foreach (string pair in (form ?? "").Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string[] kv = pair.Split('=');
+                    write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + HttpUtility.UrlDecode(kv[0]) + "\"\r\n\r\n" + HttpUtility.UrlDecode(kv.Length > 1 ? kv[1] : "") + "\r\n");
+                }
+                write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+                ms.Write(file, 0, file.Length);
+                write("\r\n--" + boundary + "--\r\n");
+                _body = ms.ToArray();
             }
 
             public override string GetUriPath() { return _path; }
@@ -172,7 +192,7 @@ namespace HelpdeskTests
 
             public override string GetKnownRequestHeader(int index)
             {
-                if (_body != null && index == HeaderContentType) return "application/x-www-form-urlencoded; charset=utf-8";
+                if (_body != null && index == HeaderContentType) return _type;
                 if (_body != null && index == HeaderContentLength) return _body.Length.ToString();
                 return base.GetKnownRequestHeader(index);
             }
@@ -268,6 +288,16 @@ namespace HelpdeskTests
                 ids.Add(Convert.ToInt32(DataBinder.Eval(i.DataItem, "id")));
             }
             return ids;
+        }
+
+        /// <summary>The request is the page's post back (file uploads are read only then, from controls on the page).</summary>
+        public static void PostBack(Page page, params Control[] controls)
+        {
+            Set(page, typeof(Page), "isPostBack", true);
+            foreach (Control c in controls)
+            {
+                page.Controls.Add(c);
+            }
         }
 
         /// <summary>After the test changed web.config: forget Mono's cached configuration (the site itself restarts on such a change).</summary>

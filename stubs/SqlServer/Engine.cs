@@ -197,6 +197,7 @@ public sealed class Engine : IDisposable
                     File.Delete(disk);
                     using var c = new SqliteConnection("Data Source=" + PathOf(db));
                     c.Open();
+                    Values.Register(c);
                     using var cmd = new SqliteCommand("VACUUM INTO " + Translator.Literal(disk), c);
                     cmd.ExecuteNonQuery();
                     return;

@@ -22,7 +22,7 @@ namespace Zennemex.Admin
                 //以日期目录来储存图片
                 String ofile = AppHelper.SavePicture(this.f, 1000, 900);
                 Session["orginFile"] = ofile;
-                Response.Redirect("upload2.aspx");
+                Response.Redirect("Upload2.aspx");
             }
         }
     }
