@@ -303,45 +303,46 @@ public class Helper
 
     public static string GetCheckBoxListValue(CheckBoxList cbl)
     {
-        string s = "";
-        foreach (ListItem li in cbl.Items)
-        {
-            if (li.Selected)
-            {
-                s += li.Value + ";";
-            }
-        }
-        return s;
+        return GetCheckBoxList(cbl, li => li.Value);
     }
 
     public static void SetCheckBoxListValue(string values, CheckBoxList cbl)
     {
-        List<string> list = new List<string>(values.Split(';'));
-        foreach (ListItem li in cbl.Items)
-        {
-            li.Selected = list.Contains(li.Value);
-        }
+        SetCheckBoxList(values, cbl, li => li.Value);
     }
 
     public static string GetCheckBoxListText(CheckBoxList cbl)
+    {
+        return GetCheckBoxList(cbl, li => li.Text);
+    }
+
+    public static void SetCheckBoxListText(string texts, CheckBoxList cbl)
+    {
+        SetCheckBoxList(texts, cbl, li => li.Text);
+    }
+
+    /// <summary>
+    /// 选中项以 a;b; 形式连接
+    /// </summary>
+    private static string GetCheckBoxList(CheckBoxList cbl, Func<ListItem, string> part)
     {
         string s = "";
         foreach (ListItem li in cbl.Items)
         {
             if (li.Selected)
             {
-                s += li.Text + ";";
+                s += part(li) + ";";
             }
         }
         return s;
     }
 
-    public static void SetCheckBoxListText(string texts, CheckBoxList cbl)
+    private static void SetCheckBoxList(string list, CheckBoxList cbl, Func<ListItem, string> part)
     {
-        List<string> list = new List<string>(texts.Split(';'));
+        List<string> items = new List<string>(list.Split(';'));
         foreach (ListItem li in cbl.Items)
         {
-            li.Selected = list.Contains(li.Text);
+            li.Selected = items.Contains(part(li));
         }
     }
 
