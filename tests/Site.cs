@@ -26,7 +26,7 @@ namespace HelpdeskTests
 
         public Browser()
         {
-            _http = new HttpClient(new HttpClientHandler { CookieContainer = Cookies, AllowAutoRedirect = false });
+            _http = new HttpClient(new HttpClientHandler { CookieContainer = Cookies, AllowAutoRedirect = false }) { Timeout = TimeSpan.FromSeconds(120) };
         }
 
         public string Get(string url)
