@@ -1,0 +1,9 @@
+<%@ Page Title="按分类" Language="C#" MasterPageFile="Reporting.Master" AutoEventWireup="true" CodeBehind="Reporting_Ticket_Category.aspx.cs" Inherits="helpdesk.helpdesk.Reporting_Ticket_Category" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder2" runat="server">
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate>
+        <asp:DropDownList ID="ddl_year" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddl_year_SelectedIndexChanged" />
+        <asp:PlaceHolder ID="ph_month" runat="server"><asp:LinkButton ID="lb_m1" runat="server" Text="1月" CommandArgument="1" OnClick="lbm_click" /><asp:LinkButton ID="lb_m2" runat="server" Text="2月" CommandArgument="2" OnClick="lbm_click" /><asp:LinkButton ID="lb_m3" runat="server" Text="3月" CommandArgument="3" OnClick="lbm_click" /><asp:LinkButton ID="lb_m4" runat="server" Text="4月" CommandArgument="4" OnClick="lbm_click" /><asp:LinkButton ID="lb_m5" runat="server" Text="5月" CommandArgument="5" OnClick="lbm_click" /><asp:LinkButton ID="lb_m6" runat="server" Text="6月" CommandArgument="6" OnClick="lbm_click" /><asp:LinkButton ID="lb_m7" runat="server" Text="7月" CommandArgument="7" OnClick="lbm_click" /><asp:LinkButton ID="lb_m8" runat="server" Text="8月" CommandArgument="8" OnClick="lbm_click" /><asp:LinkButton ID="lb_m9" runat="server" Text="9月" CommandArgument="9" OnClick="lbm_click" /><asp:LinkButton ID="lb_m10" runat="server" Text="10月" CommandArgument="10" OnClick="lbm_click" /><asp:LinkButton ID="lb_m11" runat="server" Text="11月" CommandArgument="11" OnClick="lbm_click" /><asp:LinkButton ID="lb_m12" runat="server" Text="12月" CommandArgument="12" OnClick="lbm_click" /></asp:PlaceHolder>
+        <p>合计：<asp:Label ID="lbl_total" runat="server" /></p>
+        <table id="tbl_cal" runat="server" border="1"></table>
+    </ContentTemplate></asp:UpdatePanel>
+</asp:Content>

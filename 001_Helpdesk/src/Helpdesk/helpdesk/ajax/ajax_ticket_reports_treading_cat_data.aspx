@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ajax_ticket_reports_treading_cat_data.aspx.cs" Inherits="helpdesk.helpdesk.ajax.ajax_ticket_reports_treading_cat_data" %>
