@@ -25,7 +25,7 @@ namespace HelpdeskTests
         public void ReportPages_AnswerTheExpiryRedirect()
         {
             Browser b = Browser.As("admin", "admin888");
-            foreach (string page in new[] { "Reporting_Ticket", "Reporting_Ticket_Count", "Reporting_Ticket_Process", "Reporting_Ticket_Hours", "Reporting_Ticket_Category", "Reporting_Ticket_Dept", "Reporting_Trending" })
+            foreach (string page in new[] { "Reporting_Ticket", "Reporting_Ticket_Count", "Reporting_Ticket_Process", "Reporting_Ticket_Hours", "Reporting_Ticket_Category", "Reporting_Ticket_Dept", "Reporting_Trending", "Reporting_Trending_Cat", "Reporting_Ticket_Prop", "manyidu", "Report_PC_Intro", "Reporting_Pc_Prop", "Report_PC_InOut", "Report_Export" })
             {
                 b.Get("helpdesk/" + page + ".aspx");
                 Assert.Equal("http://www.vendor.example/", b.Location);
@@ -73,6 +73,15 @@ namespace HelpdeskTests
                 Assert.Equal("1", ((Label)F(overview, "lbl_solvedclosed")).Text);
                 Assert.Equal("3", ((Label)F(overview, "lbl_totalticket")).Text);
                 Assert.Equal("33", ((Label)F(overview, "lbl_fs1")).Text);
+                DateTime first = new DateTime(now.Year, now.Month, 1);
+                overview.GetTotal(first, first.AddMonths(1));
+                Assert.Equal("3", ((Label)F(overview, "total1")).Text);
+                int workdays = int.Parse(((Label)F(overview, "workday1")).Text);
+                DateTime weekday = Enumerable.Range(0, 7).Select(d => first.AddDays(d)).First(d => d.DayOfWeek == DayOfWeek.Wednesday);
+                Db.Scalar("delete from helpdesk_sday insert into helpdesk_sday(sdate,isworkday,calid) values(@p0,0,1)", weekday);
+                overview.GetTotal(first, first.AddMonths(1));
+                Assert.Equal(workdays - 1, int.Parse(((Label)F(overview, "workday1")).Text));
+                Db.Scalar("delete from helpdesk_sday");
             });
         }
 
@@ -100,9 +109,83 @@ namespace HelpdeskTests
             Assert.Equal("[{\"name\":\"信息部\",\"value\":3,\"group\":\"\"}]", b.Get("helpdesk/ajax/ajax_ticket_reports_data.aspx?types=contactdept&dt1=" + today + "&dt2=" + today));
             Assert.Equal("[{\"name\":\"high\",\"value\":3}]", b.Get("helpdesk/ajax/ajax_ticket_reports_data.aspx?types=priority&dt1=" + today + "&dt2=" + today));
             Assert.Equal("", b.Get("helpdesk/ajax/ajax_ticket_reports_data.aspx?types=x;drop&dt1=" + today + "&dt2=" + today));
+            Assert.Contains("报表甲", b.Get("helpdesk/Reportng_Data.aspx"));
             int cat2 = Convert.ToInt32(Db.Scalar("select id from helphesk_categories where catname='电脑'"));
             Assert.Equal("[{\"name\":\"" + today + "\",\"value\":3,\"group\":\"电脑\"}]",
                 b.Get("helpdesk/ajax/ajax_ticket_reports_treading_cat_data.aspx?ids=" + cat2 + "&dt1=" + DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd") + "&dt2=" + DateTime.Now.AddDays(1).ToString("yyyy-MM-dd")));
+        }
+
+        [Fact]
+        public void Satisfaction_PerMonthQuarterAndYearOverallAndForACategory()
+        {
+            Site.Run(() =>
+            {
+                Tickets();
+                Db.Scalar("update helpdesk_lists set ispoint=5 where title='报表甲'");
+                Db.Scalar("update helpdesk_lists set ispoint=1 where title='报表乙'");
+                Site.Request("helpdesk/manyidu.aspx", "", 1);
+                helpdesk.helpdesk.manyidu m = Site.Page<helpdesk.helpdesk.manyidu>();
+                m.InitYear();
+                DropDownList year = (DropDownList)F(m, "ddl_year"), cat = (DropDownList)F(m, "ddl_cat");
+                year.SelectedValue = DateTime.Now.Year.ToString();
+                cat.Items.Add(new ListItem("", ""));
+                m.BindMonth();
+                string month = ((Label)F(m, "lbl_data")).Text;
+                Assert.Contains("{\"name\":\"" + DateTime.Now.Month + "月\",\"value\":\"50", month);
+                m.BindQuarter();
+                Assert.Contains("{\"name\":\"" + ((DateTime.Now.Month - 1) / 3 + 1) + "季\",\"value\":\"50", ((Label)F(m, "lbl_data")).Text);
+                m.BindYear();
+                Assert.Contains("{\"name\":\"" + DateTime.Now.Year + "年\",\"value\":\"50", ((Label)F(m, "lbl_data")).Text);
+                cat.Items.Add(new ListItem("软件", "999"));
+                cat.SelectedValue = "999";
+                m.BindMonth();
+                Assert.DoesNotContain("\"value\":\"50", ((Label)F(m, "lbl_data")).Text);
+            });
+        }
+
+        [Fact]
+        public void PcReports_WarrantyDepartmentsStatusAndSeries()
+        {
+            Site.Run(() =>
+            {
+                Db.Scalar("delete from helpdesk_pc");
+                int y = DateTime.Now.Year;
+                Db.Scalar("insert into helpdesk_pc(pcname,dept,usestatus,os,buydate,expiredate,lastupdatedate) values('pc1','信息部','在用','Windows 10',@p0,@p1,getdate())", new DateTime(y, 1, 5), DateTime.Now.AddYears(1));
+                Db.Scalar("insert into helpdesk_pc(pcname,dept,usestatus,os,buydate,expiredate,lastupdatedate) values('pc2','信息部','在库','Windows 10',@p0,@p1,getdate())", new DateTime(y, 1, 9), DateTime.Now.AddYears(-1));
+                Db.Scalar("insert into helpdesk_pc(pcname,dept,usestatus,os,buydate,expiredate,lastupdatedate) values('pc3','财务部','报废','Windows 7',@p0,@p1,@p2)", new DateTime(y - 3, 3, 1), DateTime.Now.AddYears(-2), new DateTime(y, 2, 2));
+                Site.Request("helpdesk/Report_PC_Intro.aspx", "", 1);
+                helpdesk.helpdesk.Report_PC_Intro intro = Site.Page<helpdesk.helpdesk.Report_PC_Intro>();
+                intro.GetPcTotal();
+                DataTable pivot = ((DataSet)((Repeater)F(intro, "rpt_pc")).DataSource).Tables[0];
+                DataRow it = pivot.Rows.Cast<DataRow>().Single(r => r["部门"].ToString() == "信息部");
+                Assert.Equal("1,1,0,0", string.Join(",", it["在用"], it["在库"], it["维护"], it["报废"]));
+                intro.GetGuobao();
+                Assert.Equal(new[] { "1", "1" }, new[] { ((HiddenField)F(intro, "hf_gb")).Value, ((HiddenField)F(intro, "hf_normal")).Value });
+            });
+            Browser b = new Browser();
+            Assert.Equal("[{\"name\":\"信息部\",\"value\":2,\"group\":\"\"},{\"name\":\"财务部\",\"value\":1,\"group\":\"\"}]",
+                b.Get("helpdesk/ajax/ajax_pc_reports_data.aspx?types=dept"));
+            Assert.Equal("[{\"name\":1,\"value\":2,\"group\":\"采购\"},{\"name\":2,\"value\":1,\"group\":\"报废\"}]",
+                b.Get("helpdesk/ajax/ajax_pc_reports_data.aspx?types=inout&year=" + DateTime.Now.Year));
+            Site.Run(() => Tickets());
+            Db.Scalar("update helpdesk_lists set isclose=1 where title='报表甲'");
+            string close = b.Get("helpdesk/ajax/ajax_pc_reports_data.aspx?types=close");
+            Assert.Contains("{\"name\":\"未关闭\",\"value\":2}", close);
+            Assert.Contains("{\"name\":\"已关闭\",\"value\":1}", close);
+        }
+
+        [Fact]
+        public void CategoryTrendPicker_ListsTheSubcategories()
+        {
+            Site.Run(() =>
+            {
+                Site.Request("helpdesk/Reporting_Trending_Cat.aspx", "", 1);
+                helpdesk.helpdesk.Reporting_Trending_Cat p = Site.Page<helpdesk.helpdesk.Reporting_Trending_Cat>("~/helpdesk/Reporting.Master");
+                Site.Call(p, "Page_Load", null, EventArgs.Empty);
+                GridView g = (GridView)F(p, "gv_cat");
+                int top = Convert.ToInt32(Db.Scalar("select id from helphesk_categories where catname='硬件'"));
+                Assert.Contains("电脑", p.GetSub(top).Cast<System.Data.DataRowView>().Select(r => r["catname"].ToString()));
+            });
         }
     }
 }

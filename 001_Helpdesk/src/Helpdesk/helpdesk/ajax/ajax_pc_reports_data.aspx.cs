@@ -55,9 +55,9 @@ order by  name asc , [group] asc
 
                     break;
                 case "close":
-                    sqlString = @"select '未关闭' as name, count(*) as value   from helpdesk_pc  where [isclose]='0'
+                    sqlString = @"select '未关闭' as name, count(*) as value   from helpdesk_lists  where [isclose]='0'
                 union
-                select '已关闭' as name, count(*) as value   from helpdesk_pc  where [isclose]='1'
+                select '已关闭' as name, count(*) as value   from helpdesk_lists  where [isclose]='1'
                 ";
                     break;
                 default:

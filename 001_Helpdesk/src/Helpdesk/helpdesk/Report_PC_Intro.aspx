@@ -1,0 +1,8 @@
+<%@ Page Title="电脑概况" Language="C#" MasterPageFile="Reporting.Master" AutoEventWireup="true" CodeBehind="Report_PC_Intro.aspx.cs" Inherits="helpdesk.helpdesk.Report_PC_Intro" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder2" runat="server">
+    <p>电脑总数 <asp:Label ID="lbl_total" runat="server" /> 过保 <asp:HiddenField ID="hf_gb" runat="server" /> 正常 <asp:HiddenField ID="hf_normal" runat="server" /></p>
+    <table border="1">
+        <tr><th>部门</th><th>在用</th><th>在库</th><th>维护</th><th>报废</th></tr>
+        <asp:Repeater ID="rpt_pc" runat="server"><ItemTemplate><tr><td><%# Eval("部门") %></td><td><%# Eval("在用") %></td><td><%# Eval("在库") %></td><td><%# Eval("维护") %></td><td><%# Eval("报废") %></td></tr></ItemTemplate></asp:Repeater>
+    </table>
+</asp:Content>
