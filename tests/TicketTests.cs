@@ -327,5 +327,22 @@ namespace HelpdeskTests
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void NewTicket_TheTitleValidatorRefusesAnEmptyTitle()
+        {
+            Site.Run(() =>
+            {
+                Site.Request("helpdesk/ticket_new.aspx", "", Db.User("wangwu", null));
+                helpdesk.helpdesk.Ticket_New p = Site.Page<helpdesk.helpdesk.Ticket_New>();
+                RequiredFieldValidator v = (RequiredFieldValidator)Site.Markup(p, "helpdesk/ticket_new.aspx", "RequiredFieldValidator1");
+                v.NamingContainer.Controls.Add(Text(p, "txt_title"));
+                v.Validate();
+                Assert.False(v.IsValid);
+                Text(p, "txt_title").Text = "打印机坏了";
+                v.Validate();
+                Assert.True(v.IsValid);
+            });
+        }
     }
 }
