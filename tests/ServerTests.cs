@@ -36,5 +36,31 @@ namespace HelpdeskTests
             b.Post("helpdesk/Svr_Add.aspx?id=" + id, new Dictionary<string, string> { { "btn_del", "删除" } });
             Assert.Null(Db.Scalar("select id from helpdesk_svr where id=@p0", id));
         }
+
+        [Fact]
+        public void PcEndpoints_CheckDuplicatesNoteDetailsAndDelete()
+        {
+            Db.Ensure();
+            Db.Scalar("delete from helpdesk_pc delete from helpdesk_pc_asset");
+            Db.Scalar("insert into helpdesk_pc(pcname,assettag,ip,mac,cpu,note) values('PC-01','A001','10.0.0.5','AA:BB','i5','旧备注')");
+            Db.Scalar("insert into helpdesk_pc(pcname,assettag,ip,mac) values('PC-02','','','')");
+            int id = System.Convert.ToInt32(Db.Scalar("select id from helpdesk_pc where pcname='PC-01'"));
+            Browser b = new Browser();
+            Assert.Equal("name", b.Get("helpdesk/ajax/chk_asset.aspx?name=PC-01"));
+            Assert.Equal("assetname", b.Get("helpdesk/ajax/chk_asset.aspx?assetname=A001"));
+            Assert.Equal("ip", b.Get("helpdesk/ajax/chk_asset.aspx?ip=10.0.0.5").Substring(0, 2));
+            Assert.Equal("", b.Get("helpdesk/ajax/chk_asset.aspx?name=PC-09"));
+            Assert.Equal("", b.Get("helpdesk/ajax/chk_asset_edit.aspx?types=pc&id=" + id + "&name=PC-01"));
+            Assert.Equal("name", b.Get("helpdesk/ajax/chk_asset_edit.aspx?types=pc&id=" + id + "&name=PC-02"));
+
+            b.Get("helpdesk/ajax/pc_note.aspx?id=" + id + "&t=note");
+            Assert.Contains("旧备注", b.Html);
+            b.Post("helpdesk/ajax/pc_note.aspx?id=" + id + "&t=note", new Dictionary<string, string> { { "txt_note", "换了内存" }, { "btn_save", "保存" } });
+            Assert.Equal("换了内存", Db.Scalar("select note from helpdesk_pc where id=@p0", id));
+
+            Assert.Contains("\"pcname\":\"PC-01\",\"enduser\":null,\"display\":null,\"id\":" + id + ",\"ip\":\"10.0.0.5\",\"mac\":\"AA:BB\",\"cpu\":\"i5\"", b.Get("helpdesk/ajax/pc_detail.aspx"));
+            b.Get("helpdesk/ajax/del_pc.aspx?ids=" + id + ",x");
+            Assert.Null(Db.Scalar("select id from helpdesk_pc where id=@p0", id));
+        }
     }
 }

@@ -121,7 +121,7 @@ select mac from helpdesk_pc_asset where mac='" + mac + "' and id<>" + id + @"
 
         private static string SqlText(string value)
         {
-            return value == null ? null : value.Replace("'", "''");
+            return value == null ? "" : value.Replace("'", "''");
         }
     }
 }

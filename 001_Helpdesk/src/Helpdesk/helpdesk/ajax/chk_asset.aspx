@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="chk_asset.aspx.cs" Inherits="helpdesk.helpdesk.ajax.chk_asset" %>

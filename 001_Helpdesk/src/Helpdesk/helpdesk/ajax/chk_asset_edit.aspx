@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="chk_asset_edit.aspx.cs" Inherits="helpdesk.helpdesk.ajax.chk_asset_edit" %>
