@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 namespace HelpdeskTests
@@ -61,6 +62,71 @@ namespace HelpdeskTests
             Assert.Contains("\"pcname\":\"PC-01\",\"enduser\":null,\"display\":null,\"id\":" + id + ",\"ip\":\"10.0.0.5\",\"mac\":\"AA:BB\",\"cpu\":\"i5\"", b.Get("helpdesk/ajax/pc_detail.aspx"));
             b.Get("helpdesk/ajax/del_pc.aspx?ids=" + id + ",x");
             Assert.Null(Db.Scalar("select id from helpdesk_pc where id=@p0", id));
+        }
+
+        [Fact]
+        public void LookupListsAndAssets_AddEditAndDelete()
+        {
+            Browser b = Browser.As("admin", "admin888");
+            foreach (string page in new[] { "pcparam.aspx", "pc_addeditasset.aspx" })
+            {
+                b.Get("helpdesk/" + page);
+                Assert.Equal("http://www.vendor.example/", b.Location);
+            }
+            Site.Run(() =>
+            {
+                Site.Request("helpdesk/pcparam.aspx", "types=assettype", 1);
+                helpdesk.helpdesk.Pcparam p = Site.Page<helpdesk.helpdesk.Pcparam>("~/helpdesk/Pc.Master");
+                Site.Call(p, "Page_Load", null, System.EventArgs.Empty);
+                ((System.Web.UI.WebControls.TextBox)TicketTests.Field(p, "txt_cat")).Text = "扫描仪";
+                Site.Call(p, "txt_add_Click", null, System.EventArgs.Empty);
+                int id = System.Convert.ToInt32(Db.Scalar("select id from helpdesk_pc_param where paramname='扫描仪' and types='assettype'"));
+                System.Web.UI.WebControls.SqlDataSource sds = (System.Web.UI.WebControls.SqlDataSource)Site.Markup(p, "helpdesk/pcparam.aspx", "SqlDataSource1");
+                Assert.Contains("扫描仪", ((System.Data.DataView)sds.Select(System.Web.UI.DataSourceSelectArguments.Empty)).Cast<System.Data.DataRowView>().Select(x => x["paramname"].ToString()));
+                sds.UpdateParameters["paramname"].DefaultValue = "高速扫描仪";
+                sds.UpdateParameters["id"].DefaultValue = id.ToString();
+                sds.Update();
+                Assert.Equal("高速扫描仪", Db.Scalar("select paramname from helpdesk_pc_param where id=@p0", id));
+
+                Site.Request("helpdesk/pc_addeditasset.aspx", "", 1);
+                helpdesk.helpdesk.pc_addeditasset a = Site.Page<helpdesk.helpdesk.pc_addeditasset>("~/helpdesk/Pc.Master");
+                Site.Call(a, "Page_Load", null, System.EventArgs.Empty);
+                Fields(a);
+                ((System.Web.UI.WebControls.DropDownList)TicketTests.Field(a, "ddl_types")).SelectedValue = "高速扫描仪";
+                TicketTests.Text(a, "txt_assetname").Text = "SCAN-01";
+                TicketTests.Text(a, "txt_price").Text = "";
+                Site.Call(a, "softadd_Click", null, System.EventArgs.Empty);
+                System.Data.DataRow r = Db.Row("select * from helpdesk_pc_asset where assetname='SCAN-01'");
+                Assert.Equal("高速扫描仪", r["types"]);
+                Assert.Equal("管理员", r["opusername"]);
+                int asset = System.Convert.ToInt32(r["id"]);
+
+                Site.Request("helpdesk/pc_addeditasset.aspx", "id=" + asset, 1);
+                a = Site.Page<helpdesk.helpdesk.pc_addeditasset>("~/helpdesk/Pc.Master");
+                Fields(a);
+                Site.Call(a, "Page_Load", null, System.EventArgs.Empty);
+                Assert.Equal("SCAN-01", TicketTests.Text(a, "txt_assetname").Text);
+                TicketTests.Text(a, "txt_dept").Text = "财务部";
+                Site.Call(a, "updated_Click", null, System.EventArgs.Empty);
+                Assert.Equal("财务部", Db.Scalar("select dept from helpdesk_pc_asset where id=@p0", asset));
+                Site.Call(a, "del_Click", null, System.EventArgs.Empty);
+                Assert.Null(Db.Scalar("select id from helpdesk_pc_asset where id=@p0", asset));
+
+                sds.DeleteParameters["id"].DefaultValue = id.ToString();
+                sds.Delete();
+                Assert.Null(Db.Scalar("select id from helpdesk_pc_param where id=@p0", id));
+            });
+        }
+
+        /// <summary>The asset form's fields inside its panel, in the markup's order.</summary>
+        private static void Fields(helpdesk.helpdesk.pc_addeditasset a)
+        {
+            System.Web.UI.WebControls.Panel panel = (System.Web.UI.WebControls.Panel)TicketTests.Field(a, "pnl_detail");
+            foreach (string f in new[] { "txt_assetname", "txt_manufacturer", "txt_ip", "txt_mac", "ddl_types", "ddl_usestatus", "txt_belongto", "txt_dept", "txt_enduser", "txt_connecttype", "txt_serialno",
+                "txt_storeplace", "txt_buydate", "txt_expiredate", "txt_provider", "txt_price", "txt_contactname", "txt_contacttel", "txt_prev1", "txt_prev2", "txt_notes" })
+            {
+                panel.Controls.Add((System.Web.UI.Control)TicketTests.Field(a, f));
+            }
         }
     }
 }
