@@ -68,7 +68,7 @@ namespace HelpdeskTests
         public void LookupListsAndAssets_AddEditAndDelete()
         {
             Browser b = Browser.As("admin", "admin888");
-            foreach (string page in new[] { "pcparam.aspx", "pc_addeditasset.aspx" })
+            foreach (string page in new[] { "pcparam.aspx", "pc_addeditasset.aspx", "pc_listasset.aspx" })
             {
                 b.Get("helpdesk/" + page);
                 Assert.Equal("http://www.vendor.example/", b.Location);
@@ -127,6 +127,38 @@ namespace HelpdeskTests
             {
                 panel.Controls.Add((System.Web.UI.Control)TicketTests.Field(a, f));
             }
+        }
+
+        [Fact]
+        public void AssetList_FiltersAndDeletesTheTicked()
+        {
+            Site.Run(() =>
+            {
+                Db.Scalar("delete from helpdesk_pc_asset");
+                Db.Scalar("insert into helpdesk_pc_asset(assetname,types,dept,enduser) values('PRN-01','打印机','信息部','张三')");
+                Db.Scalar("insert into helpdesk_pc_asset(assetname,types,dept,enduser) values('PRN-02','打印机','财务部','李四')");
+                Site.Request("helpdesk/pc_listasset.aspx", "", 1);
+                helpdesk.helpdesk.Pc_listasset p = Site.Page<helpdesk.helpdesk.Pc_listasset>("~/helpdesk/Pc.Master");
+                Site.Call(p, "Page_Load", null, System.EventArgs.Empty);
+                System.Web.UI.WebControls.DropDownList types = (System.Web.UI.WebControls.DropDownList)TicketTests.Field(p, "ddl_types");
+                types.Items.Insert(0, new System.Web.UI.WebControls.ListItem("", ""));
+                p.Controls.Add(types);
+                p.Controls.Add(TicketTests.Text(p, "txt_search"));
+                TicketTests.Text(p, "txt_search").Text = "李四";
+                System.Web.UI.WebControls.SqlDataSource sds = (System.Web.UI.WebControls.SqlDataSource)Site.Markup(p, "helpdesk/pc_listasset.aspx", "SqlDataSource1");
+                System.Web.UI.WebControls.GridView g = (System.Web.UI.WebControls.GridView)Site.Markup(p, "helpdesk/pc_listasset.aspx", "gv_list");
+                g.RowDataBound += (s, e) => Site.Call(p, "gv_list_RowDataBound", s, e);
+                g.DataSourceID = "";
+                g.DataSource = sds.Select(System.Web.UI.DataSourceSelectArguments.Empty);
+                g.DataBind();
+                Site.Set(p, "gv_list", g);
+                Assert.Equal(1, g.Rows.Count);
+                Assert.Equal("打印机", g.Rows[0].Cells[4].Text);
+                ((System.Web.UI.HtmlControls.HtmlInputCheckBox)g.Rows[0].FindControl("CheckBox1")).Checked = true;
+                Site.Call(p, "btndelete_Click", null, System.EventArgs.Empty);
+                Assert.Null(Db.Scalar("select id from helpdesk_pc_asset where assetname='PRN-02'"));
+                Assert.NotNull(Db.Scalar("select id from helpdesk_pc_asset where assetname='PRN-01'"));
+            });
         }
     }
 }
