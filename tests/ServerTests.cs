@@ -68,7 +68,7 @@ namespace HelpdeskTests
         public void LookupListsAndAssets_AddEditAndDelete()
         {
             Browser b = Browser.As("admin", "admin888");
-            foreach (string page in new[] { "pcparam.aspx", "pc_addeditasset.aspx", "pc_listasset.aspx" })
+            foreach (string page in new[] { "pcparam.aspx", "pc_addeditasset.aspx", "pc_listasset.aspx", "pc_addeditsoftware.aspx", "pc_listsoft.aspx" })
             {
                 b.Get("helpdesk/" + page);
                 Assert.Equal("http://www.vendor.example/", b.Location);
@@ -159,6 +159,70 @@ namespace HelpdeskTests
                 Assert.Null(Db.Scalar("select id from helpdesk_pc_asset where assetname='PRN-02'"));
                 Assert.NotNull(Db.Scalar("select id from helpdesk_pc_asset where assetname='PRN-01'"));
             });
+        }
+
+        [Fact]
+        public void Software_AddEditListAndDelete()
+        {
+            Site.Run(() =>
+            {
+                Db.Scalar("delete from helpdesk_software");
+                Site.Request("helpdesk/pc_addeditsoftware.aspx", "", 1);
+                helpdesk.helpdesk.pc_addeditsoftware a = Soft();
+                Site.Call(a, "Page_Load", null, System.EventArgs.Empty);
+                TicketTests.Text(a, "txt_softwarename").Text = "Office";
+                TicketTests.Text(a, "txt_version").Text = "2016";
+                TicketTests.Text(a, "dt_buydate").Text = "2026-01-02";
+                ((System.Web.UI.WebControls.CheckBoxList)TicketTests.Field(a, "cbl_os")).Items.FindByValue("Linux").Selected = true;
+                ((System.Web.UI.WebControls.CheckBoxList)TicketTests.Field(a, "cbl_os")).Items.FindByValue("Windows").Selected = true;
+                Site.Call(a, "softadd_Click", null, System.EventArgs.Empty);
+                System.Data.DataRow r = Db.Row("select * from helpdesk_software where softwarename='Office'");
+                Assert.Equal("Windows;Linux;", r["os"]);
+                Assert.Equal("办公软件", r["types"]);
+                int id = System.Convert.ToInt32(r["id"]);
+
+                Site.Request("helpdesk/pc_addeditsoftware.aspx", "id=" + id, 1);
+                a = Soft();
+                Site.Call(a, "Page_Load", null, System.EventArgs.Empty);
+                Assert.Equal("2016", TicketTests.Text(a, "txt_version").Text);
+                Assert.True(((System.Web.UI.WebControls.CheckBoxList)TicketTests.Field(a, "cbl_os")).Items.FindByValue("Linux").Selected);
+                TicketTests.Text(a, "txt_version").Text = "2019";
+                Site.Call(a, "updated_Click", null, System.EventArgs.Empty);
+                Assert.Equal("2019", Db.Scalar("select version from helpdesk_software where id=@p0", id));
+
+                Site.Request("helpdesk/pc_listsoft.aspx", "", 1);
+                helpdesk.helpdesk.pc_listsoft p = Site.Page<helpdesk.helpdesk.pc_listsoft>("~/helpdesk/Pc.Master");
+                Site.Call(p, "Page_Load", null, System.EventArgs.Empty);
+                System.Web.UI.WebControls.DropDownList types = (System.Web.UI.WebControls.DropDownList)TicketTests.Field(p, "ddl_types");
+                types.Items.Insert(0, new System.Web.UI.WebControls.ListItem("", ""));
+                p.Controls.Add(types);
+                p.Controls.Add(TicketTests.Text(p, "txt_search"));
+                System.Web.UI.WebControls.SqlDataSource sds = (System.Web.UI.WebControls.SqlDataSource)Site.Markup(p, "helpdesk/pc_listsoft.aspx", "SqlDataSource1");
+                System.Web.UI.WebControls.GridView g = (System.Web.UI.WebControls.GridView)Site.Markup(p, "helpdesk/pc_listsoft.aspx", "gv_list");
+                g.RowDataBound += (s, e) => Site.Call(p, "gv_list_RowDataBound", s, e);
+                g.DataSourceID = "";
+                g.DataSource = sds.Select(System.Web.UI.DataSourceSelectArguments.Empty);
+                g.DataBind();
+                Site.Set(p, "gv_list", g);
+                Assert.Equal("办公软件", g.Rows[0].Cells[4].Text);
+                ((System.Web.UI.HtmlControls.HtmlInputCheckBox)g.Rows[0].FindControl("CheckBox1")).Checked = true;
+                Site.Call(p, "btndelete_Click", null, System.EventArgs.Empty);
+                Assert.Null(Db.Scalar("select id from helpdesk_software where id=@p0", id));
+            });
+        }
+
+        /// <summary>The software form with its fields inside its panel, in the markup's order, and the markup's check box items.</summary>
+        private static helpdesk.helpdesk.pc_addeditsoftware Soft()
+        {
+            helpdesk.helpdesk.pc_addeditsoftware a = Site.Page<helpdesk.helpdesk.pc_addeditsoftware>("~/helpdesk/Pc.Master");
+            System.Web.UI.WebControls.Panel panel = (System.Web.UI.WebControls.Panel)TicketTests.Field(a, "pnl_detail");
+            foreach (string f in new[] { "txt_softwarename", "txt_manufacturer", "txt_serialno", "ddl_types", "txt_belongto", "txt_dept", "txt_version", "txt_limitedusers", "dt_buydate", "dt_expiredate",
+                "txt_contactname", "txt_contacttel", "txt_price", "cbl_lng", "cbl_os", "cbl_db", "txt_prev1", "txt_prev2", "txt_notes" })
+            {
+                panel.Controls.Add((System.Web.UI.Control)TicketTests.Field(a, f));
+            }
+            foreach (string os in new[] { "Windows", "Linux", "macOS" }) ((System.Web.UI.WebControls.CheckBoxList)TicketTests.Field(a, "cbl_os")).Items.Add(os);
+            return a;
         }
     }
 }
