@@ -224,5 +224,21 @@ namespace HelpdeskTests
             foreach (string os in new[] { "Windows", "Linux", "macOS" }) ((System.Web.UI.WebControls.CheckBoxList)TicketTests.Field(a, "cbl_os")).Items.Add(os);
             return a;
         }
+
+        [Fact]
+        public void PcDetail_ShowsTheFieldsAndTheHardwareAndSoftwareLines()
+        {
+            Db.Ensure();
+            Db.Scalar("insert into helpdesk_pc(pcname,dept,cpu,buydate) values('PC-DETAIL','信息部','i7','2025-03-04')");
+            int id = System.Convert.ToInt32(Db.Scalar("select max(id) from helpdesk_pc where pcname='PC-DETAIL'"));
+            Db.Scalar("insert into helpdesk_pc_details(pcid,pname,pvalue,types) values(@p0,'内存条','16G','hardware'),(@p0,'杀毒软件','V2','software')", id);
+            Browser b = new Browser();
+            b.Get("helpdesk/pc_detail.aspx?id=" + id);
+            Assert.Contains("PC-DETAIL", b.Html);
+            Assert.Contains("2025-03-04", b.Html);
+            Assert.Contains("内存条", b.Html);
+            Assert.Contains("16G", b.Html);
+            Assert.Contains("杀毒软件", b.Html);
+        }
     }
 }
