@@ -8,9 +8,11 @@ top=$(cd "$(dirname "$0")" && pwd)
 root=$top/001_Helpdesk/src/Helpdesk
 run=$top/.run
 stop() {
-    [ -f "$run/nginx.pid" ] && kill "$(cat "$run/nginx.pid")" 2>/dev/null || true
-    [ -f "$run/fastcgi.pid" ] && kill "$(cat "$run/fastcgi.pid")" 2>/dev/null || true
-    [ -f "$run/sqlserver.pid" ] && kill "$(cat "$run/sqlserver.pid")" 2>/dev/null || true
+    for f in nginx fastcgi sqlserver; do
+        [ -f "$run/$f.pid" ] || continue
+        pid=$(cat "$run/$f.pid"); kill "$pid" 2>/dev/null || true
+        for i in $(seq 1 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
+    done
     rm -f "$run"/*.pid
 }
 if [ "${1:-}" = stop ]; then stop; exit 0; fi

@@ -253,6 +253,7 @@ public static class Values
         c.CreateFunction("tsql_objname", (string n) => n.Contains('.') ? n.Substring(n.LastIndexOf('.') + 1).Trim('[', ']') : n.Trim('[', ']'), true);
         c.CreateFunction("tsql_coerce", (object v, string kind) => Coerce(v, kind), true);
         c.CreateFunction("tsql_cmp", (object a, string op, object b) => Compare(a, op, b), true);
+        c.CreateFunction("parsename", (string n, long part) => n?.Split('.') is string[] p && p.Length <= 4 && part >= 1 && part <= p.Length ? p[p.Length - part] : null, true);
     }
 
     /// <summary>Comparison of two values without a column: a number with a string converts the string, strings compare case-insensitively.</summary>

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="pc_detail.aspx.cs" Inherits="helpdesk.helpdesk.pc_detail" %>
+<%@ Register Src="UserControls/pc_bottom.ascx" TagName="pc_bottom" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
 <head><meta charset="utf-8" /><title>电脑详情</title></head>
@@ -40,6 +41,7 @@
         </asp:Panel>
         <h4>硬件</h4><asp:Table ID="tb_hardware" runat="server" />
         <h4>软件</h4><asp:Table ID="tb_software" runat="server" />
+        <uc:pc_bottom ID="pc_bottom1" runat="server" />
     </form>
 </body>
 </html>

@@ -76,7 +76,7 @@ namespace Helpdesk.Helpdesk
             {
                 e.Row.Attributes.Add("onmouseover", "this.style.backgroundColor='#66ccff'; ");
                 e.Row.Attributes.Add("onmouseout", "this.style.backgroundColor='#ffffff'");
-                e.Row.Attributes.Add("ondblclick", "window.open('PC_detail.aspx?id=" + e.Row.Cells[0].Text + "')");
+                e.Row.Attributes.Add("ondblclick", "window.open('pc_detail.aspx?id=" + e.Row.Cells[0].Text + "')");
             }
         }
         #endregion
