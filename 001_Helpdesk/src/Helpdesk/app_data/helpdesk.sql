@@ -132,7 +132,7 @@ CREATE TABLE [dbo].[helpdesk_newscat] (
 )
 GO
 CREATE TABLE [dbo].[survery_defineactive] (
-    id int IDENTITY(1,1) PRIMARY KEY, title nvarchar(200), uid int, username nvarchar(50), begintime datetime, endtime datetime, allowmultivote int DEFAULT 0, ispublicresult int DEFAULT 0, ispublic int DEFAULT 0, createdate datetime DEFAULT getdate()
+    id int IDENTITY(1,1) PRIMARY KEY, title nvarchar(200), uid int, username nvarchar(50), begintime datetime, endtime datetime, allowmultivote int DEFAULT 0, ispublicresult int DEFAULT 0, createdate datetime DEFAULT getdate()
 )
 GO
 CREATE TABLE [dbo].[survery_subjects] (

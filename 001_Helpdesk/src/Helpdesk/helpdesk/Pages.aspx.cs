@@ -80,7 +80,7 @@ namespace helpdesk.helpdesk
             Header.Title = dr["title"].ToString();
             DateTime begintime = DateTime.Parse(dr["begintime"].ToString());
             DateTime endtime = DateTime.Parse(dr["endtime"].ToString());
-            bool ispublic = dr["ispublic"].ToString() == "1";
+            bool ispublic = dr["ispublicresult"].ToString() == "1";
             bool allowmultivote = dr["allowmultivote"].ToString() == "1";
             dr.Close();
 
