@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
 # Starts the site on 127.0.0.1: the SQL Server stand-in on :1433 (data in $SQLDATA, default .run/sqldata),
+# the mail stand-ins (SMTP sink on :2525, EWS on :8081; data in $MAILDATA, default .run/maildata),
 # fastcgi-mono-server4 on :9000 and nginx on :8080 in front of it.
 # ./start.sh        start (builds first if something is not built yet)
 # ./start.sh stop   stop what it started
@@ -8,7 +9,7 @@ top=$(cd "$(dirname "$0")" && pwd)
 root=$top/001_Helpdesk/src/Helpdesk
 run=$top/.run
 stop() {
-    for f in nginx fastcgi sqlserver; do
+    for f in nginx fastcgi sqlserver mail; do
         [ -f "$run/$f.pid" ] || continue
         pid=$(cat "$run/$f.pid"); kill "$pid" 2>/dev/null || true
         for i in $(seq 1 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
@@ -19,9 +20,12 @@ if [ "${1:-}" = stop ]; then stop; exit 0; fi
 stop
 mkdir -p "$run" "$root/temp" "$root/uploads" "$root/dbback"
 sql=$top/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll
-[ -f "$root/bin/Helpdesk.dll" ] && [ -f "$sql" ] || dotnet build "$top/Helpdesk.slnx" -v q
+mail=$top/stubs/Mail/bin/Debug/net10.0/Mail.dll
+[ -f "$root/bin/Helpdesk.dll" ] && [ -f "$sql" ] && [ -f "$mail" ] || dotnet build "$top/Helpdesk.slnx" -v q
 nohup dotnet "$sql" "${SQLDATA:-$run/sqldata}" >"$run/sqlserver.log" 2>&1 &
 echo $! > "$run/sqlserver.pid"
+nohup dotnet "$mail" "${MAILDATA:-$run/maildata}" >"$run/mail.log" 2>&1 &
+echo $! > "$run/mail.pid"
 sed "s|@ROOT@|$root|g; s|@RUN@|$run|g" "$top/host/nginx.conf" > "$run/nginx.conf"
 MONO_IOMAP= nohup fastcgi-mono-server4 /applications=/:"$root" /socket=tcp:127.0.0.1:9000 /loglevels=Standard >"$run/fastcgi.log" 2>&1 &
 echo $! > "$run/fastcgi.pid"

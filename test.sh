@@ -4,7 +4,7 @@ set -u
 top=$(cd "$(dirname "$0")" && pwd)
 cd "$top"
 need=""
-for p in mono-devel mono-fastcgi-server4 nginx-light; do
+for p in mono-devel mono-fastcgi-server4 nginx-light xvfb; do
     dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then
@@ -19,13 +19,18 @@ mkdir -p .run && cp $web/web.config .run/web.config.saved
 lock=$([ -f $web/install/lock.txt ] && echo keep || echo remove)
 cleanup() {
     ./start.sh stop
+    kill "${xvfb:-}" 2>/dev/null
     cp .run/web.config.saved $web/web.config
     [ "$lock" = remove ] && rm -f $web/install/lock.txt
     rm -f $web/install/test_right.txt
 }
 trap cleanup EXIT
-rm -rf .run/test-sqldata
-SQLDATA=.run/test-sqldata ./start.sh || exit 1
+rm -rf .run/test-sqldata .run/test-maildata
+SQLDATA=.run/test-sqldata MAILDATA=.run/test-maildata ./start.sh || exit 1
+# the mailbox monitor's window needs a display
+Xvfb :99 -screen 0 1024x768x24 >/dev/null 2>&1 &
+xvfb=$!
+export DISPLAY=:99
 timeout 2400 mono "$(find ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48 -name xunit.console.exe)" $out/Helpdesk.Tests.dll -noshadow | tee .run/tests.log
 summary=$(grep -o "Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*" .run/tests.log | tail -1)
 read -r total errors failed skipped <<<"$(echo "$summary" | tr -dc '0-9 ' | tr -s ' ')"

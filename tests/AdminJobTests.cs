@@ -15,7 +15,7 @@ namespace HelpdeskTests
         private static object F(object o, string name) { return TicketTests.Field(o, name); }
         private static TextBox T(object o, string name) { return (TextBox)F(o, name); }
 
-        private static T Admin<T>(string page, string query = "", string form = null) where T : Page, new()
+        internal static T Admin<T>(string page, string query = "", string form = null) where T : Page, new()
         {
             Site.Request("admin/" + page, query, 1, form);
             return Site.Page<T>();

@@ -145,7 +145,7 @@ namespace HelpdeskTests
             });
         }
 
-        private static helpdesk.helpdesk.Ticket_view View(int uid, int id, string form = null)
+        internal static helpdesk.helpdesk.Ticket_view View(int uid, int id, string form = null)
         {
             Site.Request("helpdesk/ticket_view.aspx", "id=" + id, uid, form);
             helpdesk.helpdesk.Ticket_view p = Site.Page<helpdesk.helpdesk.Ticket_view>();

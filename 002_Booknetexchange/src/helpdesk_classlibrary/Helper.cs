@@ -232,14 +232,22 @@ public class Helper
         {
             recipients.Append("<t:Mailbox><t:EmailAddress>" + SecurityElement(s) + "</t:EmailAddress></t:Mailbox>");
         }
-        string xml = "<?xml version=\"1.0\" encoding=\"utf-8\"?>"
-            + "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:t=\"http://schemas.microsoft.com/exchange/services/2006/types\" xmlns:m=\"http://schemas.microsoft.com/exchange/services/2006/messages\">"
-            + "<soap:Header><t:RequestServerVersion Version=\"" + SecurityElement(ReadConfigValue(dt, "ews_exchangeversion").ToString()) + "\" /></soap:Header>"
-            + "<soap:Body><m:CreateItem MessageDisposition=\"SendAndSaveCopy\"><m:Items><t:Message>"
+        Ews(dt, "<m:CreateItem MessageDisposition=\"SendAndSaveCopy\"><m:Items><t:Message>"
             + "<t:Subject>" + SecurityElement(subject) + "</t:Subject><t:Body BodyType=\"HTML\">" + SecurityElement(htmlBody) + "</t:Body>"
             + "<t:From><t:Mailbox><t:EmailAddress>" + SecurityElement(ReadConfigValue(dt, "ews_mail").ToString()) + "</t:EmailAddress></t:Mailbox></t:From>"
             + "<t:ToRecipients>" + recipients + "</t:ToRecipients>"
-            + "</t:Message></m:Items></m:CreateItem></soap:Body></soap:Envelope>";
+            + "</t:Message></m:Items></m:CreateItem>");
+    }
+
+    /// <summary>
+    /// 以email.xml中的EWS设置调用Exchange Web Services的一个操作, 返回应答的XML
+    /// </summary>
+    public static string Ews(DataTable dt, string operation)
+    {
+        string xml = "<?xml version=\"1.0\" encoding=\"utf-8\"?>"
+            + "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:t=\"http://schemas.microsoft.com/exchange/services/2006/types\" xmlns:m=\"http://schemas.microsoft.com/exchange/services/2006/messages\">"
+            + "<soap:Header><t:RequestServerVersion Version=\"" + SecurityElement(ReadConfigValue(dt, "ews_exchangeversion").ToString()) + "\" /></soap:Header>"
+            + "<soap:Body>" + operation + "</soap:Body></soap:Envelope>";
         HttpWebRequest req = (HttpWebRequest)WebRequest.Create(ReadConfigValue(dt, "ews_exchangewebservice").ToString());
         req.Method = "POST";
         req.ContentType = "text/xml; charset=utf-8";
@@ -257,10 +265,11 @@ public class Helper
             {
                 throw new Exception("EWS: " + answer);
             }
+            return answer;
         }
     }
 
-    private static string SecurityElement(string s)
+    public static string SecurityElement(string s)
     {
         return System.Security.SecurityElement.Escape(s);
     }
