@@ -4,7 +4,7 @@ set -u
 top=$(cd "$(dirname "$0")" && pwd)
 cd "$top"
 need=""
-for p in mono-devel mono-fastcgi-server4 nginx-light xvfb; do
+for p in mono-devel mono-fastcgi-server4 nginx-light xvfb slapd; do
     dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then

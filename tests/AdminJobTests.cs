@@ -38,7 +38,8 @@ namespace HelpdeskTests
         {
             Browser b = Browser.As("admin", "admin888");
             foreach (string page in new[] { "Category1", "Category2", "Category3", "CategoryTable", "Users_Dept", "Users_Dept_Reset", "Users_EditUser", "EditUser_batch", "Userlists",
-                "User_Export_Data", "Dept_User", "Upload", "Upload2", "Config_Email", "Config_Email_EWS", "DB_Tool", "Setting_Tool1", "DB_Mgr", "File_Mgr", "File_Edit", "About_Intro", "ImportData", "Imports_Excel_Users" })
+                "User_Export_Data", "Dept_User", "Upload", "Upload2", "Config_Email", "Config_Email_EWS", "DB_Tool", "Setting_Tool1", "DB_Mgr", "File_Mgr", "File_Edit", "About_Intro", "ImportData", "Imports_Excel_Users",
+                "Imports_AD_Users", "Imports_AD_Users2", "Imports_AD_Dept", "Users_Imports_AD_Dept" })
             {
                 b.Get("admin/" + page + ".aspx");
                 Assert.Equal("http://www.product-site.example/", b.Location);

@@ -93,7 +93,7 @@ namespace HelpdeskTests
             {
                 Setting("issendmail", "0");
                 Setting("point_unsatisfy_sentto", "");
-                Db.WaitForSite();
+                Restarted();
             }
         }
 
@@ -154,7 +154,7 @@ namespace HelpdeskTests
             {
                 Setting("issendmail", "0");
                 Setting("isusenetsendmail", "1");
-                Db.WaitForSite();
+                Restarted();
             }
         }
 
@@ -180,7 +180,7 @@ namespace HelpdeskTests
             finally
             {
                 Setting("issendmail", "0");
-                Db.WaitForSite();
+                Restarted();
             }
         }
 

@@ -65,7 +65,8 @@ public class ADHelper
         {
             using (DirectoryEntry de = Root(sr.Path.Substring(sr.Path.LastIndexOf('/') + 1), password))
             {
-                object o = de.NativeObject;
+                // 读取条目即以该账户绑定(Mono没有实现NativeObject)
+                string name = de.Name;
                 return true;
             }
         }
