@@ -74,6 +74,7 @@ namespace HelpdeskTests
                 Site.Call(AdminJobTests.Admin<Dotnet.Admin.Users_Imports_AD_Dept>("Users_Imports_AD_Dept.aspx"), "btn_import_Click", null, EventArgs.Empty);
                 Site.Call(AdminJobTests.Admin<Dotnet.Admin.Users_Imports_AD_Dept>("Users_Imports_AD_Dept.aspx"), "btn_import_Click", null, EventArgs.Empty);
                 Assert.Equal(1L, Convert.ToInt64(Db.Scalar("select count(*) from users_dept where catname=N'财务部'")));
+                Db.Scalar("delete from users_dept where catname=N'财务部'");
             });
         }
 

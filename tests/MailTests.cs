@@ -87,7 +87,7 @@ namespace HelpdeskTests
                 Browser b = Browser.As("mailer", "pw");
                 b.Get("helpdesk/DF_ticket.aspx?tid=" + ticket);
                 b.Post("helpdesk/DF_ticket.aspx?tid=" + ticket, new Dictionary<string, string> { { "ddl_totalpoint", "2" }, { "txt_note", "太慢" }, { "btnSubmit", "提交" } });
-                Assert.Single(Smtp("boss@helpdesk.local").Where(m => m.Contains("用户对ID为" + ticket + "的评价为不满意")));
+                Assert.Single(Smtp("boss@helpdesk.local"), m => m.Contains("用户对ID为" + ticket + "的评价为不满意"));
             }
             finally
             {

@@ -22,7 +22,7 @@ public class UserHelper
                 int uid = GetUserId;
                 if (uid > 0)
                 {
-                    DataTable dt = DBHelper.Instance.ExeDataSet(" select * from users_users where uid=@uid ", new SqlParameter[] { new SqlParameter("@uid", uid) }).Tables[0];
+                    DataTable dt = UsersHelper.GetUserInfoById(uid);
                     row = dt.Rows.Count > 0 ? dt.Rows[0] : null;
                 }
                 ctx.Items["_current_user"] = row;
