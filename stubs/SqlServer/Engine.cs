@@ -472,8 +472,10 @@ public sealed class Engine : IDisposable
     SqliteCommand Command(string sql)
     {
         var cmd = new SqliteCommand(sql, Conn);
-        foreach (Match m in Regex.Matches(sql, @"(?<![@\w])@\w+"))
+        // variables outside the string literals
+        foreach (Match m in Regex.Matches(sql, @"'(?:[^']|'')*'|(?<![@\w])@\w+"))
         {
+            if (m.Value[0] == '\'') continue;
             string p = m.Value.ToLowerInvariant();
             if (cmd.Parameters.Contains(p)) continue;
             if (!_vars.TryGetValue(p, out var v)) throw new SqlError(137, "Must declare the scalar variable \"" + m.Value + "\".");
