@@ -264,11 +264,12 @@ namespace HelpdeskTests
             b.Post("helpdesk/PopupN.aspx", new Dictionary<string, string> { { "BhMover1$right", "tianji名\t" + value + "\n" }, { "Add", "确定" } });
             Assert.Contains("parent.SetOpValue('" + value + ";')", b.Html);
 
+            // the department list is cached by the site: pick the seeded one
             b.Get("helpdesk/Pop/Pop_Users.aspx");
-            Assert.Contains("tianji名", b.Html);
-            b.Post("helpdesk/Pop/Pop_Users.aspx", new Dictionary<string, string> { { "__EVENTTARGET", "ddl_dept" }, { "ddl_dept", "人事部" } });
             Assert.Contains("人事一", b.Html);
-            Assert.DoesNotContain("tianji名", b.Html);
+            b.Post("helpdesk/Pop/Pop_Users.aspx", new Dictionary<string, string> { { "__EVENTTARGET", "ddl_dept" }, { "ddl_dept", "信息部" } });
+            Assert.Contains("tianji名", b.Html);
+            Assert.DoesNotContain("人事一", b.Html);
         }
 
         [Fact]
