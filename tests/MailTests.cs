@@ -133,15 +133,19 @@ namespace HelpdeskTests
         }
 
         [Fact]
-        public void TicketMail_GoesThroughEwsWhenItIsChosen()
+        public void TicketMail_GoesThroughEwsAfterTheEwsSettingsAreSaved()
         {
             Db.Ensure();
-            Setting("issendmail", "1");
-            Setting("isusenetsendmail", "0");
+            string saved = File.ReadAllText(EmailXml);
             try
             {
                 Site.Run(() =>
                 {
+                    Appform.Admin.Config_Email_EWS e = AdminJobTests.Admin<Appform.Admin.Config_Email_EWS>("Config_Email_EWS.aspx");
+                    ((DropDownList)TicketTests.Field(e, "ddl_ews_exchangeversion")).Items.Add("Exchange2010_SP2");
+                    Site.Call(e, "Page_Load", null, EventArgs.Empty);
+                    ((CheckBox)TicketTests.Field(e, "cb_issendmail")).Checked = true;
+                    Site.Call(e, "Button1_Click", null, EventArgs.Empty);
                     Site.ReloadConfig();
                     TicketTests.NewTicket(Db.User("ewsuser", null), "经EWS通知");
                 });
@@ -152,6 +156,7 @@ namespace HelpdeskTests
             }
             finally
             {
+                File.WriteAllText(EmailXml, saved);
                 Setting("issendmail", "0");
                 Setting("isusenetsendmail", "1");
                 Restarted();
