@@ -366,6 +366,8 @@ namespace HelpdeskTests
             finally
             {
                 File.WriteAllText(email, saved);
+                MailTests.Setting("issendmail", "0");
+                MailTests.Setting("isusenetsendmail", "1");
                 Db.Install();
             }
         }

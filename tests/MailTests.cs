@@ -19,7 +19,7 @@ namespace HelpdeskTests
         private static readonly string EmailXml = Path.Combine(Site.WebRoot, "app_data", "email.xml");
 
         /// <summary>Sets an appSetting of the site's web.config (the site restarts).</summary>
-        private static void Setting(string key, string value)
+        internal static void Setting(string key, string value)
         {
             string path = Path.Combine(Site.WebRoot, "web.config");
             XmlDocument doc = new XmlDocument();
@@ -65,6 +65,7 @@ namespace HelpdeskTests
             Db.Ensure();
             int user = Db.User("mailer", null);
             Setting("issendmail", "1");
+            Setting("isusenetsendmail", "1");
             Setting("point_unsatisfy_sentto", "boss@helpdesk.local");
             try
             {
@@ -169,6 +170,7 @@ namespace HelpdeskTests
             Db.Ensure();
             Db.User("forgetful", null);
             Setting("issendmail", "1");
+            Setting("isusenetsendmail", "1");
             try
             {
                 Restarted();
