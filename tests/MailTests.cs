@@ -169,26 +169,15 @@ namespace HelpdeskTests
         {
             Db.Ensure();
             Db.User("forgetful", null);
-            Setting("issendmail", "1");
-            Setting("isusenetsendmail", "1");
-            try
-            {
-                Restarted();
-                Browser b = new Browser();
-                b.Get("getpassword.aspx");
-                b.Post("getpassword.aspx", new Dictionary<string, string> { { "myemail", "nobody@helpdesk.local" }, { "btn_getpassword", "发送账户" } });
-                Assert.Contains("该邮件对应的账户不存在", b.Html);
-                b.Get("getpassword.aspx");
-                b.Post("getpassword.aspx", new Dictionary<string, string> { { "myemail", "forgetful@helpdesk.local" }, { "btn_getpassword", "发送账户" } });
-                Assert.Contains("系统已经把账户发送到您的邮件里", b.Html);
-                string code = Regex.Match(Smtp("forgetful@helpdesk.local").Single(), "新密码：(\\d{6})").Groups[1].Value;
-                Assert.Equal(Helper.Encrypt(code), Db.Scalar("select password from users_users where username='forgetful'"));
-            }
-            finally
-            {
-                Setting("issendmail", "0");
-                Restarted();
-            }
+            Browser b = new Browser();
+            b.Get("getpassword.aspx");
+            b.Post("getpassword.aspx", new Dictionary<string, string> { { "myemail", "nobody@helpdesk.local" }, { "btn_getpassword", "发送账户" } });
+            Assert.Contains("该邮件对应的账户不存在", b.Html);
+            b.Get("getpassword.aspx");
+            b.Post("getpassword.aspx", new Dictionary<string, string> { { "myemail", "forgetful@helpdesk.local" }, { "btn_getpassword", "发送账户" } });
+            Assert.Contains("系统已经把账户发送到您的邮件里", b.Html);
+            string code = Regex.Match(Smtp("forgetful@helpdesk.local").Single(), "新密码：(\\d{6})").Groups[1].Value;
+            Assert.Equal(Helper.Encrypt(code), Db.Scalar("select password from users_users where username='forgetful'"));
         }
 
         /// <summary>Runs the monitor's window in an AppDomain of its own, with the program's folder and settings.</summary>

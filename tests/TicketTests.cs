@@ -57,7 +57,7 @@ namespace HelpdeskTests
         {
             int uid = Db.User("wangwu", null);
             Browser b = Browser.As("wangwu", "pw");
-            foreach (string page in new[] { "helpdesk/ticket_new.aspx", "helpdesk/Ticket_My.aspx", "helpdesk/ticket_view.aspx?id=1" })
+            foreach (string page in new[] { "helpdesk/ticket_new.aspx", "helpdesk/Ticket_My.aspx", "helpdesk/ticket_view.aspx" })
             {
                 b.Get(page);
                 Assert.Equal("http://www.vendor.example/", b.Location);
