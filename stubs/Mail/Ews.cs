@@ -131,13 +131,13 @@ public static class Ews
 
     static XElement Update(XElement change)
     {
-        string id = (string)change.Element(T + "ItemId").Attribute("Id");
-        XElement m = Load(id);
+        string id = (string)change.Element(T + "ItemId").Attribute("Id"), path = PathOf(id);
+        XElement m = XElement.Load(path);
         foreach (var set in change.Descendants(T + "SetItemField").Where(f => (string)f.Element(T + "FieldURI")?.Attribute("FieldURI") == "message:IsRead"))
         {
             m.SetAttributeValue("IsRead", bool.Parse((string)set.Descendants(T + "IsRead").First()));
         }
-        m.Save(PathOf(id));
+        m.Save(path);
         return new XElement(T + "Message", new XElement(T + "ItemId", new XAttribute("Id", id), new XAttribute("ChangeKey", "2")));
     }
 }

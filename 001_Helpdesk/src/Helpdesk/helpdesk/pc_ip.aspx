@@ -15,11 +15,12 @@
     </asp:ListView>
     <asp:DataPager ID="DataPager1" runat="server" PagedControlID="lv_lists" PageSize="50"><Fields><asp:NumericPagerField /></Fields></asp:DataPager>
     <asp:SqlDataSource ID="sds" runat="server" ConnectionString="<%$ ConnectionStrings:connectionString %>"
-        SelectCommand="select * from (select N'电脑' types, pcname name, ip, mac, belongto, dept, enduser from helpdesk_pc union all select N'外设', assetname, ip, mac, belongto, dept, enduser from helpdesk_pc_asset union all select N'服务器', friendname, ip, '', '', '', '' from helpdesk_svr) t
-            where ip like '%.%.%.%' and (@types='' or types=@types) and (@belongto='' or belongto like '%' + @belongto + '%')
-            and (@n1='' or cast(parsename(ip,4) as bigint)*16777216 + cast(parsename(ip,3) as bigint)*65536 + cast(parsename(ip,2) as bigint)*256 + cast(parsename(ip,1) as bigint) &gt;= cast(@n1 as bigint))
-            and (@n2='' or cast(parsename(ip,4) as bigint)*16777216 + cast(parsename(ip,3) as bigint)*65536 + cast(parsename(ip,2) as bigint)*256 + cast(parsename(ip,1) as bigint) &lt;= cast(@n2 as bigint))
-            order by cast(parsename(ip,4) as bigint), cast(parsename(ip,3) as bigint), cast(parsename(ip,2) as bigint), cast(parsename(ip,1) as bigint)">
+        SelectCommand="select * from (select t.*, cast(parsename(ip,4) as bigint)*16777216 + cast(parsename(ip,3) as bigint)*65536 + cast(parsename(ip,2) as bigint)*256 + cast(parsename(ip,1) as bigint) as ipnum
+            from (select N'电脑' types, pcname name, ip, mac, belongto, dept, enduser from helpdesk_pc union all select N'外设', assetname, ip, mac, belongto, dept, enduser from helpdesk_pc_asset union all select N'服务器', friendname, ip, '', '', '', '' from helpdesk_svr) t
+            where ip like '%.%.%.%') x
+            where (@types='' or types=@types) and (@belongto='' or belongto like '%' + @belongto + '%')
+            and (@n1='' or ipnum &gt;= cast(@n1 as bigint)) and (@n2='' or ipnum &lt;= cast(@n2 as bigint))
+            order by ipnum">
         <SelectParameters>
             <asp:ControlParameter Name="types" ControlID="ddl_types" PropertyName="SelectedValue" Type="String" ConvertEmptyStringToNull="false" />
             <asp:ControlParameter Name="belongto" ControlID="belongto" PropertyName="Text" Type="String" ConvertEmptyStringToNull="false" />
