@@ -107,6 +107,11 @@ namespace HelpdeskTests
             Browser b = new Browser();
             b.Get("default.aspx");
             Assert.Equal("/helpdesk", b.Location);
+            // the folder's redirect keeps the site's port
+            b.Get("helpdesk");
+            Assert.Equal(Browser.Root + "helpdesk/", b.Location);
+            b.Get(b.Location.Substring(Browser.Root.Length));
+            Assert.Contains("IT服务台", b.Html);
             b.Get("m/default.aspx");
             Assert.Equal(200, (int)b.Last.StatusCode);
             Assert.Contains("viewport", b.Html);

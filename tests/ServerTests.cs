@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Web.UI.WebControls;
 using Xunit;
 
 namespace HelpdeskTests
@@ -22,12 +24,37 @@ namespace HelpdeskTests
             Db.Scalar("insert into helpdesk_svrdisk(ip,diskname,total,used,free,isalert) values('10.1.2.3','C:',100,90,10,1)");
 
             b.Get("helpdesk/Svr_List.aspx");
-            Assert.Contains("当磁盘空间小于10G时", b.Html);
-            Assert.Contains("10.1.2.3(10.1.2.3)", b.Html);
-            b.Post("helpdesk/Svr_List.aspx", new Dictionary<string, string> { { "__EVENTTARGET", "tv_dept" }, { "__EVENTARGUMENT", "sel|0_1_0" } });
-            Assert.Contains("数据库服务器 主库", b.Html);
-            Assert.Contains("C:", b.Html);
-            Assert.Contains("Svr_Add.aspx?id=" + id, b.Html);
+            Assert.Equal("http://www.vendor.example/", b.Location);
+            // the disk alert settings as the page's Save() posts them
+            string disk = Path.Combine(Site.WebRoot, "app_data", "diskalert.txt"), mail = Path.Combine(Site.WebRoot, "app_data", "diskalert_sendto.txt");
+            string[] saved = { File.ReadAllText(disk), File.ReadAllText(mail) };
+            b.Post("helpdesk/ajax/update_intro.aspx", new Dictionary<string, string> { { "t", "disk" }, { "txt", "20" } });
+            b.Post("helpdesk/ajax/update_intro.aspx", new Dictionary<string, string> { { "t", "mail" }, { "txt", "it@helpdesk.local" } });
+            try
+            {
+                Site.Run(() =>
+                {
+                    Site.Request("helpdesk/Svr_List.aspx", "", 1);
+                    helpdesk.helpdesk.Svr_List p = Site.Page<helpdesk.helpdesk.Svr_List>("~/helpdesk/helpdesk.Master");
+                    TreeView tv = (TreeView)Site.Markup(p, "helpdesk/Svr_List.aspx", "tv_dept");
+                    Site.Set(p, "tv_dept", tv);
+                    Site.Call(p, "Page_Load", null, System.EventArgs.Empty);
+                    Assert.StartsWith("当磁盘空间小于20G时", ((Label)TicketTests.Field(p, "ip_intro")).Text);
+                    Assert.Equal("it@helpdesk.local", TicketTests.Text(p, "txt_email").Text);
+                    TreeNode n = tv.Nodes[0].ChildNodes.Cast<TreeNode>().Single(x => x.Value == "数据库服务器").ChildNodes[0];
+                    Assert.Contains("10.1.2.3(10.1.2.3)", n.Text);
+                    n.Select();
+                    Site.Call(p, "tv_dept_SelectedNodeChanged", null, System.EventArgs.Empty);
+                    Assert.Equal(Db.Scalar("select id from helpdesk_svr where ip='10.1.2.3'").ToString(), p.id);
+                    Assert.Equal("主库", ((System.Data.DataRowView)((FormView)TicketTests.Field(p, "fv_detail")).DataItem)["note"]);
+                    Assert.Equal("C:", ((GridView)TicketTests.Field(p, "gv_list")).Rows[0].Cells[0].Text);
+                });
+            }
+            finally
+            {
+                File.WriteAllText(disk, saved[0]);
+                File.WriteAllText(mail, saved[1]);
+            }
 
             b.Get("helpdesk/Svr_Add.aspx?id=" + id);
             Assert.Contains("value=\"10.1.2.3\"", b.Html);

@@ -162,6 +162,7 @@ namespace HelpdeskTests
             b.Get("helpdesk/Voteresult.aspx?activeid=" + aid);
             Assert.Contains("<th scope=col>用过的服务</th>", b.Html);
             Assert.Contains("<td>lisi</td><td>不满意</td><td>电话;</td><td>1;1;</td>", b.Html);
+            Assert.DoesNotContain(">username</th>", b.Html);
             b.Post("helpdesk/Voteresult.aspx?activeid=" + aid, new Dictionary<string, string> { { "Button2", "导出Excel" } });
             Assert.Contains("voteresult.xls", b.Last.Content.Headers.ContentDisposition.ToString());
             Assert.Contains("<td>李四</td><td>财务部</td>", b.Html);

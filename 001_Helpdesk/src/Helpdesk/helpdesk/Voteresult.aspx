@@ -6,7 +6,7 @@
     <form id="Form1" runat="server">
         <asp:Button ID="Button2" runat="server" Text="导出Excel" OnClick="Button2_Click" />
         <table><tr><th>姓名</th><th>部门</th><th>Email</th><th>手机</th><asp:Literal ID="lt" runat="server" /></tr></table>
-        <asp:GridView ID="GridView2" runat="server" AutoGenerateColumns="true" EmptyDataText="还没有答卷" />
+        <asp:GridView ID="GridView2" runat="server" AutoGenerateColumns="true" ShowHeader="false" EmptyDataText="还没有答卷" />
     </form>
 </body>
 </html>

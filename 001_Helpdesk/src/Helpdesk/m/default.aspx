@@ -2,7 +2,7 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h3>IT服务台</h3>
     <ul>
-        <li><a href="../helpdesk/Ticket_New.aspx">提交问题</a></li>
+        <li><a href="../helpdesk/ticket_new.aspx">提交问题</a></li>
         <li><a href="../helpdesk/Ticket_My.aspx">我的问题</a></li>
         <li><a href="../MyProfile.aspx">我的资料</a></li>
         <li><a href="../Logout.aspx">退出</a></li>
