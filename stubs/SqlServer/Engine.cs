@@ -52,7 +52,6 @@ public sealed class Engine : IDisposable
                 Run("PRAGMA journal_mode=WAL;"
                     + "CREATE TEMP VIEW IF NOT EXISTS sysobjects AS SELECT rowid AS id, name, CASE type WHEN 'table' THEN 'U' WHEN 'view' THEN 'V' ELSE 'X' END AS type, CASE type WHEN 'table' THEN 'U' WHEN 'view' THEN 'V' ELSE 'X' END AS xtype FROM main.sqlite_master WHERE name NOT LIKE 'sqlite%' AND name NOT LIKE '__tsql%';"
                     + "CREATE TEMP VIEW IF NOT EXISTS sys_columns AS SELECT m.rowid AS object_id, p.name AS name, p.cid + 1 AS column_id FROM main.sqlite_master m, pragma_table_info(m.name) p WHERE m.type IN ('table','view') AND m.name NOT LIKE 'sqlite%' AND m.name NOT LIKE '__tsql%';"
-                    + "CREATE TEMP VIEW IF NOT EXISTS sys_tables AS SELECT rowid AS object_id, name FROM main.sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite%' AND name NOT LIKE '__tsql%';"
                     + "CREATE TABLE IF NOT EXISTS __tsql_functions(name TEXT PRIMARY KEY COLLATE NOCASE, params TEXT, body TEXT);");
                 using var cmd = new SqliteCommand("SELECT name, params, body FROM __tsql_functions", _conn);
                 using var r = cmd.ExecuteReader();
@@ -183,11 +182,6 @@ public sealed class Engine : IDisposable
                 return;
             case "ALTER":
                 if (second == "DATABASE") return;
-                if (second == "TABLE" && t.FindIndex(x => x.Is("ADD")) is int a && a > 0)
-                {
-                    NonQuery("ALTER TABLE \"" + Name(t.Take(a).ToList(), 2) + "\" ADD COLUMN " + ColumnDef(Lexer.Tree(t.Skip(a + 1).ToList())));
-                    return;
-                }
                 throw new SqlError(102, "Incorrect syntax near 'ALTER'.");
             case "BACKUP":
                 {
@@ -359,12 +353,6 @@ public sealed class Engine : IDisposable
                     RegisterFunction(name, prms, sql);
                     return;
                 }
-            case "INDEX":
-            case "UNIQUE":
-            case "NONCLUSTERED":
-            case "CLUSTERED":
-                NonQuery(_tr.Translate(t.Where(x => !x.Is("NONCLUSTERED") && !x.Is("CLUSTERED"))));
-                return;
         }
         throw new SqlError(102, "Incorrect syntax near '" + what + "'.");
     }
@@ -385,23 +373,11 @@ public sealed class Engine : IDisposable
     void Drop(List<Tok> t, string what)
     {
         string name = Name(t, 2);
-        switch (what)
-        {
-            case "DATABASE":
-                if (!Exists(name) || name.Equals("master", StringComparison.OrdinalIgnoreCase)) throw new SqlError(3701, "Cannot drop the database '" + name + "', because it does not exist or you do not have permission.");
-                if (Database.Equals(name, StringComparison.OrdinalIgnoreCase)) throw new SqlError(3702, "Cannot drop database \"" + name + "\" because it is currently in use.");
-                SqliteConnection.ClearAllPools();
-                foreach (var suffix in new[] { "", "-wal", "-shm" }) File.Delete(PathOf(name) + suffix);
-                return;
-            case "TABLE":
-            case "VIEW":
-                NonQuery("DROP " + what + " \"" + name + "\"");
-                return;
-            case "FUNCTION":
-                if (NonQuery("DELETE FROM __tsql_functions WHERE name=" + Translator.Literal(name)) == 0) throw new SqlError(3701, "Cannot drop the function '" + name + "', because it does not exist or you do not have permission.");
-                return;
-        }
-        throw new SqlError(102, "Incorrect syntax near '" + what + "'.");
+        if (what != "DATABASE") throw new SqlError(102, "Incorrect syntax near '" + what + "'.");
+        if (!Exists(name) || name.Equals("master", StringComparison.OrdinalIgnoreCase)) throw new SqlError(3701, "Cannot drop the database '" + name + "', because it does not exist or you do not have permission.");
+        if (Database.Equals(name, StringComparison.OrdinalIgnoreCase)) throw new SqlError(3702, "Cannot drop database \"" + name + "\" because it is currently in use.");
+        SqliteConnection.ClearAllPools();
+        foreach (var suffix in new[] { "", "-wal", "-shm" }) File.Delete(PathOf(name) + suffix);
     }
 
     // ------------------------------------------------------------ DML with SQL Server's conversions on write
@@ -561,5 +537,4 @@ public sealed class Engine : IDisposable
         return rows.Count;
     }
 
-    public List<(string Name, string Type, bool Pk, bool Now)> BulkTarget => Table(BulkTable);
 }

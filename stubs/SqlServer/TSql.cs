@@ -522,12 +522,7 @@ public sealed class Translator
                 return "strftime('%Y-%m-%d %H:%M:%f','now','localtime')";
             case "datediff":
             case "dateadd":
-            case "datepart":
                 return name.ToLowerInvariant() + "('" + args[0][0].T.Text.ToLowerInvariant() + "', " + string.Join(", ", args.Skip(1).Select(Level)) + ")";
-            case "isnull":
-                return "ifnull(" + all + ")";
-            case "len":
-                return "length(rtrim(" + all + "))";
             case "convert":
                 return "tsql_convert('" + Lexer.Text(Toks(args[0])).Replace("'", "''") + "', " + Arg(1) + (args.Count > 2 ? ", " + Arg(2) : ", NULL") + ")";
             case "cast":
@@ -536,12 +531,9 @@ public sealed class Translator
                     return "tsql_convert('" + Lexer.Text(Toks(kids.GetRange(a + 1, kids.Count - a - 1))).Replace("'", "''") + "', " + Level(kids.GetRange(0, a)) + ", NULL)";
                 }
             case "scope_identity":
-            case "ident_current":
                 return "last_insert_rowid()";
             case "object_name":
                 return "(SELECT name FROM sqlite_master WHERE rowid=(" + Arg(0) + "))";
-            case "object_id":
-                return "(SELECT rowid FROM sqlite_master WHERE name=tsql_objname(" + Arg(0) + "))";
             case "count":
             case "sum":
             case "avg":

@@ -59,7 +59,7 @@ sealed class Session : IOutput
                     case 0x0E: Done(0xFD, 0, 0); break;
                     default: throw new IOException("unsupported TDS message " + type);
                 }
-                Send(type == 0x12 ? (byte)0x04 : (byte)0x04);
+                Send(0x04);
             }
         }
         catch (Exception e) when (e is IOException || e is SocketException || e is ObjectDisposedException) { }
@@ -277,7 +277,7 @@ sealed class Session : IOutput
             case 0x29: case 0x2A: case 0x2B: return (t, r.ReadByte());
             case 0xE7: case 0xEF: case 0xA7: case 0xAF: { int l = r.ReadUInt16(); r.ReadBytes(5); return (t, l); }
             case 0xA5: case 0xAD: return (t, r.ReadUInt16());
-            case 0x63: case 0x23: case 0x22: { int l = r.ReadInt32(); if (t != 0x22) r.ReadBytes(5); if (t != 0x63 && t != 0x23 && t != 0x22) { } return (t, l); }
+            case 0x63: case 0x23: case 0x22: { int l = r.ReadInt32(); if (t != 0x22) r.ReadBytes(5); return (t, l); }
         }
         throw new IOException("unsupported TDS type " + t);
     }

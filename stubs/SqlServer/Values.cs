@@ -94,14 +94,8 @@ public static class Values
     static string Style(DateTime d, long style) => style switch
     {
         1 => d.ToString("MM/dd/yy", CultureInfo.InvariantCulture),
-        101 => d.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture),
-        102 => d.ToString("yyyy.MM.dd", CultureInfo.InvariantCulture),
-        108 => d.ToString("HH:mm:ss", CultureInfo.InvariantCulture),
         111 => d.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture),
-        112 => d.ToString("yyyyMMdd", CultureInfo.InvariantCulture),
-        23 => d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
         120 => d.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture),
-        121 => d.ToString(DateFormat, CultureInfo.InvariantCulture),
         _ => d.ToString("MMM d yyyy h:mmtt", CultureInfo.InvariantCulture)
     };
 
@@ -210,19 +204,6 @@ public static class Values
         return d.ToString(DateFormat, CultureInfo.InvariantCulture);
     }
 
-    public static object DatePart(string unit, object v)
-    {
-        var x = ToDate(v);
-        if (x == null) return null;
-        var d = x.Value;
-        return Unit(unit) switch
-        {
-            "year" => (long)d.Year, "quarter" => (long)((d.Month - 1) / 3 + 1), "month" => (long)d.Month,
-            "week" => (long)CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(d, CalendarWeekRule.FirstDay, DayOfWeek.Sunday),
-            "weekday" => (long)d.DayOfWeek + 1, "hour" => (long)d.Hour, "minute" => (long)d.Minute, "second" => (long)d.Second, _ => (long)d.Day
-        };
-    }
-
     /// <summary>The value bound for a client parameter or variable.</summary>
     public static object Bind(object v) => v switch
     {
@@ -246,11 +227,8 @@ public static class Values
         c.CreateFunction("tsql_convert", (string t, object v, object s) => Convert(t, v, s), true);
         c.CreateFunction("datediff", (string u, object a, object b) => DateDiff(u, a, b), true);
         c.CreateFunction("dateadd", (string u, object n, object v) => DateAdd(u, n, v), true);
-        c.CreateFunction("datepart", (string u, object v) => DatePart(u, v), true);
         c.CreateFunction("year", (object v) => ToDate(v) is DateTime d ? d.Year : (long?)null, true);
         c.CreateFunction("month", (object v) => ToDate(v) is DateTime d ? d.Month : (long?)null, true);
-        c.CreateFunction("day", (object v) => ToDate(v) is DateTime d ? d.Day : (long?)null, true);
-        c.CreateFunction("tsql_objname", (string n) => n.Contains('.') ? n.Substring(n.LastIndexOf('.') + 1).Trim('[', ']') : n.Trim('[', ']'), true);
         c.CreateFunction("tsql_coerce", (object v, string kind) => Coerce(v, kind), true);
         c.CreateFunction("tsql_cmp", (object a, string op, object b) => Compare(a, op, b), true);
         c.CreateFunction("parsename", (string n, long part) => n?.Split('.') is string[] p && p.Length <= 4 && part >= 1 && part <= p.Length ? p[p.Length - part] : null, true);
