@@ -536,5 +536,4 @@ public sealed class Engine : IDisposable
         Reopen();
         return rows.Count;
     }
-
 }
