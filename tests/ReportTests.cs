@@ -153,17 +153,18 @@ namespace HelpdeskTests
                 Db.Scalar("insert into helpdesk_pc(pcname,dept,usestatus,os,buydate,expiredate,lastupdatedate) values('pc1','信息部','在用','Windows 10',@p0,@p1,getdate())", new DateTime(y, 1, 5), DateTime.Now.AddYears(1));
                 Db.Scalar("insert into helpdesk_pc(pcname,dept,usestatus,os,buydate,expiredate,lastupdatedate) values('pc2','信息部','在库','Windows 10',@p0,@p1,getdate())", new DateTime(y, 1, 9), DateTime.Now.AddYears(-1));
                 Db.Scalar("insert into helpdesk_pc(pcname,dept,usestatus,os,buydate,expiredate,lastupdatedate) values('pc3','财务部','报废','Windows 7',@p0,@p1,@p2)", new DateTime(y - 3, 3, 1), DateTime.Now.AddYears(-2), new DateTime(y, 2, 2));
+                Db.Scalar("insert into helpdesk_pc(pcname,dept,usestatus,os,buydate,expiredate,lastupdatedate) values('pc4','信息部','维护','Windows 10',@p0,@p1,getdate())", new DateTime(y - 1, 6, 1), DateTime.Now.AddYears(2));
                 Site.Request("helpdesk/Report_PC_Intro.aspx", "", 1);
                 helpdesk.helpdesk.Report_PC_Intro intro = Site.Page<helpdesk.helpdesk.Report_PC_Intro>();
                 intro.GetPcTotal();
                 DataTable pivot = ((DataSet)((Repeater)F(intro, "rpt_pc")).DataSource).Tables[0];
                 DataRow it = pivot.Rows.Cast<DataRow>().Single(r => r["部门"].ToString() == "信息部");
-                Assert.Equal("1,1,0,0", string.Join(",", it["在用"], it["在库"], it["维护"], it["报废"]));
+                Assert.Equal("1,1,1,0", string.Join(",", it["在用"], it["在库"], it["维护"], it["报废"]));
                 intro.GetGuobao();
-                Assert.Equal(new[] { "1", "1" }, new[] { ((HiddenField)F(intro, "hf_gb")).Value, ((HiddenField)F(intro, "hf_normal")).Value });
+                Assert.Equal(new[] { "1", "2" }, new[] { ((HiddenField)F(intro, "hf_gb")).Value, ((HiddenField)F(intro, "hf_normal")).Value });
             });
             Browser b = new Browser();
-            Assert.Equal("[{\"name\":\"信息部\",\"value\":2,\"group\":\"\"},{\"name\":\"财务部\",\"value\":1,\"group\":\"\"}]",
+            Assert.Equal("[{\"name\":\"财务部\",\"value\":1,\"group\":\"\"},{\"name\":\"信息部\",\"value\":3,\"group\":\"\"}]",
                 b.Get("helpdesk/ajax/ajax_pc_reports_data.aspx?types=dept"));
             Assert.Equal("[{\"name\":1,\"value\":2,\"group\":\"采购\"},{\"name\":2,\"value\":1,\"group\":\"报废\"}]",
                 b.Get("helpdesk/ajax/ajax_pc_reports_data.aspx?types=inout&year=" + DateTime.Now.Year));

@@ -1,6 +1,6 @@
 // Stand-in for Microsoft SQL Server (part 2 of 3): SQL Server's value rules on SQLite values:
 // dates kept as 'yyyy-MM-dd HH:mm:ss.fff' text, implicit conversions, CONVERT styles, DATEDIFF,
-// string '+', and the case- and trailing-space-insensitive collation.
+// string '+', and the collation (Chinese_PRC_CI_AS: case- and trailing-space-insensitive, Chinese in pinyin/GBK order).
 using System.Globalization;
 using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
@@ -222,7 +222,8 @@ public static class Values
     /// <summary>Registers SQL Server's functions and collation on a SQLite connection.</summary>
     public static void Register(SqliteConnection c)
     {
-        c.CreateCollation("TSQL", (a, b) => string.Compare(a.TrimEnd(' '), b.TrimEnd(' '), StringComparison.OrdinalIgnoreCase));
+        c.CreateCollation("TSQL", Collate);
+        c.CreateCollation("BINARY", Collate);
         c.CreateFunction("tsql_add", (object a, object b) => Add(a, b), true);
         c.CreateFunction("tsql_convert", (string t, object v, object s) => Convert(t, v, s), true);
         c.CreateFunction("datediff", (string u, object a, object b) => DateDiff(u, a, b), true);
@@ -234,12 +235,23 @@ public static class Values
         c.CreateFunction("parsename", (string n, long part) => n?.Split('.') is string[] p && p.Length <= 4 && part >= 1 && part <= p.Length ? p[p.Length - part] : null, true);
     }
 
+    static readonly System.Text.Encoding Gbk = System.Text.CodePagesEncodingProvider.Instance.GetEncoding(936);
+
+    /// <summary>Chinese_PRC_CI_AS order: trailing spaces ignored, case-insensitive, Chinese characters by their GBK bytes (pinyin order).</summary>
+    public static int Collate(string a, string b)
+    {
+        a = a.TrimEnd(' ').ToUpperInvariant();
+        b = b.TrimEnd(' ').ToUpperInvariant();
+        int c = Gbk.GetBytes(a).AsSpan().SequenceCompareTo(Gbk.GetBytes(b));
+        return c != 0 ? c : string.CompareOrdinal(a, b);
+    }
+
     /// <summary>Comparison of two values without a column: a number with a string converts the string, strings compare case-insensitively.</summary>
     public static object Compare(object a, string op, object b)
     {
         if (a == null || a is DBNull || b == null || b is DBNull) return null;
         int c;
-        if (a is string sa && b is string sb) c = string.Compare(sa.TrimEnd(' '), sb.TrimEnd(' '), StringComparison.OrdinalIgnoreCase);
+        if (a is string sa && b is string sb) c = Collate(sa, sb);
         else c = System.Convert.ToDouble(ToNumber(a, false)).CompareTo(System.Convert.ToDouble(ToNumber(b, false)));
         bool r = op switch { "=" => c == 0, "<>" or "!=" => c != 0, "<" => c < 0, ">" => c > 0, "<=" => c <= 0, _ => c >= 0 };
         return r ? 1L : 0L;
