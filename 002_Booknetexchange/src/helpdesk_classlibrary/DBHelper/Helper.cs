@@ -84,9 +84,17 @@ namespace DBHelper
             SqlConnection myConnection = new SqlConnection(_con);
             myCommand.Connection = myConnection;
             myConnection.Open();
-            SqlDataReader dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-            myCommand.Parameters.Clear();
-            return dr;
+            try
+            {
+                SqlDataReader dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                myCommand.Parameters.Clear();
+                return dr;
+            }
+            catch
+            {
+                myConnection.Close();
+                throw;
+            }
         }
         /// <summary>
         /// 执行SQL语句返回DataReader
@@ -101,9 +109,17 @@ namespace DBHelper
             myCommand.Connection = myConnection;
             myCommand.Parameters.AddRange(prams);
             myConnection.Open();
-            SqlDataReader dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-            myCommand.Parameters.Clear();
-            return dr;
+            try
+            {
+                SqlDataReader dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                myCommand.Parameters.Clear();
+                return dr;
+            }
+            catch
+            {
+                myConnection.Close();
+                throw;
+            }
         }
         /// <summary>
         /// 执行SQL语句返回DataReader
@@ -120,9 +136,17 @@ namespace DBHelper
             myCommand.Connection = myConnection;
             myCommand.Parameters.AddRange(prams);
             myConnection.Open();
-            SqlDataReader dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-            myCommand.Parameters.Clear();
-            return dr;
+            try
+            {
+                SqlDataReader dr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                myCommand.Parameters.Clear();
+                return dr;
+            }
+            catch
+            {
+                myConnection.Close();
+                throw;
+            }
         }
         /// <summary>
         /// 执行一条SQL语句，如记录集合为NULL，则返回空Object(仅1行1列)
@@ -132,13 +156,15 @@ namespace DBHelper
         public static object ExeScalar(string strSql)
         {
             SqlCommand myCommand = new SqlCommand(strSql);
-            SqlConnection myConnection = new SqlConnection(_con);
-            myCommand.Connection = myConnection;
-            myConnection.Open();
-            object ob = myCommand.ExecuteScalar();
-            myCommand.Parameters.Clear();
-            myConnection.Close();
-            return ob;
+            using (SqlConnection myConnection = new SqlConnection(_con))
+            {
+                myCommand.Connection = myConnection;
+                myConnection.Open();
+                object ob = myCommand.ExecuteScalar();
+                myCommand.Parameters.Clear();
+                myConnection.Close();
+                return ob;
+            }
         }
         /// <summary>
         /// 执行SQL语句，如记录集合为NULL，则返回空Object(仅1行1列)
@@ -149,14 +175,16 @@ namespace DBHelper
         public static object ExeScalar(string sql, SqlParameter[] prams)
         {
             SqlCommand myCommand = new SqlCommand(sql);
-            SqlConnection myConnection = new SqlConnection(_con);
-            myCommand.Connection = myConnection;
-            myCommand.Parameters.AddRange(prams);
-            myConnection.Open();
-            object ob = myCommand.ExecuteScalar();
-            myCommand.Parameters.Clear();
-            myConnection.Close();
-            return ob;
+            using (SqlConnection myConnection = new SqlConnection(_con))
+            {
+                myCommand.Connection = myConnection;
+                myCommand.Parameters.AddRange(prams);
+                myConnection.Open();
+                object ob = myCommand.ExecuteScalar();
+                myCommand.Parameters.Clear();
+                myConnection.Close();
+                return ob;
+            }
         }
         /// <summary>
         /// 执行SQL语句，如记录集合为NULL，则返回空Object(仅1行1列)，可指定命令类型
@@ -168,15 +196,17 @@ namespace DBHelper
         public static object ExeScalar(string sql, SqlParameter[] prams, CommandType ct)
         {
             SqlCommand myCommand = new SqlCommand(sql);
-            SqlConnection myConnection = new SqlConnection(_con);
-            myCommand.Connection = myConnection;
-            myCommand.Parameters.AddRange(prams);
-            myCommand.CommandType = ct;
-            myConnection.Open();
-            object ob = myCommand.ExecuteScalar();
-            myCommand.Parameters.Clear();
-            myConnection.Close();
-            return ob;
+            using (SqlConnection myConnection = new SqlConnection(_con))
+            {
+                myCommand.Connection = myConnection;
+                myCommand.Parameters.AddRange(prams);
+                myCommand.CommandType = ct;
+                myConnection.Open();
+                object ob = myCommand.ExecuteScalar();
+                myCommand.Parameters.Clear();
+                myConnection.Close();
+                return ob;
+            }
         }
 
 
@@ -187,13 +217,15 @@ namespace DBHelper
         /// <param name="strSql"></param>
         public static void ExeNonquery(string strSql)
         {
-            SqlConnection myConnection = new SqlConnection(_con);
-            SqlCommand myCommand = new SqlCommand(strSql);
-            myCommand.Connection = myConnection;
-            myConnection.Open();
-            myCommand.ExecuteNonQuery();
-            myCommand.Parameters.Clear();
-            myConnection.Close();
+            using (SqlConnection myConnection = new SqlConnection(_con))
+            {
+                SqlCommand myCommand = new SqlCommand(strSql);
+                myCommand.Connection = myConnection;
+                myConnection.Open();
+                myCommand.ExecuteNonQuery();
+                myCommand.Parameters.Clear();
+                myConnection.Close();
+            }
         }
         /// <summary>
         /// 执行一条SQL语句，无返回结果
@@ -202,14 +234,16 @@ namespace DBHelper
         /// <param name="prams"></param>
         public static void ExeNonquery(string sql, SqlParameter[] prams)
         {
-            SqlConnection myConnection = new SqlConnection(_con);
-            SqlCommand myCommand = new SqlCommand(sql);
-            myCommand.Parameters.AddRange(prams);
-            myCommand.Connection = myConnection;
-            myConnection.Open();
-            myCommand.ExecuteNonQuery();
-            myCommand.Parameters.Clear();
-            myConnection.Close();
+            using (SqlConnection myConnection = new SqlConnection(_con))
+            {
+                SqlCommand myCommand = new SqlCommand(sql);
+                myCommand.Parameters.AddRange(prams);
+                myCommand.Connection = myConnection;
+                myConnection.Open();
+                myCommand.ExecuteNonQuery();
+                myCommand.Parameters.Clear();
+                myConnection.Close();
+            }
         }
         /// <summary>
         /// 执行一条无返回结果的SQL语句，可指定命令类型
@@ -219,15 +253,17 @@ namespace DBHelper
         /// <param name="ct"></param>
         public static void ExeNonquery(string sql, SqlParameter[] prams, CommandType ct)
         {
-            SqlConnection myConnection = new SqlConnection(_con);
-            SqlCommand myCommand = new SqlCommand(sql);
-            myCommand.CommandType = ct;
-            myCommand.Parameters.AddRange(prams);
-            myCommand.Connection = myConnection;
-            myConnection.Open();
-            myCommand.ExecuteNonQuery();
-            myCommand.Parameters.Clear();
-            myConnection.Close();
+            using (SqlConnection myConnection = new SqlConnection(_con))
+            {
+                SqlCommand myCommand = new SqlCommand(sql);
+                myCommand.CommandType = ct;
+                myCommand.Parameters.AddRange(prams);
+                myCommand.Connection = myConnection;
+                myConnection.Open();
+                myCommand.ExecuteNonQuery();
+                myCommand.Parameters.Clear();
+                myConnection.Close();
+            }
         }
         /// <summary>
         /// 获取连接字符串
