@@ -60,13 +60,14 @@ namespace HelpdeskTests
                 Assert.Equal(new object[] { "王芳", "财务部", "8201", "会计", "总公司", "北京" }, new[] { r["displayname"], r["department"], r["tel"], r["title"], r["company"], r["city"] });
                 Assert.Equal(4L, Convert.ToInt64(Db.Scalar("select count(*) from users_users where company=N'总公司'")));
 
-                Db.Scalar("delete from users_users where username='zhao.lei'");
+                Db.Scalar("delete from users_users where username in ('zhao.lei','li.na')");
                 Vote.Admin.Imports_AD_Users2 u2 = AdminJobTests.Admin<Vote.Admin.Imports_AD_Users2>("Imports_AD_Users2.aspx");
                 TicketTests.Text(u2, "txt_ad").Text = Helper.ReadConfigValue(Helper.ReadConfigXml("~/app_data/ad.xml"), "ldappath").ToString().Replace("/dc=", "/ou=people,dc=");
                 TicketTests.Text(u2, "txt_username").Text = "zhao.lei";
                 Site.Call(u2, "btn_test_Click1", null, EventArgs.Empty);
                 Site.Call(u2, "btn_imports_Click", null, EventArgs.Empty);
                 Assert.Equal("赵磊", Db.Scalar("select displayname from users_users where username='zhao.lei'"));
+                Assert.Equal("李娜|", Db.Scalar("select displayname + '|' + tel from users_users where username='li.na'"));
 
                 Site.Call(AdminJobTests.Admin<Vote.Admin.Imports_AD_Dept>("Imports_AD_Dept.aspx"), "btn_import_Click", null, EventArgs.Empty);
                 Assert.Equal(1L, Convert.ToInt64(Db.Scalar("select count(*) from users_dept where catname=N'财务部'")));

@@ -76,6 +76,16 @@ namespace HelpdeskTests
                 T(c3, "txt_catname").Text = "连不上";
                 Site.Call(c3, "btn_add_Click", null, EventArgs.Empty);
                 Assert.Equal(2, Convert.ToInt32(Db.Scalar("select depth from helphesk_categories where catname='连不上' and parentid=@p0", mid["id"])));
+                // a top category without a second level takes no third
+                int empty = Convert.ToInt32(Db.Scalar("insert into helphesk_categories(catname,parentid,orderid,depth) values(N'空类',0,0,0) select scope_identity()"));
+                c3 = Admin<Helpdesk.Admin.Category3>("Category3.aspx");
+                Site.Call(c3, "Page_Load", null, EventArgs.Empty);
+                ((DropDownList)F(c3, "ddl_parentcategory")).SelectedValue = empty.ToString();
+                Site.Call(c3, "ddl_parentcategory_SelectedIndexChanged", null, EventArgs.Empty);
+                T(c3, "txt_catname").Text = "无处可放";
+                Site.Call(c3, "btn_add_Click", null, EventArgs.Empty);
+                Assert.Null(Db.Scalar("select id from helphesk_categories where catname=N'无处可放'"));
+                Db.Scalar("delete from helphesk_categories where id=@p0", empty);
 
                 c1 = Admin<Helpdesk.Admin.Category1>("Category1.aspx");
                 GridView g = Grid(c1, "admin/Category1.aspx");
@@ -155,7 +165,11 @@ namespace HelpdeskTests
                 Assert.Equal("8888", r["tel"]);
                 Assert.Equal(Helper.Encrypt("pw9"), r["password"]);
 
+                Db.Scalar("insert into users_dept(catname,orderid) values(N'研发&测试',99)");
                 Vote.Admin.EditUser_batch batch = Admin<Vote.Admin.EditUser_batch>("EditUser_batch.aspx", "uids=" + uid + ",1");
+                Site.Call(batch, "Page_Load", null, EventArgs.Empty);
+                Db.Scalar("delete from users_dept where catname=N'研发&测试'");
+                Assert.Contains("<a href=# rel=\"研发&amp;测试\">研发&amp;测试</a>", ((Literal)F(batch, "lt_dept")).Text);
                 T(batch, "office").Text = "501";
                 Site.Call(batch, "update_Click", null, EventArgs.Empty);
                 Assert.Equal(2, Convert.ToInt32(Db.Scalar("select count(*) from users_users where office='501' and uid in (1,@p0)", uid)));
@@ -319,6 +333,13 @@ namespace HelpdeskTests
                 {
                     Assert.True(img.Width > 0 && img.Height > 0);
                 }
+
+                // a selection past the picture's edge is refused, not cropped
+                Site.Request("admin/Upload2.aspx", "", 1, "x1=200&y1=20&x2=400&y2=145");
+                HttpContext.Current.Session["orginFile"] = original;
+                crop = Site.Page<Zennemex.Admin.Upload2>();
+                Site.Call(crop, "Button1_Click", null, EventArgs.Empty);
+                Assert.Equal(small, Directory.GetFiles(Path.Combine(Site.WebRoot, "uploads", DateTime.Now.ToString("yyyy-MM")), "S*.jpg").OrderBy(f => File.GetLastWriteTime(f)).Last());
             });
         }
 

@@ -87,6 +87,12 @@ namespace HelpdeskTests
                     ((TextBox)F(p, "txt_tickid")).Text = a.ToString();
                     Assert.Equal(new[] { a }, Shown(p));
                     Assert.Contains(a, Shown(List(1, "")));
+                    // a batch action reaches only the tickets he sees
+                    p = List(support, "", "hf_ids=" + a + "," + b);
+                    ((LinkButton)F(p, "lb_priority_low")).CommandArgument = "low";
+                    Act(p, "lb_priority_click", "lb_priority_low");
+                    Assert.Equal("low", Db.Scalar("select priority from helpdesk_lists where id=@p0", a));
+                    Assert.Equal("high", Db.Scalar("select priority from helpdesk_lists where id=@p0", b));
                 }
                 finally
                 {
@@ -183,6 +189,13 @@ namespace HelpdeskTests
                 p = Assign(support, "types=iassign", "hf_ids=" + byMe);
                 Site.Call(p, "btndelete_Click", null, EventArgs.Empty);
                 Assert.Null(Db.Scalar("select id from helpdesk_iassign where id=@p0", byMe));
+
+                // another supporter's assignment stays as it is
+                int toOther = Convert.ToInt32(Db.Scalar("insert into helpdesk_assigntome(tid,touid,fromusername,isread) values(@p0,1,'张三',0) select scope_identity()", t));
+                p = Assign(support, "types=assignme", "hf_ids=" + toOther);
+                Site.Call(p, "btnreadunread_Click", new LinkButton { CommandArgument = "read" }, EventArgs.Empty);
+                Site.Call(p, "btndelete_Click", null, EventArgs.Empty);
+                Assert.Equal(0, Convert.ToInt32(Db.Row("select isread from helpdesk_assigntome where id=@p0", toOther)["isread"]));
             });
         }
 

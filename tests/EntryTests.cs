@@ -74,6 +74,7 @@ namespace HelpdeskTests
                 { "txt_department", "信息部" }, { "txt_displayname", "张三" }, { "tel", "8001" }, { "submit", "注册" } };
             b.Post("Register.aspx", form);
             Assert.Equal(302, (int)b.Last.StatusCode);
+            Assert.Contains("alert('注册成功')", b.Html);
             Assert.NotNull(b.Cookie(".HELPDESKAUTH"));
             Assert.Equal("信息部", Db.Scalar("select department from users_users where username='zhangsan'"));
             Assert.Equal("/default.aspx", LoggedIn("zhangsan", "pw1", null).Location);

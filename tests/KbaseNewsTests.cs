@@ -59,7 +59,7 @@ namespace HelpdeskTests
         {
             Site.Run(() =>
             {
-                int cat = AddCategory("网络问题", 0, null);
+                int cat = AddCategory("网络&无线", 0, null);
                 int id = AddArticle(cat, "如何连接无线网");
                 DataRow r = Db.Row("select * from helpdesk_kbase where id=@p0", id);
                 Assert.Equal("打印,网络", r["keyword"]);
@@ -80,14 +80,15 @@ namespace HelpdeskTests
                 Site.Request("helpdesk/kbase_list.aspx", "kid=" + cat + "&page=2", 1);
                 helpdesk.helpdesk.Kbase_list list = Site.Page<helpdesk.helpdesk.Kbase_list>();
                 Site.Call(list, "Page_Load", null, EventArgs.Empty);
-                Assert.Equal("网络问题", ((Label)F(list, "lbl_cat")).Text);
+                Assert.Equal("网络&amp;无线", ((Label)F(list, "lbl_cat")).Text);
                 Assert.Equal(2, ((DataList)F(list, "dl_lists")).Items.Count);
-                Assert.Contains("kbase_list.aspx?kid=" + cat, ((Literal)F(list, "breadcss")).Text);
+                Assert.Contains("kbase_list.aspx?kid=" + cat + "> 网络&amp;无线 </a>", ((Literal)F(list, "breadcss")).Text);
 
                 Site.Request("helpdesk/kbase_view.aspx", "id=" + id + "&kid=" + cat, 1);
                 helpdesk.helpdesk.Kbase_view view = Site.Page<helpdesk.helpdesk.Kbase_view>();
                 Site.Call(view, "Page_Load", null, EventArgs.Empty);
                 Assert.Equal(1, Convert.ToInt32(Db.Scalar("select click from helpdesk_kbase where id=@p0", id)));
+                Assert.Contains("> 网络&amp;无线 </a>", ((Literal)F(view, "breadcss")).Text);
                 Assert.Equal("如何连接公司无线网", DataBinder.Eval(((FormView)F(view, "FormView1")).DataItem, "title"));
 
                 int other = Convert.ToInt32(Db.Scalar("select min(id) from helpdesk_kbase where title like '分页文章%'"));
@@ -125,6 +126,7 @@ namespace HelpdeskTests
             {
                 int a = AddCategory("硬件类", 0, null), b = AddCategory("内部资料", 0, "supporter");
                 int child = AddCategory("打印机", a, null);
+                Db.Scalar("update helpdesk_kbcategory set types='faq' where id=@p0", child);
                 Assert.Equal("." + a + ".", Db.Scalar("select path from helpdesk_kbcategory where id=@p0", a));
                 Assert.Equal("." + a + "." + child + ".", Db.Scalar("select path from helpdesk_kbcategory where id=@p0", child));
                 Assert.Equal("supporter;", Db.Scalar("select note from helpdesk_kbcategory where id=@p0", b));
@@ -135,22 +137,32 @@ namespace HelpdeskTests
                 D(p, "parentname").Items.Add(new ListItem("顶级类别", "0"));
                 Site.Call(p, "Page_Load", null, EventArgs.Empty);
                 Assert.Equal("打印机", T(p, "catname").Text);
-                T(p, "catname").Text = "打印复印";
+                T(p, "catname").Text = "打印&复印";
                 T(p, "orderid").Text = "5";
                 D(p, "parentname").SelectedValue = b.ToString();
                 Site.Call(p, "btnAdd_Click", null, EventArgs.Empty);
                 DataRow r = Db.Row("select * from helpdesk_kbcategory where id=@p0", child);
-                Assert.Equal("打印复印", r["catname"]);
+                Assert.Equal("打印&复印", r["catname"]);
+                Assert.Equal("faq", r["types"]);
                 Assert.Equal(b, Convert.ToInt32(r["parentid"]));
                 Assert.Equal(5, Convert.ToInt32(r["orderid"]));
                 Assert.Equal("." + b + "." + child + ".", r["path"]);
+
+                // a category does not move under its own child
+                Site.Request("helpdesk/kbase_category.aspx", "id=" + b, 1);
+                p = Site.Page<helpdesk.helpdesk.Kbase_category>("~/helpdesk/kbase.Master");
+                D(p, "parentname").Items.Add(new ListItem("顶级类别", "0"));
+                Site.Call(p, "Page_Load", null, EventArgs.Empty);
+                D(p, "parentname").SelectedValue = child.ToString();
+                Site.Call(p, "btnAdd_Click", null, EventArgs.Empty);
+                Assert.Equal(0, Convert.ToInt32(Db.Scalar("select parentid from helpdesk_kbcategory where id=@p0", b)));
 
                 Site.Request("helpdesk/kbase_catlist.aspx", "", 1);
                 helpdesk.helpdesk.Kbase_catlist list = Site.Page<helpdesk.helpdesk.Kbase_catlist>("~/helpdesk/kbase.Master");
                 Site.Call(list, "Page_Load", null, EventArgs.Empty);
                 TreeNode node = ((TreeView)F(list, "TreeView1")).Nodes.Cast<TreeNode>().Single(n => n.Value == b.ToString());
                 Assert.Equal("内部资料 【supporter;】", node.Text);
-                Assert.Equal("打印复印", node.ChildNodes[0].Text);
+                Assert.Equal("打印&amp;复印", node.ChildNodes[0].Text);
                 Assert.Equal("kbase_category.aspx?id=" + child, node.ChildNodes[0].NavigateUrl);
 
                 Site.Request("helpdesk/kbase_category.aspx", "id=" + b, 1);
@@ -178,6 +190,7 @@ namespace HelpdeskTests
                 int[] seen = Helpdesk.BLL.KbaseHelper.GetKbaseList("").Tables[0].Rows.Cast<DataRow>().Select(x => Convert.ToInt32(x["id"])).ToArray();
                 Assert.Contains(a, seen);
                 Assert.DoesNotContain(b, seen);
+                Assert.Empty(Helpdesk.BLL.KbaseHelper.GetKbaseList(closed.ToString()).Tables[0].Rows);
                 Site.Request("helpdesk/kbase_list.aspx", "", support);
                 Assert.Contains(b, Helpdesk.BLL.KbaseHelper.GetKbaseList("").Tables[0].Rows.Cast<DataRow>().Select(x => Convert.ToInt32(x["id"])));
 

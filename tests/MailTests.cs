@@ -176,7 +176,7 @@ namespace HelpdeskTests
             b.Get("getpassword.aspx");
             b.Post("getpassword.aspx", new Dictionary<string, string> { { "myemail", "forgetful@helpdesk.local" }, { "btn_getpassword", "发送账户" } });
             Assert.Contains("系统已经把账户发送到您的邮件里", b.Html);
-            string code = Regex.Match(Smtp("forgetful@helpdesk.local").Single(), "新密码：(\\d{6})").Groups[1].Value;
+            string code = Regex.Match(Smtp("forgetful@helpdesk.local").Single(), "新密码：([0-9A-F]{10})").Groups[1].Value;
             Assert.Equal(Helper.Encrypt(code), Db.Scalar("select password from users_users where username='forgetful'"));
         }
 

@@ -89,6 +89,11 @@ namespace HelpdeskTests
                 Assert.Equal(new[] { "PC-SCAN", "PRN-IP" }, names());
                 TicketTests.Text(p, "belongto").Text = "总部";
                 Assert.Equal(new[] { "PRN-IP" }, names());
+                Db.Scalar("insert into helpdesk_pc(pcname,ip) values('PC-LAN','192.168.0.5')");
+                TicketTests.Text(p, "belongto").Text = "";
+                TicketTests.Text(p, "txt_ip1").Text = p.convertIpTo10("192.168.0.1").ToString();
+                TicketTests.Text(p, "txt_ip2").Text = p.convertIpTo10("192.168.0.255").ToString();
+                Assert.Equal(new[] { "PC-LAN" }, names());
             });
 
             Assert.Contains("20261102080910", b.Get("helpdesk/pc_login_scan.aspx"));
@@ -132,6 +137,14 @@ namespace HelpdeskTests
             Assert.Equal("i9", row["cpu"]);
             Assert.Equal(new DateTime(2024, 5, 6), Convert.ToDateTime(row["buydate"]));
             Assert.Equal(DBNull.Value, row["os"]);
+
+            // a workbook named as a page is stored as a workbook
+            Db.Scalar("delete from helpdesk_pc where id=9001");
+            string[] pages = Directory.GetFiles(Path.Combine(Site.WebRoot, "temp"), "*.aspx");
+            b.Get("helpdesk/Import_Data.aspx?types=pc");
+            b.PostFile("helpdesk/Import_Data.aspx?types=pc", new Dictionary<string, string> { { "Button1", "导入" } }, "FileUpload1", "pcs.aspx", ms.ToArray());
+            Assert.Contains("操作成功", b.Html);
+            Assert.Equal(pages, Directory.GetFiles(Path.Combine(Site.WebRoot, "temp"), "*.aspx"));
         }
 
         [Fact]

@@ -53,8 +53,9 @@ namespace HelpdeskTests
 
                 Site.Request("helpdesk/Reporting_Ticket_Hours.aspx", "", 1);
                 helpdesk.helpdesk.Reporting_Ticket_Hours hours = Site.Page<helpdesk.helpdesk.Reporting_Ticket_Hours>();
-                hours.GetData(now);
+                ds = hours.GetData(now);
                 Assert.Equal(1.5, double.Parse(((Label)F(hours, "lbl_total")).Text));
+                Assert.Equal(1.5, Convert.ToDouble(ds.Tables[0].Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["uid"]) == 1)["count"]));
 
                 Site.Request("helpdesk/Reporting_Ticket_Category.aspx", "", 1);
                 helpdesk.helpdesk.Reporting_Ticket_Category cat = Site.Page<helpdesk.helpdesk.Reporting_Ticket_Category>();
@@ -80,6 +81,14 @@ namespace HelpdeskTests
                 DateTime weekday = Enumerable.Range(0, 7).Select(d => first.AddDays(d)).First(d => d.DayOfWeek == DayOfWeek.Wednesday);
                 Db.Scalar("delete from helpdesk_sday insert into helpdesk_sday(sdate,isworkday,calid) values(@p0,0,1)", weekday);
                 overview.GetTotal(first, first.AddMonths(1));
+                Assert.Equal(workdays - 1, int.Parse(((Label)F(overview, "workday1")).Text));
+                // a holiday of the next year counts in a period that reaches into it
+                DateTime dec = new DateTime(now.Year, 12, 1), jan = new DateTime(now.Year + 1, 1, 1);
+                Db.Scalar("delete from helpdesk_sday");
+                overview.GetTotal(dec, jan.AddMonths(1));
+                workdays = int.Parse(((Label)F(overview, "workday1")).Text);
+                Db.Scalar("insert into helpdesk_sday(sdate,isworkday,calid) values(@p0,0,1)", Enumerable.Range(0, 7).Select(d => jan.AddDays(d)).First(d => d.DayOfWeek == DayOfWeek.Wednesday));
+                overview.GetTotal(dec, jan.AddMonths(1));
                 Assert.Equal(workdays - 1, int.Parse(((Label)F(overview, "workday1")).Text));
                 Db.Scalar("delete from helpdesk_sday");
             });
@@ -113,6 +122,8 @@ namespace HelpdeskTests
             int cat2 = Convert.ToInt32(Db.Scalar("select id from helphesk_categories where catname='电脑'"));
             Assert.Equal("[{\"name\":\"" + today + "\",\"value\":3,\"group\":\"电脑\"}]",
                 b.Get("helpdesk/ajax/ajax_ticket_reports_treading_cat_data.aspx?ids=" + cat2 + "&dt1=" + DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd") + "&dt2=" + DateTime.Now.AddDays(1).ToString("yyyy-MM-dd")));
+            Assert.Equal("[{\"name\":\"" + today + "\",\"value\":3,\"group\":\"电脑\"}]",
+                b.Get("helpdesk/ajax/ajax_ticket_reports_treading_cat_data.aspx?ids=" + cat2 + "&dt1=" + DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd") + "&dt2=" + today));
         }
 
         [Fact]

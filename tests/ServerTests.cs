@@ -22,6 +22,9 @@ namespace HelpdeskTests
             Assert.Equal("10.1.2.3", Db.Scalar("select friendname from helpdesk_svr where id=@p0", id));
             Assert.Equal(10 * 256 * 256 * 256 + 1 * 256 * 256 + 2 * 256 + 3, System.Convert.ToInt32(Db.Scalar("select ip10 from helpdesk_svr where id=@p0", id)));
             Db.Scalar("insert into helpdesk_svrdisk(ip,diskname,total,used,free,isalert) values('10.1.2.3','C:',100,90,10,1)");
+            b.Get("helpdesk/Svr_Add.aspx");
+            b.Post("helpdesk/Svr_Add.aspx", new Dictionary<string, string> { { "txt_ip", "192.168.1.10" }, { "txt_friendname", "研发&测试" }, { "ddl_svrtype", "数据库服务器" }, { "txt_note", "" }, { "btn_add", "添加" } });
+            Assert.Equal(192L * 256 * 256 * 256 + 168 * 256 * 256 + 1 * 256 + 10, System.Convert.ToInt64(Db.Scalar("select ip10 from helpdesk_svr where ip='192.168.1.10'")));
 
             b.Get("helpdesk/Svr_List.aspx");
             Assert.Equal("http://www.vendor.example/", b.Location);
@@ -43,6 +46,7 @@ namespace HelpdeskTests
                     Assert.Equal("it@helpdesk.local", TicketTests.Text(p, "txt_email").Text);
                     TreeNode n = tv.Nodes[0].ChildNodes.Cast<TreeNode>().Single(x => x.Value == "数据库服务器").ChildNodes[0];
                     Assert.Contains("10.1.2.3(10.1.2.3)", n.Text);
+                    Assert.Equal("研发&amp;测试(192.168.1.10)", n.Parent.ChildNodes[1].Text);
                     n.Select();
                     Site.Call(p, "tv_dept_SelectedNodeChanged", null, System.EventArgs.Empty);
                     Assert.Equal(Db.Scalar("select id from helpdesk_svr where ip='10.1.2.3'").ToString(), p.id);
@@ -85,8 +89,11 @@ namespace HelpdeskTests
             Assert.Contains("旧备注", b.Html);
             b.Post("helpdesk/ajax/pc_note.aspx?id=" + id + "&t=note", new Dictionary<string, string> { { "txt_note", "换了内存" }, { "btn_save", "保存" } });
             Assert.Equal("换了内存", Db.Scalar("select note from helpdesk_pc where id=@p0", id));
+            b.Get("helpdesk/ajax/pc_note.aspx?id=" + id + "&t=cpu");
+            b.Post("helpdesk/ajax/pc_note.aspx?id=" + id + "&t=cpu", new Dictionary<string, string> { { "txt_note", "i7" }, { "btn_save", "保存" } });
+            Assert.Equal("i7|换了内存", Db.Scalar("select cpu + '|' + note from helpdesk_pc where id=@p0", id));
 
-            Assert.Contains("\"pcname\":\"PC-01\",\"enduser\":null,\"display\":null,\"id\":" + id + ",\"ip\":\"10.0.0.5\",\"mac\":\"AA:BB\",\"cpu\":\"i5\"", b.Get("helpdesk/ajax/pc_detail.aspx"));
+            Assert.Contains("\"pcname\":\"PC-01\",\"enduser\":null,\"display\":null,\"id\":" + id + ",\"ip\":\"10.0.0.5\",\"mac\":\"AA:BB\",\"cpu\":\"i7\"", b.Get("helpdesk/ajax/pc_detail.aspx"));
             b.Get("helpdesk/ajax/del_pc.aspx?ids=" + id + ",x");
             Assert.Null(Db.Scalar("select id from helpdesk_pc where id=@p0", id));
         }

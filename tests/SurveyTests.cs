@@ -158,9 +158,10 @@ namespace HelpdeskTests
         {
             int aid = Survey("结果测试");
             Db.Scalar("insert into survery_lists(treeid,uid,activeid,username,dept,email,mobile,ctrl1,ctrl2,ctrl3,ctrl4) values(0,0,@p0,N'李四',N'财务部','','','lisi',N'不满意',N'电话;','1;1;')", aid);
+            Db.Scalar("update survery_subjects set subject=N'用过的服务&设备' where activeid=@p0 and id=3", aid);
             Browser b = new Browser();
             b.Get("helpdesk/Voteresult.aspx?activeid=" + aid);
-            Assert.Contains("<th scope=col>用过的服务</th>", b.Html);
+            Assert.Contains("<th scope=col>用过的服务&amp;设备</th>", b.Html);
             Assert.Contains("<td>lisi</td><td>不满意</td><td>电话;</td><td>1;1;</td>", b.Html);
             Assert.DoesNotContain(">username</th>", b.Html);
             b.Post("helpdesk/Voteresult.aspx?activeid=" + aid, new Dictionary<string, string> { { "Button2", "导出Excel" } });

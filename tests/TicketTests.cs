@@ -216,9 +216,35 @@ namespace HelpdeskTests
         {
             Site.Run(() =>
             {
+                int other = Db.User("wuj", null);
                 int id = NewTicket(Db.User("zhouba", null), "别人的电脑");
-                View(Db.User("wuj", null), id);
+                View(other, id);
                 Assert.Equal("/deny.aspx", HttpContext.Current.Response.RedirectLocation);
+
+                // nor do the page's buttons change it for him
+                Db.Scalar("insert into helplist_reply(ticketid,contents) values(@p0,'已收到')", id);
+                helpdesk.helpdesk.Ticket_view p = View(other, id);
+                Site.Call(p, "btnsolvedclose_Click", null, EventArgs.Empty);
+                Site.Call(p, "btndelete_Click", null, EventArgs.Empty);
+                DataRow r = Db.Row("select * from helpdesk_lists where id=@p0", id);
+                Assert.Equal("unsolved", r["status"]);
+                Assert.Equal(0, Convert.ToInt32(r["isclose"]));
+                Assert.NotNull(Db.Scalar("select id from helplist_reply where ticketid=@p0", id));
+
+                Site.Request("helpdesk/ticket_new.aspx", "id=" + id, other);
+                helpdesk.helpdesk.Ticket_New n = Site.Page<helpdesk.helpdesk.Ticket_New>();
+                n.uid = other;
+                n.id = id;
+                n.isedit = true;
+                n.BindCategory();
+                n.BindCategory2();
+                n.BindCategory3();
+                Helpdesk.BLL.HelpdeskStatus.FillDropdown(Control(n, "ddl_priority"), Helpdesk.BLL.HelpdeskConst.Priority);
+                Helpdesk.BLL.HelpdeskStatus.FillDropdown(Control(n, "ddl_status"), Helpdesk.BLL.HelpdeskConst.Status);
+                Text(n, "txt_title").Text = "改了别人的问题";
+                Site.Call(n, "Button1_Click", null, EventArgs.Empty);
+                Assert.Equal("/deny.aspx", HttpContext.Current.Response.RedirectLocation);
+                Assert.Equal("别人的电脑", Db.Scalar("select title from helpdesk_lists where id=@p0", id));
             });
         }
 

@@ -24,7 +24,7 @@ namespace HelpdeskTests
         /// <summary>Writes a report through the new-report page as the user; returns its id.</summary>
         private static int Write(int uid, string type, string subject)
         {
-            Site.Request("helpdesk/weeklyreport_new.aspx", "", uid, "report=" + HttpUtility.UrlEncode("修复打印机") + "&per=50&report=" + HttpUtility.UrlEncode("更换交换机") + "&per=100&plan=" + HttpUtility.UrlEncode("巡检机房") + "&plan=");
+            Site.Request("helpdesk/weeklyreport_new.aspx", "", uid, "report=" + HttpUtility.UrlEncode("修复打印机") + "&per=50&report=" + HttpUtility.UrlEncode("更换交换机") + "&per=100&plan=" + HttpUtility.UrlEncode("巡检\"一号\"机房") + "&plan=");
             helpdesk.helpdesk.WeeklyReport_New p = Site.Page<helpdesk.helpdesk.WeeklyReport_New>("~/helpdesk/WeeklyReport.Master");
             Types(p);
             Site.Call(p, "Page_Load", null, EventArgs.Empty);
@@ -37,6 +37,18 @@ namespace HelpdeskTests
             ((helpdesk.helpdesk.HtmlEdit)F(p, "txt_contents")).Text = "本周正常";
             Site.Call(p, "btnSubmit_Click", null, EventArgs.Empty);
             return Convert.ToInt32(Db.Scalar("select max(id) from helpdesk_report where subject=@p0", subject));
+        }
+
+        /// <summary>Posts the edit page of the report as the user, with the rows of the form and a new subject.</summary>
+        private static void Edit(int uid, int id, string form, string subject)
+        {
+            Site.Request("helpdesk/weeklyreport_edit.aspx", "id=" + id, uid, form);
+            helpdesk.helpdesk.WeeklyReport_Edit edit = Site.Page<helpdesk.helpdesk.WeeklyReport_Edit>("~/helpdesk/WeeklyReport.Master");
+            Types(edit);
+            edit.id = id;
+            T(edit, "txt_subject").Text = subject;
+            foreach (string d in new[] { "txt_reportstart", "txt_reportend", "txt_planstart", "txt_planend" }) T(edit, d).Text = "2026-12-14";
+            Site.Call(edit, "btnSubmit_Click", null, EventArgs.Empty);
         }
 
         [Fact]
@@ -61,7 +73,7 @@ namespace HelpdeskTests
                 DataRow r = Db.Row("select * from helpdesk_report where id=@p0", id);
                 Assert.Equal("weekly", r["types"]);
                 Assert.Equal(new DateTime(2026, 12, 7), (DateTime)r["reportstart"]);
-                Assert.Equal(new[] { "修复打印机:50:worklog", "更换交换机:100:worklog", "巡检机房::plan" },
+                Assert.Equal(new[] { "修复打印机:50:worklog", "更换交换机:100:worklog", "巡检\"一号\"机房::plan" },
                     ((DataTable)Db.Table("select contents, per, types from helpdesk_reportdetail where rid=@p0 order by id", id)).Rows.Cast<DataRow>().Select(x => x[0] + ":" + x[1] + ":" + x[2]).ToArray());
                 Assert.Equal("monthly", Db.Scalar("select types from helpdesk_report where id=@p0", month));
 
@@ -81,23 +93,22 @@ namespace HelpdeskTests
                 string worklog = ((Literal)F(edit, "_lt_worklog")).Text;
                 Assert.Contains("value=\"更换交换机\"", worklog);
                 Assert.Contains("<option value=\"50\" selected=\"selected\">", worklog);
-                Assert.Contains("value=\"巡检机房\"", ((Literal)F(edit, "_lt_plan")).Text);
+                Assert.Contains("value=\"巡检&quot;一号&quot;机房\"", ((Literal)F(edit, "_lt_plan")).Text);
 
-                Site.Request("helpdesk/weeklyreport_edit.aspx", "id=" + id, uid, "report=" + HttpUtility.UrlEncode("修复打印机") + "&per=100&plan=" + HttpUtility.UrlEncode("培训新人"));
-                edit = Site.Page<helpdesk.helpdesk.WeeklyReport_Edit>("~/helpdesk/WeeklyReport.Master");
-                Types(edit);
-                edit.id = id;
-                T(edit, "txt_subject").Text = "第50周周报（改）";
-                foreach (string d in new[] { "txt_reportstart", "txt_reportend", "txt_planstart", "txt_planend" }) T(edit, d).Text = "2026-12-14";
-                Site.Call(edit, "btnSubmit_Click", null, EventArgs.Empty);
-                Assert.Equal("第50周周报（改）", Db.Scalar("select subject from helpdesk_report where id=@p0", id));
+                Edit(uid, id, "report=" + HttpUtility.UrlEncode("修复打印机") + "&per=100&plan=" + HttpUtility.UrlEncode("培训新人"), "第50周周报（改）<研发&测试>");
+                Assert.Equal("第50周周报（改）<研发&测试>", Db.Scalar("select subject from helpdesk_report where id=@p0", id));
                 Assert.Equal(new[] { "修复打印机:100", "培训新人:" },
                     ((DataTable)Db.Table("select contents, per from helpdesk_reportdetail where rid=@p0 order by id", id)).Rows.Cast<DataRow>().Select(x => x[0] + ":" + x[1]).ToArray());
+
+                Edit(Db.User("wrother", null), id, "report=" + HttpUtility.UrlEncode("别人写的") + "&per=0&plan=", "别人改的");
+                Assert.Equal("/deny.aspx", HttpContext.Current.Response.RedirectLocation);
+                Assert.Equal("第50周周报（改）<研发&测试>", Db.Scalar("select subject from helpdesk_report where id=@p0", id));
+                Assert.Equal(2, Convert.ToInt32(Db.Scalar("select count(*) from helpdesk_reportdetail where rid=@p0", id)));
 
                 Site.Request("helpdesk/WeeklyReport_Detail.aspx", "id=" + id, uid);
                 helpdesk.helpdesk.WeeklyReport_Detail detail = Site.Page<helpdesk.helpdesk.WeeklyReport_Detail>();
                 Site.Call(detail, "Page_Load", null, EventArgs.Empty);
-                Assert.Equal("第50周周报（改）", ((Label)F(detail, "lbl_subject")).Text);
+                Assert.Equal("第50周周报（改）&lt;研发&amp;测试&gt;", ((Label)F(detail, "lbl_subject")).Text);
                 Assert.Equal("2026-12-14", ((Label)F(detail, "lbl_planend")).Text);
                 Assert.Equal(1, ((DataTable)((Repeater)F(detail, "rpt_report")).DataSource).Rows.Count);
                 Assert.Equal("<div class='process0'><div class='process100' style='width:50%'></div> </div>", detail.GetProcess("50"));
@@ -119,7 +130,7 @@ namespace HelpdeskTests
                 string all = string.Join("|", Enumerable.Range(0, sheet.LastRowNum + 1).Select(i => sheet.GetRow(i)).Where(r => r != null).SelectMany(r => r.Cells).Select(c => c.ToString()));
                 Assert.Contains("导出的周报", all);
                 Assert.Contains("更换交换机(100%)", all);
-                Assert.Contains("巡检机房", all);
+                Assert.Contains("巡检\"一号\"机房", all);
             }
 
             Assert.Equal("{ 'd1':'2026-12-07', 'd2':'2026-12-11' ,  'd3':'2026-12-14', 'd4':'2026-12-18' } ", b.Get("helpdesk/ajax/weeklyreport_getdt.aspx?types=weekly&dt=2026-12-10"));
@@ -156,6 +167,11 @@ namespace HelpdeskTests
                 Assert.Equal("年中要点", Db.Scalar("select keypoint from helpdesk_report where uid=@p0 and title=@p1", uid, DateTime.Today.Year + "年 年中"));
                 Site.Call(p, "btnDel_Click", null, EventArgs.Empty);
                 Assert.Null(Db.Scalar("select id from helpdesk_report where uid=@p0 and title=@p1", uid, DateTime.Today.Year + "年 年末"));
+                // a month whose days fall in six weeks links all six
+                int year = DateTime.Today.Year;
+                string month = Enumerable.Range(1, 12).First(m => p.weekofyear(new DateTime(year, m, 1).AddMonths(1).AddDays(-1)) - p.weekofyear(new DateTime(year, m, 1)) == 5) + "月";
+                Site.Call(p, "rpt_momth_ItemCommand", null, new RepeaterCommandEventArgs(null, new LinkButton { CommandArgument = month }, new CommandEventArgs("col", month)));
+                Assert.True(months.Items.Cast<RepeaterItem>().Single(i => ((LinkButton)i.FindControl("lb_month")).Text == month).FindControl("li_week6").Visible);
             });
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
@@ -135,7 +136,7 @@ public class ReportingHelper
 
                         HtmlTableCell tdCell0 = new HtmlTableCell();
                         tdCell0.Attributes.Add("class", "tbheader hd");
-                        tdCell0.Controls.Add(new LiteralControl(dtSum.Rows[i - 1]["name"].ToString()));
+                        tdCell0.Controls.Add(new LiteralControl(HttpUtility.HtmlEncode(dtSum.Rows[i - 1]["name"].ToString())));
                         tr.Cells.Add(tdCell0);
 
                     }

@@ -44,7 +44,7 @@ namespace Helpdesk.BLL
         }
         public static int GetWorkDate(DateTime dt1, DateTime dt2)
         {
-            string sql = @" select * from helpdesk_sday where" + @"   YEAR(sdate)=" + dt1.Year;
+            string sql = @" select * from helpdesk_sday where" + @"   YEAR(sdate)>=" + dt1.Year + " and YEAR(sdate)<=" + dt2.Year;
             DataTable dtall = DBHelper.Instance.ExeDataSet(sql).Tables[0];
 
             if (dt1 >= dt2)
@@ -158,10 +158,11 @@ namespace Helpdesk.BLL
 
                         fileName = name + uploadcount + ".jpg";
 
-                        System.IO.Stream st = GetResponseStream(sUrl);
-                        System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(st);
-                        st.Close();                      
-                        bitmap.Save(System.Web.HttpContext.Current.Server.MapPath(sVirtualPath + fileName));
+                        using (System.IO.Stream st = GetResponseStream(sUrl))
+                        using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(st))
+                        {
+                            bitmap.Save(System.Web.HttpContext.Current.Server.MapPath(sVirtualPath + fileName));
+                        }
                         htmlstr = htmlstr.Replace(sUrl, sVirtualPath+  fileName);
                     }
                     catch
@@ -177,7 +178,7 @@ namespace Helpdesk.BLL
         {
             System.IO.Stream result = null;
             System.Net.WebRequest request = System.Net.WebRequest.Create(url);
-            request.Credentials = System.Net.CredentialCache.DefaultCredentials;
+            request.UseDefaultCredentials = false;
 
             System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)request.GetResponse();
             result = response.GetResponseStream();
@@ -232,13 +233,13 @@ namespace Helpdesk.BLL
         /// </summary>
         public static string GetFullUrl(string url)
         {
-            if (System.Web.HttpContext.Current.Request.Url.Port == 80)
+            if (System.Web.HttpContext.Current.Request.Url.IsDefaultPort)
             {
-                return "http://" + System.Web.HttpContext.Current.Request.Url.Host + AppHelper.GetAppPath() + url;
+                return System.Web.HttpContext.Current.Request.Url.Scheme + "://" + System.Web.HttpContext.Current.Request.Url.Host + AppHelper.GetAppPath() + url;
             }
             else
             {
-                return "http://" + System.Web.HttpContext.Current.Request.Url.Host + ":" + System.Web.HttpContext.Current.Request.Url.Port + AppHelper.GetAppPath() + url;
+                return System.Web.HttpContext.Current.Request.Url.Scheme + "://" + System.Web.HttpContext.Current.Request.Url.Host + ":" + System.Web.HttpContext.Current.Request.Url.Port + AppHelper.GetAppPath() + url;
             }
         }
         /// <summary>

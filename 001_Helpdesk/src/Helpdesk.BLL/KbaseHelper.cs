@@ -56,7 +56,7 @@ namespace Helpdesk.BLL
                     str = @"SELECT   helpdesk_kbase.id as id,  kcatid, title,keyword,intro,helpdesk_kbase.createdate,updatedate,click from helpdesk_kbase 
             left join helpdesk_kbcategory on  helpdesk_kbase.kcatid=helpdesk_kbcategory.id";
                     str += "  where kcatid ='"
-                        + kcatid.Replace("'", "''") + "'    order by id desc    ";
+                        + kcatid.Replace("'", "''") + "' and kcatid in ( " + ids + " )    order by id desc    ";
                 }                     
 
                 DataSet dlist = new DataSet();

@@ -17,6 +17,7 @@ namespace Book
         {
             DataSet dsDepts = DBHelper.Instance.ExeDataSet(" select catname from users_dept order by orderid asc");
             int i = 0;
+            lt_dept.Text = "";
             foreach (DataRow dr in dsDepts.Tables[0].Rows)
             {
                 lt_dept.Text += "     <DIV class=menuItem id=dept" + i + ">" + HttpUtility.HtmlEncode(dr["catname"].ToString()) + "</DIV>";
@@ -38,7 +39,7 @@ namespace Book
             if (state > 0)
             {
 
-                Response.Redirect(FormsAuthentication.GetRedirectUrl(state.ToString(), true));
+                Response.Redirect(FormsAuthentication.GetRedirectUrl(state.ToString(), true), false);
                 Helper.Refresh("users_users_");
                 Helper.Result(this, "注册成功", "default.aspx");
             }

@@ -108,7 +108,7 @@ public class ADHelper
         return list;
     }
 
-    private static string Prop(SearchResult sr, string name)
+    public static string Prop(SearchResult sr, string name)
     {
         return sr.Properties.Contains(name) && sr.Properties[name].Count > 0 ? sr.Properties[name][0].ToString() : "";
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Security.Cryptography;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI.WebControls;
@@ -136,7 +137,12 @@ public class UsersHelper
         {
             return false;
         }
-        string code = new Random().Next(100000, 999999).ToString();
+        byte[] random = new byte[5];
+        using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+        {
+            rng.GetBytes(random);
+        }
+        string code = BitConverter.ToString(random).Replace("-", "");
         try
         {
             Helper.Sendmail(email, "账户信息", "用户名：" + HttpUtility.HtmlEncode(dt.Rows[0]["username"].ToString()) + "<br />新密码：" + code);

@@ -95,6 +95,11 @@ namespace Helpdesk.Admin
             {
                 orderid = "0";
             }
+            if (this.ddl_midparentcategory.SelectedItem == null)
+            {
+                Helper.Result(this, "请先选择二级分类");
+                return;
+            }
             CategoryHelper.InsertCategory(catname, int.Parse(this.ddl_midparentcategory.SelectedItem.Value), int.Parse(orderid), 2);
             this.GridView1.DataBind();
         }

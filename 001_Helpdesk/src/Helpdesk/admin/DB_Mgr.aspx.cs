@@ -62,7 +62,7 @@ namespace Vote.Admin
                 GridView1.DataSource = ds;
                 this.GridView1.DataBind();
             }
-            catch { }
+            catch (Exception ex) { Helper.Result(this, ex.Message); }
         }
 
         protected void GridView1_PageIndexChanging(object sender, GridViewPageEventArgs e)

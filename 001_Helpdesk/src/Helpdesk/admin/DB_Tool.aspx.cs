@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Collections.Generic;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -61,11 +62,12 @@ namespace Helpdesk.Admin
 			while (dr.Read())
 			{
 				tablename = dr["name"].ToString().ToLower();
-				if (!str.Contains(tablename))
+				if (!new List<string>(str.ToLower().Split(',', '\r', '\n')).Contains(tablename))
 				{
 					sql += " truncate table " + tablename + " ; ";
 				}
 			}
+			dr.Close();
 			return sql;
 		}
 

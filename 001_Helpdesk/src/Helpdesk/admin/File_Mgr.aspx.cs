@@ -109,7 +109,7 @@ namespace Vote.Admin
 
                     break;
                 case "OpenFile":
-                    Page.RegisterClientScriptBlock("file", "<script>window.open('" + Page.ResolveUrl(lbl_currentpath.Text + "/" + commandArg) + "');</script>");
+                    Page.RegisterClientScriptBlock("file", "<script>window.open('" + HttpUtility.JavaScriptStringEncode(Page.ResolveUrl(lbl_currentpath.Text + "/" + commandArg)) + "');</script>");
 
                     break;
 

@@ -29,6 +29,7 @@ namespace Vote.Admin
             cmd.Connection = conn;
 
             int count = mySearchResultColl.Count;
+            int failed = 0;
 
             for (int i = 0; i < count; i++)
             {
@@ -44,19 +45,19 @@ namespace Vote.Admin
 
                     cmd.Parameters.Clear();
 
-                    cmd.Parameters.AddWithValue("@username", v.Properties["sAMAccountname"][0].ToString());
-                    cmd.Parameters.AddWithValue("@displayname", v.Properties["DisplayName"][0].ToString());
-                    cmd.Parameters.AddWithValue("@email", v.Properties["mail"][0].ToString());
-                    cmd.Parameters.AddWithValue("@Department", v.Properties["Department"][0].ToString());
-                    cmd.Parameters.AddWithValue("@tel", v.Properties["telephonenumber"][0].ToString());
+                    cmd.Parameters.AddWithValue("@username", ADHelper.Prop(v, "sAMAccountname"));
+                    cmd.Parameters.AddWithValue("@displayname", ADHelper.Prop(v, "DisplayName"));
+                    cmd.Parameters.AddWithValue("@email", ADHelper.Prop(v, "mail"));
+                    cmd.Parameters.AddWithValue("@Department", ADHelper.Prop(v, "Department"));
+                    cmd.Parameters.AddWithValue("@tel", ADHelper.Prop(v, "telephonenumber"));
                     cmd.ExecuteNonQuery();
                 }
-                catch { }
+                catch { failed++; }
             }
 
             conn.Close();
 
-            Helper.Result(this, "操作完成");
+            Helper.Result(this, failed == 0 ? "操作完成" : "操作完成，" + failed + "个用户导入失败");
 
         }
 

@@ -82,6 +82,7 @@ namespace Helpdesk.Admin
                     result += " truncate table " + t + " ; ";
                 }
             }
+            rd.Close();
 
             return result;
         }

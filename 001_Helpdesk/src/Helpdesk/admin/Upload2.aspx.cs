@@ -42,24 +42,32 @@ namespace Zennemex.Admin
             }
             //创建一个图片文件夹
 
-            string filename = DateTime.Now.ToString("yyyyMMddhhmmss");
+            string filename = DateTime.Now.ToString("yyyyMMddHHmmss");
             string tempfilepath = AppHelper.GetAppPath() + "temp/T" + filename + ".jpg";
             string smallpath = filepath + "S" + filename + ".jpg";
 
-            Bitmap oldbit = new Bitmap(Server.MapPath(Session["orginFile"].ToString()));
-            Bitmap newbit = new Bitmap((x2 - x1), (y2 - y1));
-
-            for (int i = 0; i < (x2 - x1); i++)
+            using (Bitmap oldbit = new Bitmap(Server.MapPath(Session["orginFile"].ToString())))
             {
-                for (int j = 0; j < (y2 - y1); j++)
+                if (x1 < 0 || y1 < 0 || x2 <= x1 || y2 <= y1 || x2 > oldbit.Width || y2 > oldbit.Height)
                 {
-                    newbit.SetPixel(i, j, oldbit.GetPixel(x1 + i, y1 + j));
+                    Helper.Result(this, "请在图片内选择裁剪区域");
+                    return;
+                }
+                using (Bitmap newbit = new Bitmap((x2 - x1), (y2 - y1)))
+                {
+                    for (int i = 0; i < (x2 - x1); i++)
+                    {
+                        for (int j = 0; j < (y2 - y1); j++)
+                        {
+                            newbit.SetPixel(i, j, oldbit.GetPixel(x1 + i, y1 + j));
+                        }
+                    }
+
+
+
+                    newbit.Save(Server.MapPath(tempfilepath), System.Drawing.Imaging.ImageFormat.Bmp);
                 }
             }
-
-
-
-            newbit.Save(Server.MapPath(tempfilepath), System.Drawing.Imaging.ImageFormat.Bmp);
 
             MakeSLT(Server.MapPath(tempfilepath), Server.MapPath(smallpath));
 
@@ -76,24 +84,25 @@ namespace Zennemex.Admin
             int new_height = 250;
             int quality = 100;
 
-            System.Drawing.Image image = System.Drawing.Image.FromFile(oldImagePath);
-            System.Drawing.Image thumbnail = image.GetThumbnailImage(new_width, new_height, new System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback), IntPtr.Zero);
-
-            Bitmap bitmap = new Bitmap(thumbnail);
-            ImageCodecInfo jgpEncoder = null;
-            //获得jpg的编码函数
-            System.Drawing.Imaging.ImageCodecInfo[] codecs = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
-            foreach (System.Drawing.Imaging.ImageCodecInfo cicDecoder in codecs)
+            using (System.Drawing.Image image = System.Drawing.Image.FromFile(oldImagePath))
+            using (System.Drawing.Image thumbnail = image.GetThumbnailImage(new_width, new_height, new System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback), IntPtr.Zero))
+            using (Bitmap bitmap = new Bitmap(thumbnail))
             {
-                if (cicDecoder.MimeType == "image/jpeg")
-                    jgpEncoder = cicDecoder;
+                ImageCodecInfo jgpEncoder = null;
+                //获得jpg的编码函数
+                System.Drawing.Imaging.ImageCodecInfo[] codecs = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
+                foreach (System.Drawing.Imaging.ImageCodecInfo cicDecoder in codecs)
+                {
+                    if (cicDecoder.MimeType == "image/jpeg")
+                        jgpEncoder = cicDecoder;
+                }
+
+                EncoderParameters encoderParams = new EncoderParameters();
+                //设置图片质量度
+                encoderParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)quality);
+
+                bitmap.Save(newImagePath, jgpEncoder, encoderParams);
             }
-
-            EncoderParameters encoderParams = new EncoderParameters();
-            //设置图片质量度
-            encoderParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)quality);
-
-            bitmap.Save(newImagePath, jgpEncoder, encoderParams);
 
 
 

@@ -27,6 +27,10 @@ namespace Helpdesk.ajax
                         idlist.Add(n.ToString());
                     }
                 }
+                if (idlist.Count == 0)
+                {
+                    return;
+                }
                 string strsql = " select * from  helpdesk_logs where tid in (" + string.Join(",", idlist) + ") order by tid asc, adddate asc  ";
                 gv_logs.DataSource = DBHelper.Instance.ExeDataSet(strsql);
                 gv_logs.DataBind();

@@ -98,7 +98,7 @@ CREATE TABLE [dbo].[helpdesk_software] (
 )
 GO
 CREATE TABLE [dbo].[helpdesk_svr] (
-    id int IDENTITY(1,1) PRIMARY KEY, ip nvarchar(50), friendname nvarchar(100), ip10 int, svrtype nvarchar(50), note nvarchar(max), isalert int DEFAULT 0
+    id int IDENTITY(1,1) PRIMARY KEY, ip nvarchar(50), friendname nvarchar(100), ip10 bigint, svrtype nvarchar(50), note nvarchar(max), isalert int DEFAULT 0
 )
 GO
 CREATE TABLE [dbo].[helpdesk_svrdisk] (

@@ -127,7 +127,7 @@ namespace helpdesk.helpdesk
             if (FileUpload1.HasFile)
             {
 
-                path = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName);
+                path = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + (System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName).ToLower() == ".xls" ? ".xls" : ".xlsx");
                 FileUpload1.SaveAs(Server.MapPath(path));
                 if (cb_del.Checked)
                 {

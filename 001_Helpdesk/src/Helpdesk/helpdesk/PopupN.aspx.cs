@@ -38,11 +38,11 @@ namespace Helpdesk.helpdesk
             string script = "";
             if (Request.QueryString["t"] == "open")
             {
-                script = "<script language=javascript>window.opener.SetOpValue('" + strval + "'); window.close();</script>";
+                script = "<script language=javascript>window.opener.SetOpValue('" + HttpUtility.JavaScriptStringEncode(strval) + "'); window.close();</script>";
             }
             else
             {
-                script = "<script language=javascript>parent.SetOpValue('" + strval + "');var index = parent.layer.getFrameIndex(window.name);parent.layer.close(index);</script>";
+                script = "<script language=javascript>parent.SetOpValue('" + HttpUtility.JavaScriptStringEncode(strval) + "');var index = parent.layer.getFrameIndex(window.name);parent.layer.close(index);</script>";
             }
             this.Page.RegisterStartupScript("returnvalue", script);
         }

@@ -23,7 +23,7 @@ namespace helpdesk.helpdesk
             {
                 txt_year.Text = year.ToString();
             }
-            year = int.Parse(txt_year.Text);
+            int.TryParse(txt_year.Text, out year);
         }
         public int year = 2015;
 

@@ -75,7 +75,7 @@ namespace helpdesk.helpdesk
 left join   users_usersinroles
 on users_users.uid=users_usersinroles.uid where rolename in ('supporter','supervisor','manager','administrators')
 ) U left join
-(  select   count(*) count, handleby as name  from  helpdesk_lists where handledate>'" + str_startdate + @"' and handledate<='" + str_enddate + @"' group by handleby ) T on U.name=T.name
+(  select   count(*) count, handleby as name  from  helpdesk_lists where handledate>='" + str_startdate + @"' and handledate<'" + str_enddate + @"' group by handleby ) T on U.name=T.name
      ";
 
 

@@ -77,7 +77,7 @@ left join   users_usersinroles
 on users_users.uid=users_usersinroles.uid where rolename in ('supporter','supervisor','manager','administrators')
 ) U left join
 (
-  select   SUM(CAST(hour AS decimal(9,0))) count, handleid  from  helpdesk_lists where handledate>'" + str_startdate + @"' and handledate<='" + str_enddate + @"' group by handleid ) T on U.uid=T.handleid
+  select   SUM(CAST(hour AS decimal(9,2))) count, handleid  from  helpdesk_lists where handledate>='" + str_startdate + @"' and handledate<'" + str_enddate + @"' group by handleid ) T on U.uid=T.handleid
      ";
 
 
@@ -86,7 +86,7 @@ select * from
 ( select distinct users_users.uid, displayname   from  users_users 
 left join   users_usersinroles
 on users_users.uid=users_usersinroles.uid where rolename in ('supporter','supervisor','manager','administrators')
-) U left join (  select    SUM(CAST(hour AS decimal(9,0))) count, handleid, CONVERT(varchar(12) , handledate, 111 ) as handledate  from  helpdesk_lists where handledate>='" + str_startdate + @"' and handledate<'" + str_enddate + @"' group by  handleid, CONVERT(varchar(12) , handledate, 111 ) ) T on U.uid=T.handleid
+) U left join (  select    SUM(CAST(hour AS decimal(9,2))) count, handleid, CONVERT(varchar(12) , handledate, 111 ) as handledate  from  helpdesk_lists where handledate>='" + str_startdate + @"' and handledate<'" + str_enddate + @"' group by  handleid, CONVERT(varchar(12) , handledate, 111 ) ) T on U.uid=T.handleid
 ";
 
 
@@ -196,7 +196,7 @@ on users_users.uid=users_usersinroles.uid where rolename in ('supporter','superv
                         {
                             HtmlTableCell cell = new HtmlTableCell();
                             cell.Attributes.Add("class", "tbheader hd");
-                            cell.Controls.Add(new LiteralControl(dtSum.Rows[i - 1]["displayname"].ToString()));
+                            cell.Controls.Add(new LiteralControl(HttpUtility.HtmlEncode(dtSum.Rows[i - 1]["displayname"].ToString())));
                             Hrow.Cells.Add(cell);
                         }
                         else if (j == daycount - 1)

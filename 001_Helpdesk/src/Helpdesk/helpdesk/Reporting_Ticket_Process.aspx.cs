@@ -93,7 +93,7 @@ left join   users_usersinroles
 on users_users.uid=users_usersinroles.uid where rolename in ('supporter','supervisor','manager','administrators')
 ) U left join
 (
-  select   count(*) count, handleid  from  helpdesk_lists where handledate>'" + strBegin + @"' and handledate<='" + strEnd + @"' group by handleid ) T on U.uid=T.handleid
+  select   count(*) count, handleid  from  helpdesk_lists where handledate>='" + strBegin + @"' and handledate<'" + strEnd + @"' group by handleid ) T on U.uid=T.handleid
      ";
             string sql2 = @"
 select * from 

@@ -35,6 +35,7 @@ public partial class Svr_Add : System.Web.UI.Page
                 int svrId;
                 int.TryParse(Request.QueryString["id"], out svrId);
                 DataSet ds_info = DBHelper.Instance.ExeDataSet(" select * from helpdesk_svr where id=" + svrId);
+                if (ds_info.Tables[0].Rows.Count == 0) { Helper.Result(this, "请选择服务器"); return; }
 
                 DataRow dr = ds_info.Tables[0].Rows[0];
 
@@ -68,13 +69,13 @@ public partial class Svr_Add : System.Web.UI.Page
 
     }
 
-    public int convertIpTo10(string ip)
+    public long convertIpTo10(string ip)
     {
         if (ip == "") { return 0; }
         string[] ar = ip.Split('.');
         int[] parts = new int[4];
         for (int i = 0; i < 4 && i < ar.Length; i++) { int.TryParse(ar[i].Trim(), out parts[i]); }
-        int result = parts[0]*(256*256*256)+parts[1] * (256*256) + parts[2] * 256 + parts[3] ;
+        long result = parts[0]*(256L*256*256)+parts[1] * (256*256) + parts[2] * 256 + parts[3] ;
         return result;
         
     }

@@ -16,7 +16,7 @@
         </asp:PlaceHolder>
         <asp:PlaceHolder ID="ph_detail" runat="server" Visible="false">
             <asp:FormView ID="fv_detail" runat="server">
-                <ItemTemplate><h3><%# Eval("friendname") %> (<%# Eval("ip") %>)</h3><p><%# Eval("svrtype") %> <%# Eval("note") %></p></ItemTemplate>
+                <ItemTemplate><h3><%# HttpUtility.HtmlEncode(Eval("friendname")) %> (<%# HttpUtility.HtmlEncode(Eval("ip")) %>)</h3><p><%# Eval("svrtype") %> <%# HttpUtility.HtmlEncode(Eval("note")) %></p></ItemTemplate>
             </asp:FormView>
             <a href='Svr_Add.aspx?id=<%= id %>' target="_blank">编辑</a>
             <asp:GridView ID="gv_list" runat="server" AutoGenerateColumns="true" />

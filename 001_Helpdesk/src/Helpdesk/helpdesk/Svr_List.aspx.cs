@@ -28,7 +28,7 @@ public partial class Svr_List : System.Web.UI.Page
             }
 
 
-            txt_size.Text = File.ReadAllText(Server.MapPath("~/app_data/diskalert.txt"));
+            txt_size.Text = File.Exists(ip_intro_txt) ? File.ReadAllText(ip_intro_txt) : "";
             txt_email.Text = File.ReadAllText(Server.MapPath("~/app_data/diskalert_sendto.txt"));
 
             string[] list = File.ReadAllLines(Server.MapPath("~/app_data/svrtype.txt"));
@@ -51,11 +51,11 @@ public partial class Svr_List : System.Web.UI.Page
 
                         if (item2["isalert"].ToString() == "1")
                         {
-                            node2.Text = "<font color=red>" + item2["friendname"] + "(" + item2["ip"] + ")" + "</font>";
+                            node2.Text = "<font color=red>" + HttpUtility.HtmlEncode(item2["friendname"] + "(" + item2["ip"] + ")") + "</font>";
                         }
                         else
                         {
-                            node2.Text = (item2["friendname"] + "(" + item2["ip"] + ")");
+                            node2.Text = HttpUtility.HtmlEncode(item2["friendname"] + "(" + item2["ip"] + ")");
                         }
 
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -44,9 +45,9 @@ namespace Helpdesk.Helpdesk
 
         private void PrepareGridViewForExport(Control gv)
         {
-            Literal l = new Literal();
             for (int i = 0; i < gv.Controls.Count; i++)
             {
+                Literal l = new Literal();
                 if (gv.Controls[i].GetType() == typeof(LinkButton))
                 {
                     l.Text = (gv.Controls[i] as LinkButton).Text;
@@ -87,7 +88,7 @@ namespace Helpdesk.Helpdesk
             int j = ds.Tables[0].Rows.Count;
             foreach (DataRow dw in ds.Tables[0].Rows)
             {
-                lt.Text += "<th scope=col>" + dw["subject"] + "</th>";
+                lt.Text += "<th scope=col>" + HttpUtility.HtmlEncode(dw["subject"].ToString()) + "</th>";
             }
 
             string sql = "select username,dept,email,mobile, ";

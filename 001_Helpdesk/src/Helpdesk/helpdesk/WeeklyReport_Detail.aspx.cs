@@ -1,5 +1,6 @@
 using System;
 
+using System.Web;
 using System.Web.UI;
 
 namespace helpdesk.helpdesk
@@ -21,9 +22,9 @@ namespace helpdesk.helpdesk
             if (dt.Rows.Count > 0)
             {
                 var row = dt.Rows[0];
-                lbl_types.Text = row["types"].ToString();
-                lbl_contents.Text = row["contents"].ToString();
-                lbl_subject.Text = row["subject"].ToString();
+                lbl_types.Text = HttpUtility.HtmlEncode(row["types"].ToString());
+                lbl_contents.Text = HttpUtility.HtmlEncode(row["contents"].ToString());
+                lbl_subject.Text = HttpUtility.HtmlEncode(row["subject"].ToString());
                 lbl_reportend.Text = DateTime.Parse( row["reportend"].ToString()).ToString("yyyy-MM-dd");
                 lbl_reportstart.Text = DateTime.Parse(row["reportstart"].ToString()).ToString("yyyy-MM-dd"); 
                 lbl_planend.Text = DateTime.Parse(row["planend"].ToString()).ToString("yyyy-MM-dd");

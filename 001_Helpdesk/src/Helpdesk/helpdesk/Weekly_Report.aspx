@@ -13,6 +13,7 @@
                         <li id="li_week3" runat="server" visible="false"><asp:LinkButton ID="lb_week3" runat="server" /></li>
                         <li id="li_week4" runat="server" visible="false"><asp:LinkButton ID="lb_week4" runat="server" /></li>
                         <li id="li_week5" runat="server" visible="false"><asp:LinkButton ID="lb_week5" runat="server" /></li>
+                        <li id="li_week6" runat="server" visible="false"><asp:LinkButton ID="lb_week6" runat="server" /></li>
                     </ul>
                 </asp:PlaceHolder>
                 <asp:PlaceHolder ID="ph_season" runat="server"><div id="div_season" runat="server"><asp:LinkButton ID="lb_season" runat="server" /></div></asp:PlaceHolder>

@@ -133,12 +133,14 @@ namespace helpdesk.helpdesk
                     HtmlGenericControl li_Week3 = (HtmlGenericControl)ul_Week.FindControl("li_week3");
                     HtmlGenericControl li_Week4 = (HtmlGenericControl)ul_Week.FindControl("li_week4");
                     HtmlGenericControl li_Week5 = (HtmlGenericControl)ul_Week.FindControl("li_week5");
+                    HtmlGenericControl li_Week6 = (HtmlGenericControl)ul_Week.FindControl("li_week6");
 
                     LinkButton lb_week1 = (LinkButton)li_Week1.FindControl("lb_week1");
                     LinkButton lb_week2 = (LinkButton)li_Week2.FindControl("lb_week2");
                     LinkButton lb_week3 = (LinkButton)li_Week3.FindControl("lb_week3");
                     LinkButton lb_week4 = (LinkButton)li_Week4.FindControl("lb_week4");
                     LinkButton lb_week5 = (LinkButton)li_Week5.FindControl("lb_week5");
+                    LinkButton lb_week6 = (LinkButton)li_Week6.FindControl("lb_week6");
 
                     lb_Month.CommandName = "col";
                     lb_Month.Text = monthStr;
@@ -207,6 +209,16 @@ namespace helpdesk.helpdesk
 
                                     lb_week5.CommandArgument = temp;
                                     lb_week5.Text = "第 " + k + " 周<em class='arrow-s'></em><em class='arrow-b'></em>";
+                                    break;
+                                case 5:
+                                    li_Week6.Visible = true;
+                                    if (currentWeek == temp)
+                                    {
+                                        li_Week6.Attributes.Add("class", "active");
+                                    }
+
+                                    lb_week6.CommandArgument = temp;
+                                    lb_week6.Text = "第 " + k + " 周<em class='arrow-s'></em><em class='arrow-b'></em>";
                                     break;
                                 default:
                                     break;
@@ -326,7 +338,7 @@ namespace helpdesk.helpdesk
             System.DayOfWeek vDiN = dt1.DayOfWeek;
             int days = dtime.DayOfYear - 1 + (int)vDiN;
             weekOfYear = (int)(days / 7);
-            if (days > 0)
+            if (days >= 0)
             {
                 weekOfYear = weekOfYear + 1;
             }

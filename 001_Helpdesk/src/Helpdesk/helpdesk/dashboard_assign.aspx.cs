@@ -64,10 +64,10 @@ namespace helpdesk.helpdesk
             string _sql = "";
             if (isassigntome)
 
-                _sql = " delete from  helpdesk_assigntome    where id in(" + _ids + ")";
+                _sql = " delete from  helpdesk_assigntome    where id in(" + _ids + ") and touid=" + UserHelper.GetUserId;
             else
               
-                _sql = "  delete from    helpdesk_iassign    where id in(" + _ids + ")";
+                _sql = "  delete from    helpdesk_iassign    where id in(" + _ids + ") and fromuid=" + UserHelper.GetUserId;
 
             DBHelper.Instance.ExeNonquery(_sql);
             Session["myticketassignme"] = null;
@@ -129,19 +129,19 @@ namespace helpdesk.helpdesk
             {
                 if (isassigntome)
 
-                    _sql = " update helpdesk_assigntome set isread=1    where id in(" + _ids + ")";
+                    _sql = " update helpdesk_assigntome set isread=1    where id in(" + _ids + ") and touid=" + UserHelper.GetUserId;
                 else
 
-                    _sql = " update helpdesk_iassign set isread=1    where id in(" + _ids + ")";
+                    _sql = " update helpdesk_iassign set isread=1    where id in(" + _ids + ") and fromuid=" + UserHelper.GetUserId;
 
             }
             else
             {
                 if (isassigntome)
 
-                    _sql = " update helpdesk_assigntome set isread=0    where id in(" + _ids + ")";
+                    _sql = " update helpdesk_assigntome set isread=0    where id in(" + _ids + ") and touid=" + UserHelper.GetUserId;
                 else
-                    _sql = " update helpdesk_iassign set isread=0    where id in(" + _ids + ")";
+                    _sql = " update helpdesk_iassign set isread=0    where id in(" + _ids + ") and fromuid=" + UserHelper.GetUserId;
 
             }
 

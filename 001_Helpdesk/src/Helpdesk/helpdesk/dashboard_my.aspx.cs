@@ -103,7 +103,7 @@ namespace helpdesk.helpdesk
             return value == null ? "" : value.Replace("'", "''");
         }
 
-        private static string CleanIds(string ids)
+        private string CleanIds(string ids)
         {
             if (string.IsNullOrEmpty(ids))
                 return "";
@@ -114,6 +114,14 @@ namespace helpdesk.helpdesk
                 int id;
                 if (int.TryParse(part.Trim(), out id))
                     list.Add(id.ToString());
+            }
+            if (isstrict && list.Count > 0)
+            {
+                //严格模式下只处理自己能看到的问题
+                DataTable dt = DBHelper.Instance.ExeDataSet(" select id from ( " + presql + " where  uids like '%;" + _uid + ";%' union " + presql + " where v_tickets.id in ( select  distinct(tid)  from helpdesk_assigntome   where touid=" + _uid + ") ) v_tickets where id in(" + string.Join(",", list.ToArray()) + ")").Tables[0];
+                list.Clear();
+                foreach (DataRow dr in dt.Rows)
+                    list.Add(dr["id"].ToString());
             }
             return string.Join(",", list.ToArray());
         }

@@ -23,9 +23,9 @@ namespace helpdesk.helpdesk
             if (e.CommandName.ToString().ToLower() == "isprocess")
             {
                 object _id = e.CommandArgument;
-                string _sql = " update Helpdesk_PointList set isprocess=1 where id= " + _id;
+                string _sql = " update Helpdesk_PointList set isprocess=1 where id=@id";
 
-                DBHelper.Instance.ExeNonquery(_sql);
+                DBHelper.Instance.ExeNonquery(_sql, new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("@id", _id) });
                 gv_list.DataBind();
 
             }

@@ -65,6 +65,7 @@ namespace helpdesk.helpdesk
                     string pid = r["parentid"].ToString();
                     hf_pid.Value = pid;
                     orderid.Text = r["orderid"].ToString();
+                    hf_types.Value = r["types"].ToString();
                     try
                     {
                         parentname.Items.FindByValue(pid).Selected = true;
@@ -158,6 +159,11 @@ namespace helpdesk.helpdesk
                 }
                 else
                 { newpath = "."; }
+                if (newpath.Contains("." + int.Parse(id) + "."))
+                {
+                    Helper.Result(this, "无法将自己类移动到自己类中");
+                    return;
+                }
 
 
 
@@ -166,7 +172,7 @@ namespace helpdesk.helpdesk
                     new SqlParameter("@newparentid",parentid),
                     new SqlParameter("@orderid",_orderid),
                        new SqlParameter("@note",roles),
-                       new SqlParameter("@types",""),
+                       new SqlParameter("@types",hf_types.Value),
                      new SqlParameter("@currentid",id), 
                       };
 
@@ -276,6 +282,7 @@ insert into helpdesk_kbcategory
         protected void del_Click(object sender, EventArgs e)
         {
             Cache.Remove("portal_pages");
+            Cache.Remove("kbase_cat");
             string sid = Request.QueryString["id"];
             if (sid != null)
             {

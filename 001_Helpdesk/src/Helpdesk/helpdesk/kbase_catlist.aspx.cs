@@ -47,11 +47,11 @@ namespace helpdesk.helpdesk
                 if (string.IsNullOrEmpty(note))
                 {
 
-                    tn.Text = (string)row["catname"];
+                    tn.Text = HttpUtility.HtmlEncode((string)row["catname"]);
                 }
                 else
                 {
-                    tn.Text = (string)row["catname"] + " 【" + note + "】";
+                    tn.Text = HttpUtility.HtmlEncode((string)row["catname"] + " 【" + note + "】");
                 }
                 
                 tn.Value = row["id"].ToString();

@@ -3,7 +3,7 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder2" runat="server">
     <ul class="breadcrumb"><li><a href="kbase_list.aspx">知识库</a></li><asp:Literal ID="breadcss" runat="server" /></ul>
     <asp:Repeater ID="rpt_cat" runat="server">
-        <ItemTemplate><div><a href='kbase_list.aspx?kid=<%# Eval("id") %>'><%# Eval("catname") %></a></div></ItemTemplate>
+        <ItemTemplate><div><a href='kbase_list.aspx?kid=<%# Eval("id") %>'><%# HttpUtility.HtmlEncode(Eval("catname")) %></a></div></ItemTemplate>
         <FooterTemplate>
             <h4>最新文章</h4>
             <asp:Repeater ID="rpt_latest" runat="server" DataSource='<%# Helpdesk.BLL.KbaseHelper.GetKbaseList("") %>'>

@@ -19,7 +19,7 @@ namespace helpdesk.helpdesk
 
             string sql = " select path from helpdesk_kbcategory where id=" + int.Parse(kid);
 
-            string path = DBHelper.Instance.ExeScalar(sql).ToString();
+            string path = Convert.ToString(DBHelper.Instance.ExeScalar(sql));
 
             if (path != "")
             {
@@ -33,7 +33,7 @@ namespace helpdesk.helpdesk
                 string str = "";
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {
-                    str += "<li><a href=kbase_list.aspx?kid=" + dr["id"].ToString() + "> "+dr["catname"].ToString()+" </a></li>";
+                    str += "<li><a href=kbase_list.aspx?kid=" + dr["id"].ToString() + "> "+HttpUtility.HtmlEncode(dr["catname"].ToString())+" </a></li>";
                 }
 
 
@@ -68,7 +68,7 @@ namespace helpdesk.helpdesk
                     string sql = " declare @kid int   set @kid=" + int.Parse(Request.QueryString["kid"]);
                     sql += " select id ,title ,kcatid from helpdesk_kbase where kcatid=@kid  order by id desc ; select catname from helpdesk_kbcategory where id =@kid ";
                     DataSet ds = DBHelper.Instance.ExeDataSet(sql);
-                    lbl_cat.Text = ds.Tables[1].Rows[0][0].ToString();
+                    lbl_cat.Text = ds.Tables[1].Rows.Count > 0 ? HttpUtility.HtmlEncode(ds.Tables[1].Rows[0][0].ToString()) : "";
                     Helper.PagedList(pg1, dl_lists, ds);
                 }
                               

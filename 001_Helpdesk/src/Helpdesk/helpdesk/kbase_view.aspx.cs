@@ -32,7 +32,7 @@ namespace helpdesk.helpdesk
                 string str = "";
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {
-                    str += "<li><a href=kbase_list.aspx?kid=" + dr["id"].ToString() + "> " + dr["catname"].ToString() + " </a></li>";
+                    str += "<li><a href=kbase_list.aspx?kid=" + dr["id"].ToString() + "> " + HttpUtility.HtmlEncode(dr["catname"].ToString()) + " </a></li>";
                 }
 
 

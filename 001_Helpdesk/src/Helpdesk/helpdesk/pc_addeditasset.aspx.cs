@@ -78,7 +78,7 @@ namespace helpdesk.helpdesk
         public void RestoreSoft(int _id)
         {
             DataSet ds = DBHelper.Instance.ExeDataSet(" select * from helpdesk_pc_asset where id="+id);
-            DataRow dr = ds.Tables[0].Rows[0];
+            DataRow dr = ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0] : null;
            
             string _type = "";
             string _val = "";

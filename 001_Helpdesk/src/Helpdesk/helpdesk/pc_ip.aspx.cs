@@ -20,14 +20,14 @@ namespace helpdesk.helpdesk
             }
         }
         //八位十进制 转10位int
-        public int convertIpTo10(string ip)
+        public long convertIpTo10(string ip)
         {
             if (ip == "") return 0;
             string[] ips = ip.Split('.');
             if (ips.Length != 4) return 0;
             int[] parts = new int[4];
             for (int k = 0; k < 4; k++) int.TryParse(ips[k], out parts[k]);
-            return (parts[0] * 16777216 + parts[1] * 65536 + parts[2] * 256 + parts[3]);
+            return (parts[0] * 16777216L + parts[1] * 65536 + parts[2] * 256 + parts[3]);
         }
     }
 }

@@ -340,6 +340,12 @@ namespace helpdesk.helpdesk
 
             if (isedit)
             {
+                DataTable owner = Helpdesk.BLL.TicketsHelper.GetTicketByid(id).Tables[0];
+                if (owner.Rows.Count == 0 || (owner.Rows[0]["uid"].ToString() != uid.ToString() && !UserHelper.IsInAnyRoles(Helpdesk.BLL.HelpdeskConst.Supporter)))
+                {
+                    Response.Redirect("../deny.aspx");
+                    return;
+                }
                 Helpdesk.BLL.TicketsHelper.UpdateTicket
                 (
                        cat1id,

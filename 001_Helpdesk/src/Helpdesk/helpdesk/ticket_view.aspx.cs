@@ -134,9 +134,10 @@ namespace helpdesk.helpdesk
                 TicketsHelper.DeleteTicket(id, uid);
             }
 
-            string sql = " delete from helpdesk_assigntome where tid in (" + id + ") "
+            string sql = " if not exists (select id from helpdesk_lists where id=" + id + ") begin "
+                + " delete from helpdesk_assigntome where tid in (" + id + ") "
                 + " delete from helpdesk_iassign where tid in (" + id + ") "
-                + " delete from helplist_reply where ticketid in (" + id + ") "; 
+                + " delete from helplist_reply where ticketid in (" + id + ") end "; 
             DBHelper.Instance.ExeNonquery(sql);
             TicketsLog.InsertLogs(id.ToString(), "删除了Ticket");
             Response.Redirect("Ticket_My.aspx");
@@ -208,8 +209,9 @@ namespace helpdesk.helpdesk
 
         protected void btnsolvedclose_Click(object sender, EventArgs e)
         {
-            TicketsHelper.CloseTicket(id, -1);
-            TicketsHelper.ChangeTicketProcessStatus(id, -1, "solved");
+            if (issupport) uid = -1;
+            TicketsHelper.CloseTicket(id, uid);
+            TicketsHelper.ChangeTicketProcessStatus(id, uid, "solved");
             TicketsHelper.CountHour(id.ToString());
             TicketsLog.InsertLog(id.ToString(), "解决并关闭了Ticket");
             Helper.Result(this, "操作成功", "Ticket_My.aspx");

@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.IO;
+using System.Web;
 using System.Web.UI.WebControls;
 
 namespace helpdesk.helpdesk
@@ -38,6 +39,11 @@ namespace helpdesk.helpdesk
             string reportstart = txt_reportstart.Text;
             string reportend = txt_reportend.Text;
             string types = ddl_types.SelectedItem.Value;
+            if (DBHelper.Instance.ExeScalar(" select id from helpdesk_report where id=" + id + " and uid=" + uid) == null)
+            {
+                Response.Redirect("../deny.aspx");
+                return;
+            }
             string sql = @" update  helpdesk_report set  subject=@subject,contents=@contents, reportstart=@reportstart, reportend=@reportend, planstart=@planstart,planend=@planend,types=@types where id=@id ; 
        
       select scope_identity(); ";
@@ -128,7 +134,7 @@ namespace helpdesk.helpdesk
             foreach (DataRow item in dt.Rows)
             {
                 string str = File.ReadAllText(Server.MapPath("../template/table1.txt"));
-                str = str.Replace("$Value$", item["contents"].ToString());
+                str = str.Replace("$Value$", HttpUtility.HtmlEncode(item["contents"].ToString()));
                 str = str.Replace("$Process$", GetProcess(item["per"].ToString()));
                 StrBack += str;
             }
@@ -140,7 +146,7 @@ namespace helpdesk.helpdesk
             foreach (DataRow item in dt.Rows)
             {
                 string str = File.ReadAllText(Server.MapPath("../template/table2.txt"));
-                str = str.Replace("$Value$", item["contents"].ToString());
+                str = str.Replace("$Value$", HttpUtility.HtmlEncode(item["contents"].ToString()));
 
                 StrBack += str;
             }
@@ -153,7 +159,7 @@ namespace helpdesk.helpdesk
             {
                 per = "0";
             }
-            str = File.ReadAllText(Server.MapPath("../template/p" + per + ".txt"));
+            str = File.ReadAllText(Server.MapPath("../template/" + Path.GetFileName("p" + per + ".txt")));
             return str;
         }
     }

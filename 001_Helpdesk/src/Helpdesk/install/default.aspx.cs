@@ -121,6 +121,7 @@ namespace Helpdesk.Install
             catch (Exception e)
             {
                 Response.Write(string.Format("An error occured: {0}", e.ToString()));
+                return;
             }
             finally
             {
@@ -139,7 +140,11 @@ namespace Helpdesk.Install
 
             }
 
-            WriteWebConfig(Server.MapPath("~/web.config"), connstring, apppath);
+            if (!WriteWebConfig(Server.MapPath("~/web.config"), connstring, apppath))
+            {
+                Helper.Result(this, "系统无法写入web.config，请给予读写权限。");
+                return;
+            }
 
             File.WriteAllText(Server.MapPath("lock.txt"), "1");
 
@@ -224,12 +229,14 @@ namespace Helpdesk.Install
             try
             {
 
-                SqlConnection myConnection = new SqlConnection(conn);
-                SqlCommand myCommand = new SqlCommand(sql);
-                myCommand.Connection = myConnection;
-                myConnection.Open();
-                myCommand.ExecuteNonQuery();
-                myConnection.Close();
+                using (SqlConnection myConnection = new SqlConnection(conn))
+                {
+                    SqlCommand myCommand = new SqlCommand(sql);
+                    myCommand.Connection = myConnection;
+                    myConnection.Open();
+                    myCommand.ExecuteNonQuery();
+                    myConnection.Close();
+                }
         
             }
             catch (Exception ex)
@@ -253,12 +260,14 @@ namespace Helpdesk.Install
             try
             {
 
-                SqlConnection myConnection = new SqlConnection(conn);
-                SqlCommand myCommand = new SqlCommand(sql);
-                myCommand.Connection = myConnection;
-                myConnection.Open();
-                myCommand.ExecuteNonQuery();
-                myConnection.Close();
+                using (SqlConnection myConnection = new SqlConnection(conn))
+                {
+                    SqlCommand myCommand = new SqlCommand(sql);
+                    myCommand.Connection = myConnection;
+                    myConnection.Open();
+                    myCommand.ExecuteNonQuery();
+                    myConnection.Close();
+                }
 
                 return true;
             }

@@ -39,7 +39,7 @@ namespace Dotnet.Admin
 
                 else
                 begin
-                  update users_users set city=@city,office=@office,tel=@tel,fax=@fax,email=@email,title=@title,department=@department,company=@company,displayname=@displayname where username=@username
+                  update users_users set city=@city,office=@office,tel=@tel,fax=@fax,email=@email,title=@title,department=@department,company=@company,displayname=@displayname,mobile=@mobile where username=@username
                 end
   
                ";

@@ -28,6 +28,7 @@ namespace Dotnet.Admin
             myconn.Open();
             mycom.Connection = myconn;
             int c = src.Count;
+            int failed = 0;
             for (int i = 0; i < c; i++)
             {
                 SearchResult se = src[i];
@@ -42,22 +43,22 @@ namespace Dotnet.Admin
                 {
 
                     mycom.Parameters.Clear();
-                    mycom.Parameters.AddWithValue("@username", se.Properties["sAMAccountname"][0].ToString());
-                    mycom.Parameters.AddWithValue("@displayname", se.Properties["DisplayName"][0].ToString());
-                    mycom.Parameters.AddWithValue("@email", se.Properties["mail"][0].ToString());
-                    mycom.Parameters.AddWithValue("@Department", se.Properties["Department"][0].ToString());
-                    mycom.Parameters.AddWithValue("@tel", se.Properties["telephonenumber"][0].ToString());
-                    mycom.Parameters.AddWithValue("@mobile", se.Properties["mobile"][0].ToString());
+                    mycom.Parameters.AddWithValue("@username", ADHelper.Prop(se, "sAMAccountname"));
+                    mycom.Parameters.AddWithValue("@displayname", ADHelper.Prop(se, "DisplayName"));
+                    mycom.Parameters.AddWithValue("@email", ADHelper.Prop(se, "mail"));
+                    mycom.Parameters.AddWithValue("@Department", ADHelper.Prop(se, "Department"));
+                    mycom.Parameters.AddWithValue("@tel", ADHelper.Prop(se, "telephonenumber"));
+                    mycom.Parameters.AddWithValue("@mobile", ADHelper.Prop(se, "mobile"));
 
                     mycom.ExecuteNonQuery();
                 }
-                catch { }
+                catch { failed++; }
 
 
             }
             myconn.Close();
 
-            Helper.Result(this, "操作完成");
+            Helper.Result(this, failed == 0 ? "操作完成" : "操作完成，" + failed + "个用户导入失败");
 
 
 

@@ -34,6 +34,10 @@ namespace Dotnet.Admin
         {
             string ids = Request["hf_ids"];
             ids = string.Join(",", (ids ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(s => int.Parse(s.Trim())));
+            if (ids == "")
+            {
+                return;
+            }
             sql = " delete from users_dept where id in (" + ids + ")";
             DBHelper.Instance.ExeNonquery(sql);
             Response.Redirect(Request.Url.PathAndQuery);

@@ -25,7 +25,7 @@ public class VoteHelper
         {
 
 
-            lb_dept.Text+="    <li><a href=# rel=" + dr["catname"] + ">" + dr["catname"] + "</a></li>";
+            lb_dept.Text+="    <li><a href=# rel=\"" + HttpUtility.HtmlAttributeEncode(dr["catname"].ToString()) + "\">" + HttpUtility.HtmlEncode(dr["catname"].ToString()) + "</a></li>";
                        
             
             n++;

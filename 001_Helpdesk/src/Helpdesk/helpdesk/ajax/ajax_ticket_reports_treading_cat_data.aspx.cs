@@ -17,7 +17,7 @@ namespace helpdesk.helpdesk.ajax
             ids = Helper.FormatIds(ids);
             DateTime begindate, enddate;
             dt1 = DateTime.TryParse(dt1, out begindate) ? begindate.ToString("yyyy-MM-dd HH:mm:ss") : "";
-            dt2 = DateTime.TryParse(dt2, out enddate) ? enddate.ToString("yyyy-MM-dd HH:mm:ss") : "";
+            dt2 = DateTime.TryParse(dt2, out enddate) ? enddate.Date.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss") : "";
            
             string sqlString = "";
 
@@ -25,7 +25,7 @@ namespace helpdesk.helpdesk.ajax
             DataSet ds = new DataSet();
 
             sqlString = @"   select  CONVERT(nvarchar(10), createdate , 120) as name, COUNT(*) as value, category2name as [group] from helpdesk_lists
-where  createdate>'" + dt1 + @"' and createdate<='" + dt2 + @"' and  category2id in (" + ids + @")  group by CONVERT(nvarchar(10), createdate , 120),category2name   ";
+where  createdate>'" + dt1 + @"' and createdate<'" + dt2 + @"' and  category2id in (" + ids + @")  group by CONVERT(nvarchar(10), createdate , 120),category2name   ";
 
             ds = DBHelper.Instance.ExeDataSet(sqlString);
             Response.Write(JsonHelper.DateTableToJson(ds.Tables[0]));

@@ -50,9 +50,13 @@ namespace helpdesk.helpdesk.ajax
             #endregion
 
             #region save
+            if (!Regex.IsMatch(t, @"^\w+$"))
+            {
+                return;
+            }
             string sql = @"
  
-update helpdesk_pc set  note=@note where id=@id
+update helpdesk_pc set  " + t + @"=@note where id=@id
 
 ";
             DBHelper.Instance.ExeNonquery(sql, param);

@@ -395,7 +395,7 @@ auditstatus,process,
 appdept,types
 from purchase_sessiondetails left   join purchase_session_lists on
 purchase_sessiondetails.sid=purchase_session_lists.id 
-
+where auditstatus=" + (int)auditstatus + " and process=" + (int)applystatus + @"
 ";
             return DBHelper.Instance.ExeDataSet(sql);
         }

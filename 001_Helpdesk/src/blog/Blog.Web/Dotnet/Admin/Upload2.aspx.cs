@@ -46,7 +46,7 @@ namespace Dotnet.Admin
                 System.IO.Directory.CreateDirectory(Server.MapPath(oldpath));
             }
 
-            string filename2 = DateTime.Now.ToString("yyyyMMddhhmmss");
+            string filename2 = DateTime.Now.ToString("yyyyMMddHHmmss");
 
 
             smallpath = AppHelper.GetAppPath() + "temp/T" + filename2 + ".jpg";
@@ -59,17 +59,19 @@ namespace Dotnet.Admin
 
 
 
-            mp = new Bitmap(Server.MapPath(Session["orginFile"].ToString()));
-            SImage = new Bitmap(w - x, h - y);
-            for (sizea = 0; sizea < w - x; sizea++)
-                for (sizeb = 0; sizeb < h - y; sizeb++)
-                {
-                    SImage.SetPixel(sizea, sizeb, mp.GetPixel(x + sizea, y + sizeb));
-                }
-            /* 设置存放小图的路径 */
+            using (mp = new Bitmap(Server.MapPath(Session["orginFile"].ToString())))
+            using (SImage = new Bitmap(w - x, h - y))
+            {
+                for (sizea = 0; sizea < w - x; sizea++)
+                    for (sizeb = 0; sizeb < h - y; sizeb++)
+                    {
+                        SImage.SetPixel(sizea, sizeb, mp.GetPixel(x + sizea, y + sizeb));
+                    }
+                /* 设置存放小图的路径 */
 
 
-            SImage.Save(Server.MapPath(smallpath), System.Drawing.Imaging.ImageFormat.Bmp);
+                SImage.Save(Server.MapPath(smallpath), System.Drawing.Imaging.ImageFormat.Bmp);
+            }
 
 
 
@@ -92,20 +94,22 @@ namespace Dotnet.Admin
 
             int newHeight = 250;
             int quality = 100;
-            System.Drawing.Image image = System.Drawing.Image.FromFile(oldImagePath);
-            System.Drawing.Image newimage = image.GetThumbnailImage(newWidth, newHeight, new System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback), new System.IntPtr());
-            System.Drawing.Bitmap b = new System.Drawing.Bitmap(newimage);
-            System.Drawing.Imaging.ImageCodecInfo[] icis = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
-            System.Drawing.Imaging.ImageCodecInfo ici = null;
-            foreach (System.Drawing.Imaging.ImageCodecInfo i in icis)
+            using (System.Drawing.Image image = System.Drawing.Image.FromFile(oldImagePath))
+            using (System.Drawing.Image newimage = image.GetThumbnailImage(newWidth, newHeight, new System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback), new System.IntPtr()))
+            using (System.Drawing.Bitmap b = new System.Drawing.Bitmap(newimage))
             {
-                if (i.MimeType == "image/jpeg")
-                    ici = i;
-            }
+                System.Drawing.Imaging.ImageCodecInfo[] icis = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
+                System.Drawing.Imaging.ImageCodecInfo ici = null;
+                foreach (System.Drawing.Imaging.ImageCodecInfo i in icis)
+                {
+                    if (i.MimeType == "image/jpeg")
+                        ici = i;
+                }
 
-            System.Drawing.Imaging.EncoderParameters ep = new System.Drawing.Imaging.EncoderParameters();
-            ep.Param[0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)quality);
-            b.Save(newImagePath, ici, ep);
+                System.Drawing.Imaging.EncoderParameters ep = new System.Drawing.Imaging.EncoderParameters();
+                ep.Param[0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)quality);
+                b.Save(newImagePath, ici, ep);
+            }
         }
 
         /* --生成小图要用到的CallBack函数，用来终止生成图片操作--*/
