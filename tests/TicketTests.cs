@@ -289,6 +289,9 @@ namespace HelpdeskTests
             string value = uid + "$tianji$tianji名$信息部$8001$tianji@helpdesk.local$";
             b.Post("helpdesk/PopupN.aspx", new Dictionary<string, string> { { "BhMover1$right", "tianji名\t" + value + "\n" }, { "Add", "确定" } });
             Assert.Contains("parent.SetOpValue('" + value + ";')", b.Html);
+            string quoted = Db.User("o'neil", null) + "$o'neil$o'neil名$信息部$8001$o'neil@helpdesk.local$";
+            b.Post("helpdesk/PopupN.aspx", new Dictionary<string, string> { { "BhMover1$right", "o'neil名\t" + quoted + "\n" }, { "Add", "确定" } });
+            Assert.Contains("parent.SetOpValue('" + quoted.Replace("'", "\\u0027") + ";')", b.Html);
 
             // the department list is cached by the site: pick the seeded one
             b.Get("helpdesk/Pop/Pop_Users.aspx");
