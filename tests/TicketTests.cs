@@ -33,6 +33,19 @@ namespace HelpdeskTests
             return Convert.ToInt32(Db.Scalar("select max(id) from helpdesk_lists where title=@p0", title));
         }
 
+        /// <summary>The new-ticket page editing the ticket, as the user, with its priority and status lists.</summary>
+        private static helpdesk.helpdesk.Ticket_New EditPage(int uid, int id)
+        {
+            Site.Request("helpdesk/ticket_new.aspx", "id=" + id, uid);
+            helpdesk.helpdesk.Ticket_New p = Site.Page<helpdesk.helpdesk.Ticket_New>();
+            p.uid = uid;
+            p.id = id;
+            p.isedit = true;
+            Helpdesk.BLL.HelpdeskStatus.FillDropdown(Control(p, "ddl_priority"), Helpdesk.BLL.HelpdeskConst.Priority);
+            Helpdesk.BLL.HelpdeskStatus.FillDropdown(Control(p, "ddl_status"), Helpdesk.BLL.HelpdeskConst.Status);
+            return p;
+        }
+
         internal static object Field(object o, string name)
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)
@@ -82,13 +95,7 @@ namespace HelpdeskTests
                 Assert.Equal("打印机卡纸", r["contents"]);
                 Assert.Equal("建立新的Ticket", Db.Scalar("select contents from helpdesk_logs where tid=@p0", id));
 
-                Site.Request("helpdesk/ticket_new.aspx", "id=" + id, Db.User("wangwu", null));
-                helpdesk.helpdesk.Ticket_New p = Site.Page<helpdesk.helpdesk.Ticket_New>();
-                p.uid = UserHelper.GetUserId;
-                p.id = id;
-                p.isedit = true;
-                Helpdesk.BLL.HelpdeskStatus.FillDropdown(Control(p, "ddl_priority"), Helpdesk.BLL.HelpdeskConst.Priority);
-                Helpdesk.BLL.HelpdeskStatus.FillDropdown(Control(p, "ddl_status"), Helpdesk.BLL.HelpdeskConst.Status);
+                helpdesk.helpdesk.Ticket_New p = EditPage(Db.User("wangwu", null), id);
                 p.RestoreTicket(id);
                 Assert.Equal("打印机坏了", Text(p, "txt_title").Text);
                 Assert.Equal("high", Control(p, "ddl_priority").SelectedValue);
@@ -231,16 +238,10 @@ namespace HelpdeskTests
                 Assert.Equal(0, Convert.ToInt32(r["isclose"]));
                 Assert.NotNull(Db.Scalar("select id from helplist_reply where ticketid=@p0", id));
 
-                Site.Request("helpdesk/ticket_new.aspx", "id=" + id, other);
-                helpdesk.helpdesk.Ticket_New n = Site.Page<helpdesk.helpdesk.Ticket_New>();
-                n.uid = other;
-                n.id = id;
-                n.isedit = true;
+                helpdesk.helpdesk.Ticket_New n = EditPage(other, id);
                 n.BindCategory();
                 n.BindCategory2();
                 n.BindCategory3();
-                Helpdesk.BLL.HelpdeskStatus.FillDropdown(Control(n, "ddl_priority"), Helpdesk.BLL.HelpdeskConst.Priority);
-                Helpdesk.BLL.HelpdeskStatus.FillDropdown(Control(n, "ddl_status"), Helpdesk.BLL.HelpdeskConst.Status);
                 Text(n, "txt_title").Text = "改了别人的问题";
                 Site.Call(n, "Button1_Click", null, EventArgs.Empty);
                 Assert.Equal("/deny.aspx", HttpContext.Current.Response.RedirectLocation);
