@@ -13,12 +13,12 @@ namespace Book.net.exchange {
         public event SyncFolderHierarchyCompletedEventHandler SyncFolderHierarchyCompleted {
             add {
                 lock (this) {
-                    this.u = ((SyncFolderHierarchyCompletedEventHandler)(System.Delegate.Combine(this.u, value)));
+                    this.syncFolderHierarchyCompleted = ((SyncFolderHierarchyCompletedEventHandler)(System.Delegate.Combine(this.syncFolderHierarchyCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.u = ((SyncFolderHierarchyCompletedEventHandler)(System.Delegate.Remove(this.u, value)));
+                    this.syncFolderHierarchyCompleted = ((SyncFolderHierarchyCompletedEventHandler)(System.Delegate.Remove(this.syncFolderHierarchyCompleted, value)));
                 }
             }
         }
@@ -27,12 +27,12 @@ namespace Book.net.exchange {
         public event SyncFolderItemsCompletedEventHandler SyncFolderItemsCompleted {
             add {
                 lock (this) {
-                    this.v = ((SyncFolderItemsCompletedEventHandler)(System.Delegate.Combine(this.v, value)));
+                    this.syncFolderItemsCompleted = ((SyncFolderItemsCompletedEventHandler)(System.Delegate.Combine(this.syncFolderItemsCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.v = ((SyncFolderItemsCompletedEventHandler)(System.Delegate.Remove(this.v, value)));
+                    this.syncFolderItemsCompleted = ((SyncFolderItemsCompletedEventHandler)(System.Delegate.Remove(this.syncFolderItemsCompleted, value)));
                 }
             }
         }
@@ -41,12 +41,12 @@ namespace Book.net.exchange {
         public event CreateManagedFolderCompletedEventHandler CreateManagedFolderCompleted {
             add {
                 lock (this) {
-                    this.w = ((CreateManagedFolderCompletedEventHandler)(System.Delegate.Combine(this.w, value)));
+                    this.createManagedFolderCompleted = ((CreateManagedFolderCompletedEventHandler)(System.Delegate.Combine(this.createManagedFolderCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.w = ((CreateManagedFolderCompletedEventHandler)(System.Delegate.Remove(this.w, value)));
+                    this.createManagedFolderCompleted = ((CreateManagedFolderCompletedEventHandler)(System.Delegate.Remove(this.createManagedFolderCompleted, value)));
                 }
             }
         }
@@ -55,12 +55,12 @@ namespace Book.net.exchange {
         public event GetItemCompletedEventHandler GetItemCompleted {
             add {
                 lock (this) {
-                    this.x = ((GetItemCompletedEventHandler)(System.Delegate.Combine(this.x, value)));
+                    this.getItemCompleted = ((GetItemCompletedEventHandler)(System.Delegate.Combine(this.getItemCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.x = ((GetItemCompletedEventHandler)(System.Delegate.Remove(this.x, value)));
+                    this.getItemCompleted = ((GetItemCompletedEventHandler)(System.Delegate.Remove(this.getItemCompleted, value)));
                 }
             }
         }
@@ -69,12 +69,12 @@ namespace Book.net.exchange {
         public event CreateItemCompletedEventHandler CreateItemCompleted {
             add {
                 lock (this) {
-                    this.y = ((CreateItemCompletedEventHandler)(System.Delegate.Combine(this.y, value)));
+                    this.createItemCompleted = ((CreateItemCompletedEventHandler)(System.Delegate.Combine(this.createItemCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.y = ((CreateItemCompletedEventHandler)(System.Delegate.Remove(this.y, value)));
+                    this.createItemCompleted = ((CreateItemCompletedEventHandler)(System.Delegate.Remove(this.createItemCompleted, value)));
                 }
             }
         }
@@ -83,12 +83,12 @@ namespace Book.net.exchange {
         public event DeleteItemCompletedEventHandler DeleteItemCompleted {
             add {
                 lock (this) {
-                    this.z = ((DeleteItemCompletedEventHandler)(System.Delegate.Combine(this.z, value)));
+                    this.deleteItemCompleted = ((DeleteItemCompletedEventHandler)(System.Delegate.Combine(this.deleteItemCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.z = ((DeleteItemCompletedEventHandler)(System.Delegate.Remove(this.z, value)));
+                    this.deleteItemCompleted = ((DeleteItemCompletedEventHandler)(System.Delegate.Remove(this.deleteItemCompleted, value)));
                 }
             }
         }
@@ -97,12 +97,12 @@ namespace Book.net.exchange {
         public event UpdateItemCompletedEventHandler UpdateItemCompleted {
             add {
                 lock (this) {
-                    this.aa = ((UpdateItemCompletedEventHandler)(System.Delegate.Combine(this.aa, value)));
+                    this.updateItemCompleted = ((UpdateItemCompletedEventHandler)(System.Delegate.Combine(this.updateItemCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.aa = ((UpdateItemCompletedEventHandler)(System.Delegate.Remove(this.aa, value)));
+                    this.updateItemCompleted = ((UpdateItemCompletedEventHandler)(System.Delegate.Remove(this.updateItemCompleted, value)));
                 }
             }
         }
@@ -111,12 +111,12 @@ namespace Book.net.exchange {
         public event SendItemCompletedEventHandler SendItemCompleted {
             add {
                 lock (this) {
-                    this.ab = ((SendItemCompletedEventHandler)(System.Delegate.Combine(this.ab, value)));
+                    this.sendItemCompleted = ((SendItemCompletedEventHandler)(System.Delegate.Combine(this.sendItemCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.ab = ((SendItemCompletedEventHandler)(System.Delegate.Remove(this.ab, value)));
+                    this.sendItemCompleted = ((SendItemCompletedEventHandler)(System.Delegate.Remove(this.sendItemCompleted, value)));
                 }
             }
         }
@@ -125,12 +125,12 @@ namespace Book.net.exchange {
         public event MoveItemCompletedEventHandler MoveItemCompleted {
             add {
                 lock (this) {
-                    this.ac = ((MoveItemCompletedEventHandler)(System.Delegate.Combine(this.ac, value)));
+                    this.moveItemCompleted = ((MoveItemCompletedEventHandler)(System.Delegate.Combine(this.moveItemCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.ac = ((MoveItemCompletedEventHandler)(System.Delegate.Remove(this.ac, value)));
+                    this.moveItemCompleted = ((MoveItemCompletedEventHandler)(System.Delegate.Remove(this.moveItemCompleted, value)));
                 }
             }
         }
@@ -139,12 +139,12 @@ namespace Book.net.exchange {
         public event CopyItemCompletedEventHandler CopyItemCompleted {
             add {
                 lock (this) {
-                    this.ad = ((CopyItemCompletedEventHandler)(System.Delegate.Combine(this.ad, value)));
+                    this.copyItemCompleted = ((CopyItemCompletedEventHandler)(System.Delegate.Combine(this.copyItemCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.ad = ((CopyItemCompletedEventHandler)(System.Delegate.Remove(this.ad, value)));
+                    this.copyItemCompleted = ((CopyItemCompletedEventHandler)(System.Delegate.Remove(this.copyItemCompleted, value)));
                 }
             }
         }
@@ -153,12 +153,12 @@ namespace Book.net.exchange {
         public event CreateAttachmentCompletedEventHandler CreateAttachmentCompleted {
             add {
                 lock (this) {
-                    this.ae = ((CreateAttachmentCompletedEventHandler)(System.Delegate.Combine(this.ae, value)));
+                    this.createAttachmentCompleted = ((CreateAttachmentCompletedEventHandler)(System.Delegate.Combine(this.createAttachmentCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.ae = ((CreateAttachmentCompletedEventHandler)(System.Delegate.Remove(this.ae, value)));
+                    this.createAttachmentCompleted = ((CreateAttachmentCompletedEventHandler)(System.Delegate.Remove(this.createAttachmentCompleted, value)));
                 }
             }
         }
@@ -167,12 +167,12 @@ namespace Book.net.exchange {
         public event DeleteAttachmentCompletedEventHandler DeleteAttachmentCompleted {
             add {
                 lock (this) {
-                    this.af = ((DeleteAttachmentCompletedEventHandler)(System.Delegate.Combine(this.af, value)));
+                    this.deleteAttachmentCompleted = ((DeleteAttachmentCompletedEventHandler)(System.Delegate.Combine(this.deleteAttachmentCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.af = ((DeleteAttachmentCompletedEventHandler)(System.Delegate.Remove(this.af, value)));
+                    this.deleteAttachmentCompleted = ((DeleteAttachmentCompletedEventHandler)(System.Delegate.Remove(this.deleteAttachmentCompleted, value)));
                 }
             }
         }
@@ -181,12 +181,12 @@ namespace Book.net.exchange {
         public event GetAttachmentCompletedEventHandler GetAttachmentCompleted {
             add {
                 lock (this) {
-                    this.ag = ((GetAttachmentCompletedEventHandler)(System.Delegate.Combine(this.ag, value)));
+                    this.getAttachmentCompleted = ((GetAttachmentCompletedEventHandler)(System.Delegate.Combine(this.getAttachmentCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.ag = ((GetAttachmentCompletedEventHandler)(System.Delegate.Remove(this.ag, value)));
+                    this.getAttachmentCompleted = ((GetAttachmentCompletedEventHandler)(System.Delegate.Remove(this.getAttachmentCompleted, value)));
                 }
             }
         }
@@ -195,12 +195,12 @@ namespace Book.net.exchange {
         public event GetDelegateCompletedEventHandler GetDelegateCompleted {
             add {
                 lock (this) {
-                    this.ah = ((GetDelegateCompletedEventHandler)(System.Delegate.Combine(this.ah, value)));
+                    this.getDelegateCompleted = ((GetDelegateCompletedEventHandler)(System.Delegate.Combine(this.getDelegateCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.ah = ((GetDelegateCompletedEventHandler)(System.Delegate.Remove(this.ah, value)));
+                    this.getDelegateCompleted = ((GetDelegateCompletedEventHandler)(System.Delegate.Remove(this.getDelegateCompleted, value)));
                 }
             }
         }
@@ -209,12 +209,12 @@ namespace Book.net.exchange {
         public event AddDelegateCompletedEventHandler AddDelegateCompleted {
             add {
                 lock (this) {
-                    this.ai = ((AddDelegateCompletedEventHandler)(System.Delegate.Combine(this.ai, value)));
+                    this.addDelegateCompleted = ((AddDelegateCompletedEventHandler)(System.Delegate.Combine(this.addDelegateCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.ai = ((AddDelegateCompletedEventHandler)(System.Delegate.Remove(this.ai, value)));
+                    this.addDelegateCompleted = ((AddDelegateCompletedEventHandler)(System.Delegate.Remove(this.addDelegateCompleted, value)));
                 }
             }
         }
@@ -223,12 +223,12 @@ namespace Book.net.exchange {
         public event RemoveDelegateCompletedEventHandler RemoveDelegateCompleted {
             add {
                 lock (this) {
-                    this.aj = ((RemoveDelegateCompletedEventHandler)(System.Delegate.Combine(this.aj, value)));
+                    this.removeDelegateCompleted = ((RemoveDelegateCompletedEventHandler)(System.Delegate.Combine(this.removeDelegateCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.aj = ((RemoveDelegateCompletedEventHandler)(System.Delegate.Remove(this.aj, value)));
+                    this.removeDelegateCompleted = ((RemoveDelegateCompletedEventHandler)(System.Delegate.Remove(this.removeDelegateCompleted, value)));
                 }
             }
         }
@@ -237,12 +237,12 @@ namespace Book.net.exchange {
         public event UpdateDelegateCompletedEventHandler UpdateDelegateCompleted {
             add {
                 lock (this) {
-                    this.ak = ((UpdateDelegateCompletedEventHandler)(System.Delegate.Combine(this.ak, value)));
+                    this.updateDelegateCompleted = ((UpdateDelegateCompletedEventHandler)(System.Delegate.Combine(this.updateDelegateCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.ak = ((UpdateDelegateCompletedEventHandler)(System.Delegate.Remove(this.ak, value)));
+                    this.updateDelegateCompleted = ((UpdateDelegateCompletedEventHandler)(System.Delegate.Remove(this.updateDelegateCompleted, value)));
                 }
             }
         }
@@ -251,12 +251,12 @@ namespace Book.net.exchange {
         public event CreateUserConfigurationCompletedEventHandler CreateUserConfigurationCompleted {
             add {
                 lock (this) {
-                    this.al = ((CreateUserConfigurationCompletedEventHandler)(System.Delegate.Combine(this.al, value)));
+                    this.createUserConfigurationCompleted = ((CreateUserConfigurationCompletedEventHandler)(System.Delegate.Combine(this.createUserConfigurationCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.al = ((CreateUserConfigurationCompletedEventHandler)(System.Delegate.Remove(this.al, value)));
+                    this.createUserConfigurationCompleted = ((CreateUserConfigurationCompletedEventHandler)(System.Delegate.Remove(this.createUserConfigurationCompleted, value)));
                 }
             }
         }
@@ -265,12 +265,12 @@ namespace Book.net.exchange {
         public event DeleteUserConfigurationCompletedEventHandler DeleteUserConfigurationCompleted {
             add {
                 lock (this) {
-                    this.am = ((DeleteUserConfigurationCompletedEventHandler)(System.Delegate.Combine(this.am, value)));
+                    this.deleteUserConfigurationCompleted = ((DeleteUserConfigurationCompletedEventHandler)(System.Delegate.Combine(this.deleteUserConfigurationCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.am = ((DeleteUserConfigurationCompletedEventHandler)(System.Delegate.Remove(this.am, value)));
+                    this.deleteUserConfigurationCompleted = ((DeleteUserConfigurationCompletedEventHandler)(System.Delegate.Remove(this.deleteUserConfigurationCompleted, value)));
                 }
             }
         }
@@ -279,12 +279,12 @@ namespace Book.net.exchange {
         public event GetUserConfigurationCompletedEventHandler GetUserConfigurationCompleted {
             add {
                 lock (this) {
-                    this.an = ((GetUserConfigurationCompletedEventHandler)(System.Delegate.Combine(this.an, value)));
+                    this.getUserConfigurationCompleted = ((GetUserConfigurationCompletedEventHandler)(System.Delegate.Combine(this.getUserConfigurationCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.an = ((GetUserConfigurationCompletedEventHandler)(System.Delegate.Remove(this.an, value)));
+                    this.getUserConfigurationCompleted = ((GetUserConfigurationCompletedEventHandler)(System.Delegate.Remove(this.getUserConfigurationCompleted, value)));
                 }
             }
         }
@@ -293,12 +293,12 @@ namespace Book.net.exchange {
         public event UpdateUserConfigurationCompletedEventHandler UpdateUserConfigurationCompleted {
             add {
                 lock (this) {
-                    this.ao = ((UpdateUserConfigurationCompletedEventHandler)(System.Delegate.Combine(this.ao, value)));
+                    this.updateUserConfigurationCompleted = ((UpdateUserConfigurationCompletedEventHandler)(System.Delegate.Combine(this.updateUserConfigurationCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.ao = ((UpdateUserConfigurationCompletedEventHandler)(System.Delegate.Remove(this.ao, value)));
+                    this.updateUserConfigurationCompleted = ((UpdateUserConfigurationCompletedEventHandler)(System.Delegate.Remove(this.updateUserConfigurationCompleted, value)));
                 }
             }
         }
@@ -307,12 +307,12 @@ namespace Book.net.exchange {
         public event GetUserAvailabilityCompletedEventHandler GetUserAvailabilityCompleted {
             add {
                 lock (this) {
-                    this.ap = ((GetUserAvailabilityCompletedEventHandler)(System.Delegate.Combine(this.ap, value)));
+                    this.getUserAvailabilityCompleted = ((GetUserAvailabilityCompletedEventHandler)(System.Delegate.Combine(this.getUserAvailabilityCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.ap = ((GetUserAvailabilityCompletedEventHandler)(System.Delegate.Remove(this.ap, value)));
+                    this.getUserAvailabilityCompleted = ((GetUserAvailabilityCompletedEventHandler)(System.Delegate.Remove(this.getUserAvailabilityCompleted, value)));
                 }
             }
         }
@@ -321,12 +321,12 @@ namespace Book.net.exchange {
         public event GetUserOofSettingsCompletedEventHandler GetUserOofSettingsCompleted {
             add {
                 lock (this) {
-                    this.aq = ((GetUserOofSettingsCompletedEventHandler)(System.Delegate.Combine(this.aq, value)));
+                    this.getUserOofSettingsCompleted = ((GetUserOofSettingsCompletedEventHandler)(System.Delegate.Combine(this.getUserOofSettingsCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.aq = ((GetUserOofSettingsCompletedEventHandler)(System.Delegate.Remove(this.aq, value)));
+                    this.getUserOofSettingsCompleted = ((GetUserOofSettingsCompletedEventHandler)(System.Delegate.Remove(this.getUserOofSettingsCompleted, value)));
                 }
             }
         }
@@ -335,12 +335,12 @@ namespace Book.net.exchange {
         public event SetUserOofSettingsCompletedEventHandler SetUserOofSettingsCompleted {
             add {
                 lock (this) {
-                    this.ar = ((SetUserOofSettingsCompletedEventHandler)(System.Delegate.Combine(this.ar, value)));
+                    this.setUserOofSettingsCompleted = ((SetUserOofSettingsCompletedEventHandler)(System.Delegate.Combine(this.setUserOofSettingsCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.ar = ((SetUserOofSettingsCompletedEventHandler)(System.Delegate.Remove(this.ar, value)));
+                    this.setUserOofSettingsCompleted = ((SetUserOofSettingsCompletedEventHandler)(System.Delegate.Remove(this.setUserOofSettingsCompleted, value)));
                 }
             }
         }
@@ -349,12 +349,12 @@ namespace Book.net.exchange {
         public event GetServiceConfigurationCompletedEventHandler GetServiceConfigurationCompleted {
             add {
                 lock (this) {
-                    this.at = ((GetServiceConfigurationCompletedEventHandler)(System.Delegate.Combine(this.at, value)));
+                    this.getServiceConfigurationCompleted = ((GetServiceConfigurationCompletedEventHandler)(System.Delegate.Combine(this.getServiceConfigurationCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.at = ((GetServiceConfigurationCompletedEventHandler)(System.Delegate.Remove(this.at, value)));
+                    this.getServiceConfigurationCompleted = ((GetServiceConfigurationCompletedEventHandler)(System.Delegate.Remove(this.getServiceConfigurationCompleted, value)));
                 }
             }
         }
@@ -363,12 +363,12 @@ namespace Book.net.exchange {
         public event GetMailTipsCompletedEventHandler GetMailTipsCompleted {
             add {
                 lock (this) {
-                    this.au = ((GetMailTipsCompletedEventHandler)(System.Delegate.Combine(this.au, value)));
+                    this.getMailTipsCompleted = ((GetMailTipsCompletedEventHandler)(System.Delegate.Combine(this.getMailTipsCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.au = ((GetMailTipsCompletedEventHandler)(System.Delegate.Remove(this.au, value)));
+                    this.getMailTipsCompleted = ((GetMailTipsCompletedEventHandler)(System.Delegate.Remove(this.getMailTipsCompleted, value)));
                 }
             }
         }
@@ -377,12 +377,12 @@ namespace Book.net.exchange {
         public event PlayOnPhoneCompletedEventHandler PlayOnPhoneCompleted {
             add {
                 lock (this) {
-                    this.av = ((PlayOnPhoneCompletedEventHandler)(System.Delegate.Combine(this.av, value)));
+                    this.playOnPhoneCompleted = ((PlayOnPhoneCompletedEventHandler)(System.Delegate.Combine(this.playOnPhoneCompleted, value)));
                 }
             }
             remove {
                 lock (this) {
-                    this.av = ((PlayOnPhoneCompletedEventHandler)(System.Delegate.Remove(this.av, value)));
+                    this.playOnPhoneCompleted = ((PlayOnPhoneCompletedEventHandler)(System.Delegate.Remove(this.playOnPhoneCompleted, value)));
                 }
             }
         }
