@@ -84,10 +84,10 @@ namespace MonitorEmail_EWS
             {
                 XmlNodeList ids = Answer("<m:FindItem Traversal=\"Shallow\"><m:ItemShape><t:BaseShape>IdOnly</t:BaseShape></m:ItemShape>"
                     + "<m:Restriction><t:IsEqualTo><t:FieldURI FieldURI=\"message:IsRead\" /><t:FieldURIOrConstant><t:Constant Value=\"false\" /></t:FieldURIOrConstant></t:IsEqualTo></m:Restriction>"
-                    + "<m:ParentFolderIds><t:DistinguishedFolderId Id=\"inbox\"><t:Mailbox><t:EmailAddress>" + Helper.SecurityElement(mailbox) + "</t:EmailAddress></t:Mailbox></t:DistinguishedFolderId></m:ParentFolderIds></m:FindItem>", "ItemId");
+                    + "<m:ParentFolderIds><t:DistinguishedFolderId Id=\"inbox\"><t:Mailbox><t:EmailAddress>" + Helper.EscapeXml(mailbox) + "</t:EmailAddress></t:Mailbox></t:DistinguishedFolderId></m:ParentFolderIds></m:FindItem>", "ItemId");
                 foreach (XmlElement id in ids)
                 {
-                    string itemid = "<t:ItemId Id=\"" + Helper.SecurityElement(id.GetAttribute("Id")) + "\" ChangeKey=\"" + Helper.SecurityElement(id.GetAttribute("ChangeKey")) + "\" />";
+                    string itemid = "<t:ItemId Id=\"" + Helper.EscapeXml(id.GetAttribute("Id")) + "\" ChangeKey=\"" + Helper.EscapeXml(id.GetAttribute("ChangeKey")) + "\" />";
                     XmlElement message = (XmlElement)Answer("<m:GetItem><m:ItemShape><t:BaseShape>Default</t:BaseShape><t:BodyType>Text</t:BodyType></m:ItemShape><m:ItemIds>" + itemid + "</m:ItemIds></m:GetItem>", "Message")[0];
                     string subject = Value(message, "Subject"), from = Value(message, "EmailAddress");
                     int tid = AddTicket(subject, Value(message, "Body"), from);

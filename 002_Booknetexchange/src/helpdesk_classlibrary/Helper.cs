@@ -230,11 +230,11 @@ public class Helper
         StringBuilder recipients = new StringBuilder();
         foreach (string s in SplitMail(to))
         {
-            recipients.Append("<t:Mailbox><t:EmailAddress>" + SecurityElement(s) + "</t:EmailAddress></t:Mailbox>");
+            recipients.Append("<t:Mailbox><t:EmailAddress>" + EscapeXml(s) + "</t:EmailAddress></t:Mailbox>");
         }
         Ews(dt, "<m:CreateItem MessageDisposition=\"SendAndSaveCopy\"><m:Items><t:Message>"
-            + "<t:Subject>" + SecurityElement(subject) + "</t:Subject><t:Body BodyType=\"HTML\">" + SecurityElement(htmlBody) + "</t:Body>"
-            + "<t:From><t:Mailbox><t:EmailAddress>" + SecurityElement(ReadConfigValue(dt, "ews_mail").ToString()) + "</t:EmailAddress></t:Mailbox></t:From>"
+            + "<t:Subject>" + EscapeXml(subject) + "</t:Subject><t:Body BodyType=\"HTML\">" + EscapeXml(htmlBody) + "</t:Body>"
+            + "<t:From><t:Mailbox><t:EmailAddress>" + EscapeXml(ReadConfigValue(dt, "ews_mail").ToString()) + "</t:EmailAddress></t:Mailbox></t:From>"
             + "<t:ToRecipients>" + recipients + "</t:ToRecipients>"
             + "</t:Message></m:Items></m:CreateItem>");
     }
@@ -246,7 +246,7 @@ public class Helper
     {
         string xml = "<?xml version=\"1.0\" encoding=\"utf-8\"?>"
             + "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:t=\"http://schemas.microsoft.com/exchange/services/2006/types\" xmlns:m=\"http://schemas.microsoft.com/exchange/services/2006/messages\">"
-            + "<soap:Header><t:RequestServerVersion Version=\"" + SecurityElement(ReadConfigValue(dt, "ews_exchangeversion").ToString()) + "\" /></soap:Header>"
+            + "<soap:Header><t:RequestServerVersion Version=\"" + EscapeXml(ReadConfigValue(dt, "ews_exchangeversion").ToString()) + "\" /></soap:Header>"
             + "<soap:Body>" + operation + "</soap:Body></soap:Envelope>";
         HttpWebRequest req = (HttpWebRequest)WebRequest.Create(ReadConfigValue(dt, "ews_exchangewebservice").ToString());
         req.Method = "POST";
@@ -269,7 +269,7 @@ public class Helper
         }
     }
 
-    public static string SecurityElement(string s)
+    public static string EscapeXml(string s)
     {
         return System.Security.SecurityElement.Escape(s);
     }
