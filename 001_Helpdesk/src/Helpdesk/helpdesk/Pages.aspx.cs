@@ -147,30 +147,30 @@ namespace helpdesk.helpdesk
                     DataRow dr2 = ds.Tables[0].Rows[i];
                     if (dr2["IsSingleRow"].ToString() == "0")
                     {
-                        Literal dfsdsflbjsfklsfl = new Literal();
-                        dfsdsflbjsfklsfl.Text = "<tr> ";
-                        content.Controls.Add(dfsdsflbjsfklsfl);
+                        Literal rowStart = new Literal();
+                        rowStart.Text = "<tr> ";
+                        content.Controls.Add(rowStart);
 
                         AddCell(id, types, subjects, ctrlid, mustfilled, col);
 
                         AddCell(dr2["id"].ToString(), dr2["types"].ToString(), dr2["subject"].ToString(), "ctrl" + dr2["id"].ToString(),
                             dr2["mustfilled"].ToString() == "1", int.Parse(dr2["col"].ToString()));
 
-                        Literal sggb4 = new Literal();
-                        sggb4.Text = "</tr> ";
-                        content.Controls.Add(sggb4);
+                        Literal rowEnd = new Literal();
+                        rowEnd.Text = "</tr> ";
+                        content.Controls.Add(rowEnd);
                         
                     }
                     else
                     {
-                      Literal sggb4x = new Literal();
-                        sggb4x.Text = "<tr> ";
-                        content.Controls.Add(sggb4x);
+                      Literal rowStart = new Literal();
+                        rowStart.Text = "<tr> ";
+                        content.Controls.Add(rowStart);
                        
                     AddCell(id, types, subjects, ctrlid, mustfilled, col);
-                        Literal dfsdsflbjsfklsfl2 = new Literal();
-                    dfsdsflbjsfklsfl2.Text = " <td>&nbsp;</td><td>&nbsp;</td></tr> ";
-                      content.Controls.Add(dfsdsflbjsfklsfl2);
+                        Literal rowEnd = new Literal();
+                    rowEnd.Text = " <td>&nbsp;</td><td>&nbsp;</td></tr> ";
+                      content.Controls.Add(rowEnd);
 
 
                         AddSingleLine(dr2["id"].ToString(), dr2["types"].ToString(), dr2["subject"].ToString(), "ctrl" + dr2["id"].ToString(),
@@ -186,16 +186,16 @@ namespace helpdesk.helpdesk
                     DataRow dr2 = ds.Tables[0].Rows[i - 1];
                     if (dr2["IsSingleRow"].ToString() == "0")
                     {
-                        Literal dfsdsflbjsfklsfl = new Literal();
-                        dfsdsflbjsfklsfl.Text = "<tr> ";
-                        content.Controls.Add(dfsdsflbjsfklsfl);
+                        Literal rowStart = new Literal();
+                        rowStart.Text = "<tr> ";
+                        content.Controls.Add(rowStart);
 
                         AddCell(dr2["id"].ToString(), dr2["types"].ToString(), dr2["subject"].ToString(), "ctrl" + dr2["id"].ToString(),
                             dr2["mustfilled"].ToString() == "1", int.Parse(dr2["col"].ToString()));
 
-                        Literal sggb4 = new Literal();
-                        sggb4.Text = " <td>&nbsp;</td><td>&nbsp;</td></tr> ";
-                        content.Controls.Add(sggb4);
+                        Literal rowEnd = new Literal();
+                        rowEnd.Text = " <td>&nbsp;</td><td>&nbsp;</td></tr> ";
+                        content.Controls.Add(rowEnd);
                     }
                     else
                     {
@@ -219,9 +219,9 @@ namespace helpdesk.helpdesk
                 case "TextBox":
                 case "Date":
                 case "MultiTextBox":
-                    Literal dfsdsflbjsfkl = new Literal();
-                    dfsdsflbjsfkl.Text = "  <tr> <td class=tdLabel>" + subjects + "</td>  <td class=tdValue colSpan=3> ";
-                    content.Controls.Add(dfsdsflbjsfkl);
+                    Literal textboxStart = new Literal();
+                    textboxStart.Text = "  <tr> <td class=tdLabel>" + subjects + "</td>  <td class=tdValue colSpan=3> ";
+                    content.Controls.Add(textboxStart);
 
                     TextBox textbox = new TextBox();
                     textbox.ID = ctrlid;
@@ -251,52 +251,52 @@ namespace helpdesk.helpdesk
                         content.Controls.Add(rvf);
                     }
 
-                    Literal fdsfd2 = new Literal();
-                    fdsfd2.Text = "</td></tr> ";
-                    content.Controls.Add(fdsfd2);
+                    Literal textboxEnd = new Literal();
+                    textboxEnd.Text = "</td></tr> ";
+                    content.Controls.Add(textboxEnd);
                     break;
                 case "Label":
-                    Literal dfsdsflbjsfklb = new Literal();
-                    dfsdsflbjsfklb.Text = "  <tr > <td class=tdLabel>&nbsp;</td>  <td  class=tdValue  colSpan=3> ";
-                    content.Controls.Add(dfsdsflbjsfklb);
-                    Label tesl = new Label();
-                    tesl.ID = ctrlid;
-                    tesl.Text = subjects;
-                    tesl.CssClass = "votelabel";
-                    content.Controls.Add(tesl);
-                    Literal fdsfd2x = new Literal();
-                    fdsfd2x.Text = "</td></tr> ";
-                    content.Controls.Add(fdsfd2x);
+                    Literal labelStart = new Literal();
+                    labelStart.Text = "  <tr > <td class=tdLabel>&nbsp;</td>  <td  class=tdValue  colSpan=3> ";
+                    content.Controls.Add(labelStart);
+                    Label label = new Label();
+                    label.ID = ctrlid;
+                    label.Text = subjects;
+                    label.CssClass = "votelabel";
+                    content.Controls.Add(label);
+                    Literal labelEnd = new Literal();
+                    labelEnd.Text = "</td></tr> ";
+                    content.Controls.Add(labelEnd);
                     break;
                 case "CheckBoxList":
-                    Literal dd = new Literal();
-                    dd.Text = "  <tr> <td class=tdLabel>" + subjects + "</td>  <td  class=tdValue  colSpan=3> ";
-                    content.Controls.Add(dd);
+                    Literal cblStart = new Literal();
+                    cblStart.Text = "  <tr> <td class=tdLabel>" + subjects + "</td>  <td  class=tdValue  colSpan=3> ";
+                    content.Controls.Add(cblStart);
                     CheckBoxList cbl = new CheckBoxList();
                     cbl.RepeatColumns = col;
                     cbl.CssClass = "votecheckboxlist";
                     cbl.RepeatDirection = RepeatDirection.Horizontal;
                     cbl.ID = ctrlid;
                     cbl.ClientIDMode = ClientIDMode.Static;
-                    SqlCommand ww1 = new SqlCommand();
-                    SqlConnection toto1 = new SqlConnection(Helper.GetCon());
-                    ww1.Connection = toto1;
-                    ww1.CommandText = "select  itemid,  id, item from  survery_options where activeid=" + activeid + " and id=" + id + "";
-                    toto1.Open();
+                    SqlCommand cblCmd = new SqlCommand();
+                    SqlConnection cblConn = new SqlConnection(Helper.GetCon());
+                    cblCmd.Connection = cblConn;
+                    cblCmd.CommandText = "select  itemid,  id, item from  survery_options where activeid=" + activeid + " and id=" + id + "";
+                    cblConn.Open();
 
                     SqlDataReader dr1;
 
 
 
-                    dr1 = ww1.ExecuteReader();
+                    dr1 = cblCmd.ExecuteReader();
                     while (dr1.Read())
                     {
 
-                        ListItem portItem1 = new ListItem(dr1["item"].ToString());
-                        cbl.Items.Add(portItem1);
+                        ListItem item = new ListItem(dr1["item"].ToString());
+                        cbl.Items.Add(item);
                     }
 
-                    toto1.Close();
+                    cblConn.Close();
                     content.Controls.Add(cbl);
                     if (mustfilled)
                     {
@@ -309,47 +309,47 @@ namespace helpdesk.helpdesk
                         content.Controls.Add(rvfx);
                     }
 
-                    Literal fdsfd3_1 = new Literal();
-                    fdsfd3_1.Text = "</td></tr> ";
-                    content.Controls.Add(fdsfd3_1);
+                    Literal cblEnd = new Literal();
+                    cblEnd.Text = "</td></tr> ";
+                    content.Controls.Add(cblEnd);
                     break;
                 case "DropDownList":
-                    Literal dfgd_1 = new Literal();
-                    dfgd_1.Text = "  <tr> <td class=tdLabel>" + subjects + "</td>  <td  class=tdValue  colSpan=3> ";
-                    content.Controls.Add(dfgd_1);
+                    Literal ddlStart = new Literal();
+                    ddlStart.Text = "  <tr> <td class=tdLabel>" + subjects + "</td>  <td  class=tdValue  colSpan=3> ";
+                    content.Controls.Add(ddlStart);
                     DropDownList ddl = new DropDownList();
                     ddl.CssClass = "votedowndownlist";
 
                     ddl.ID = ctrlid;
-                    SqlCommand ww = new SqlCommand();
-                    SqlConnection toto = new SqlConnection(Helper.GetCon());
-                    ww.Connection = toto;
-                    ww.CommandText = "select  itemid,  id, item from  survery_options where activeid=" + activeid + " and id=" + id + "";
-                    toto.Open();
+                    SqlCommand ddlCmd = new SqlCommand();
+                    SqlConnection ddlConn = new SqlConnection(Helper.GetCon());
+                    ddlCmd.Connection = ddlConn;
+                    ddlCmd.CommandText = "select  itemid,  id, item from  survery_options where activeid=" + activeid + " and id=" + id + "";
+                    ddlConn.Open();
 
                     SqlDataReader dr2;
 
 
 
-                    dr2 = ww.ExecuteReader();
+                    dr2 = ddlCmd.ExecuteReader();
                     while (dr2.Read())
                     {
 
-                        ListItem portItem = new ListItem(dr2["item"].ToString());
-                        ddl.Items.Add(portItem);
+                        ListItem item = new ListItem(dr2["item"].ToString());
+                        ddl.Items.Add(item);
                     }
 
-                    toto.Close();
+                    ddlConn.Close();
                     content.Controls.Add(ddl);
 
-                    Literal fdsfd1_1 = new Literal();
-                    fdsfd1_1.Text = "</td></tr> ";
-                    content.Controls.Add(fdsfd1_1);
+                    Literal ddlEnd = new Literal();
+                    ddlEnd.Text = "</td></tr> ";
+                    content.Controls.Add(ddlEnd);
                     break;
                 case "RadioButtonList":
-                    Literal gbb1_1 = new Literal();
-                    gbb1_1.Text = "  <tr> <td class=tdLabel>" + subjects + "</td>  <td  class=tdValue   colSpan=3> ";
-                    content.Controls.Add(gbb1_1);
+                    Literal rblStart = new Literal();
+                    rblStart.Text = "  <tr> <td class=tdLabel>" + subjects + "</td>  <td  class=tdValue   colSpan=3> ";
+                    content.Controls.Add(rblStart);
                     RadioButtonList rbl = new RadioButtonList();
                     rbl.ID = ctrlid;
                     rbl.RepeatColumns = col;
@@ -357,25 +357,25 @@ namespace helpdesk.helpdesk
                     rbl.RepeatDirection = RepeatDirection.Horizontal;
 
 
-                    SqlCommand ww3 = new SqlCommand();
-                    SqlConnection toto3 = new SqlConnection(Helper.GetCon());
-                    ww3.Connection = toto3;
-                    ww3.CommandText = "select  itemid,  id, item from  survery_options where activeid=" + activeid + " and id=" + id + "";
-                    toto3.Open();
+                    SqlCommand rblCmd = new SqlCommand();
+                    SqlConnection rblConn = new SqlConnection(Helper.GetCon());
+                    rblCmd.Connection = rblConn;
+                    rblCmd.CommandText = "select  itemid,  id, item from  survery_options where activeid=" + activeid + " and id=" + id + "";
+                    rblConn.Open();
 
                     SqlDataReader dr3;
 
 
 
-                    dr3 = ww3.ExecuteReader();
+                    dr3 = rblCmd.ExecuteReader();
                     while (dr3.Read())
                     {
 
-                        ListItem portItem = new ListItem(dr3["item"].ToString());
-                        rbl.Items.Add(portItem);
+                        ListItem item = new ListItem(dr3["item"].ToString());
+                        rbl.Items.Add(item);
                     }
 
-                    toto3.Close();
+                    rblConn.Close();
 
                     content.Controls.Add(rbl);
 
@@ -390,28 +390,28 @@ namespace helpdesk.helpdesk
                         content.Controls.Add(rvf);
                     }
 
-                    Literal gfd11 = new Literal();
-                    gfd11.Text = "   </td></tr> ";
-                    content.Controls.Add(gfd11);
+                    Literal rblEnd = new Literal();
+                    rblEnd.Text = "   </td></tr> ";
+                    content.Controls.Add(rblEnd);
                     break;
                 case "FileUpload":
-                    Literal fd22 = new Literal();
-                    fd22.Text = "  <tr> <td class=tdLabel>" + subjects + "</td>  <td  class=tdValue   colSpan=3> ";
-                    content.Controls.Add(fd22);
-                    Label fd1 = new Label();
-                    fd1.ID = ctrlid;
-                    fd1.ClientIDMode = ClientIDMode.Static;
+                    Literal uploadStart = new Literal();
+                    uploadStart.Text = "  <tr> <td class=tdLabel>" + subjects + "</td>  <td  class=tdValue   colSpan=3> ";
+                    content.Controls.Add(uploadStart);
+                    Label uploadLabel = new Label();
+                    uploadLabel.ID = ctrlid;
+                    uploadLabel.ClientIDMode = ClientIDMode.Static;
 
-                    fd1.Text = "<div style='display:none' id=copy_" + ctrlid + "></div><p><a href=# onclick=\"window.open('../SimlpeUploadFile.aspx?t=customlist&cid=" + ctrlid + "','','width=700px,height=350px,left=200px,top=100px');return false;\">上传</a></p>";
-                    fd1.CssClass = "upload";
-                    content.Controls.Add(fd1);
+                    uploadLabel.Text = "<div style='display:none' id=copy_" + ctrlid + "></div><p><a href=# onclick=\"window.open('../SimlpeUploadFile.aspx?t=customlist&cid=" + ctrlid + "','','width=700px,height=350px,left=200px,top=100px');return false;\">上传</a></p>";
+                    uploadLabel.CssClass = "upload";
+                    content.Controls.Add(uploadLabel);
                     HiddenField hf = new HiddenField();
                     hf.ID = "hfatta_" + ctrlid;
                     hf.ClientIDMode = ClientIDMode.Static;
                     content.Controls.Add(hf);
-                    Literal fds3 = new Literal();
-                    fds3.Text = "</td></tr> ";
-                    content.Controls.Add(fds3);
+                    Literal uploadEnd = new Literal();
+                    uploadEnd.Text = "</td></tr> ";
+                    content.Controls.Add(uploadEnd);
                     break;
                 case "GroupOption":
                     string xhtable = ""; string xhtable1 = ""; string xhtable2 = "";
@@ -454,15 +454,15 @@ namespace helpdesk.helpdesk
 
 
 
-                    SqlCommand gww = new SqlCommand();
-                    SqlConnection gtoto = new SqlConnection(Helper.GetCon());
-                    gww.Connection = gtoto;
-                    gww.CommandText = "select  itemid,  id, item from  survery_options where activeid=" + activeid + " and id=" + id + "";
-                    gtoto.Open();
+                    SqlCommand groupCmd = new SqlCommand();
+                    SqlConnection groupConn = new SqlConnection(Helper.GetCon());
+                    groupCmd.Connection = groupConn;
+                    groupCmd.CommandText = "select  itemid,  id, item from  survery_options where activeid=" + activeid + " and id=" + id + "";
+                    groupConn.Open();
 
                     SqlDataReader gdr;
 
-                    gdr = gww.ExecuteReader();
+                    gdr = groupCmd.ExecuteReader();
                     string xhtable3 = "";
                     while (gdr.Read())
                     {
@@ -480,21 +480,21 @@ namespace helpdesk.helpdesk
 
                     }
 
-                    gtoto.Close();
+                    groupConn.Close();
                     xhtable += "</table>";
-                    Literal gfd11x = new Literal();
-                    gfd11x.Text = "  <tr> <td class=tdLabel>" + subjects + "</td>  <td  class=tdValue   colSpan=3> ";
-                    content.Controls.Add(gfd11x);
+                    Literal groupStart = new Literal();
+                    groupStart.Text = "  <tr> <td class=tdLabel>" + subjects + "</td>  <td  class=tdValue   colSpan=3> ";
+                    content.Controls.Add(groupStart);
 
                    
-                    Literal textg = new Literal();
-                    textg.Text = xhtable;
-                    content.Controls.Add(textg);
+                    Literal groupTable = new Literal();
+                    groupTable.Text = xhtable;
+                    content.Controls.Add(groupTable);
 
 
-                    Literal gfd12 = new Literal();
-                    gfd12.Text = "   </td></tr> ";
-                    content.Controls.Add(gfd12);
+                    Literal groupEnd = new Literal();
+                    groupEnd.Text = "   </td></tr> ";
+                    content.Controls.Add(groupEnd);
 
                     break;
                 default:
@@ -512,9 +512,9 @@ namespace helpdesk.helpdesk
                 case "TextBox":
                 case "Date":
                 case "MultiTextBox":
-                    Literal dfsdsflbjsf = new Literal();
-                    dfsdsflbjsf.Text = "  <td class=tdLabel >" + subjects + "</td>  <td class=gwTdInput> ";
-                    content.Controls.Add(dfsdsflbjsf);
+                    Literal textboxStart = new Literal();
+                    textboxStart.Text = "  <td class=tdLabel >" + subjects + "</td>  <td class=gwTdInput> ";
+                    content.Controls.Add(textboxStart);
 
                     TextBox textbox = new TextBox();
                     textbox.ID = ctrlid;
@@ -544,52 +544,52 @@ namespace helpdesk.helpdesk
                         content.Controls.Add(rvf);
                     }
 
-                    Literal fdsfd2 = new Literal();
-                    fdsfd2.Text = "</td> ";
-                    content.Controls.Add(fdsfd2);
+                    Literal textboxEnd = new Literal();
+                    textboxEnd.Text = "</td> ";
+                    content.Controls.Add(textboxEnd);
                     break;
                 case "Label":
-                    Literal dfsdsflbjsfklbx = new Literal();
-                    dfsdsflbjsfklbx.Text = "  <td class=gwTdLabel  colspan=2> ";
-                    content.Controls.Add(dfsdsflbjsfklbx);
-                    Label tesl = new Label();
-                    tesl.ID = ctrlid;
-                    tesl.Text = subjects;
-                    tesl.CssClass = "votelabel";
-                    content.Controls.Add(tesl);
-                    Literal fdsfd2x = new Literal();
-                    fdsfd2x.Text = "</td> ";
-                    content.Controls.Add(fdsfd2x);
+                    Literal labelStart = new Literal();
+                    labelStart.Text = "  <td class=gwTdLabel  colspan=2> ";
+                    content.Controls.Add(labelStart);
+                    Label label = new Label();
+                    label.ID = ctrlid;
+                    label.Text = subjects;
+                    label.CssClass = "votelabel";
+                    content.Controls.Add(label);
+                    Literal labelEnd = new Literal();
+                    labelEnd.Text = "</td> ";
+                    content.Controls.Add(labelEnd);
                     break;
                 case "CheckBoxList":
-                    Literal dd = new Literal();
-                    dd.Text = "  <td class=tdLabel >" + subjects + "</td>  <td  class=tdValue> ";
-                    content.Controls.Add(dd);
+                    Literal cblStart = new Literal();
+                    cblStart.Text = "  <td class=tdLabel >" + subjects + "</td>  <td  class=tdValue> ";
+                    content.Controls.Add(cblStart);
                     CheckBoxList cbl = new CheckBoxList();
                     cbl.RepeatColumns = col;
                     cbl.CssClass = "votecheckboxlist";
                     cbl.RepeatDirection = RepeatDirection.Horizontal;
                     cbl.ID = ctrlid;
                     cbl.ClientIDMode = ClientIDMode.Static;
-                    SqlCommand ww1 = new SqlCommand();
-                    SqlConnection toto1 = new SqlConnection(Helper.GetCon());
-                    ww1.Connection = toto1;
-                    ww1.CommandText = "select  itemid,  id, item from  survery_options where activeid=" + activeid + " and id=" + id + "";
-                    toto1.Open();
+                    SqlCommand cblCmd = new SqlCommand();
+                    SqlConnection cblConn = new SqlConnection(Helper.GetCon());
+                    cblCmd.Connection = cblConn;
+                    cblCmd.CommandText = "select  itemid,  id, item from  survery_options where activeid=" + activeid + " and id=" + id + "";
+                    cblConn.Open();
 
                     SqlDataReader dr1;
 
 
 
-                    dr1 = ww1.ExecuteReader();
+                    dr1 = cblCmd.ExecuteReader();
                     while (dr1.Read())
                     {
 
-                        ListItem portItem1 = new ListItem(dr1["item"].ToString());
-                        cbl.Items.Add(portItem1);
+                        ListItem item = new ListItem(dr1["item"].ToString());
+                        cbl.Items.Add(item);
                     }
 
-                    toto1.Close();
+                    cblConn.Close();
                     content.Controls.Add(cbl);
                     if (mustfilled)
                     {
@@ -601,72 +601,72 @@ namespace helpdesk.helpdesk
                         rvfx.ForeColor = Color.Red;
                         content.Controls.Add(rvfx);
                     }
-                    Literal fdsfd3_1 = new Literal();
-                    fdsfd3_1.Text = "</td> ";
-                    content.Controls.Add(fdsfd3_1);
+                    Literal cblEnd = new Literal();
+                    cblEnd.Text = "</td> ";
+                    content.Controls.Add(cblEnd);
                     break;
                 case "DropDownList":
-                    Literal dfgd_1 = new Literal();
-                    dfgd_1.Text = "   <td class=tdLabel>" + subjects + "</td>  <td  class=tdValue> ";
-                    content.Controls.Add(dfgd_1);
+                    Literal ddlStart = new Literal();
+                    ddlStart.Text = "   <td class=tdLabel>" + subjects + "</td>  <td  class=tdValue> ";
+                    content.Controls.Add(ddlStart);
                     DropDownList ddl = new DropDownList();
                     ddl.CssClass = "votedowndownlist";
 
                     ddl.ID = ctrlid;
-                    SqlCommand ww = new SqlCommand();
-                    SqlConnection toto = new SqlConnection(Helper.GetCon());
-                    ww.Connection = toto;
-                    ww.CommandText = "select  itemid,  id, item from  survery_options where activeid=" + activeid + " and id=" + id + "";
-                    toto.Open();
+                    SqlCommand ddlCmd = new SqlCommand();
+                    SqlConnection ddlConn = new SqlConnection(Helper.GetCon());
+                    ddlCmd.Connection = ddlConn;
+                    ddlCmd.CommandText = "select  itemid,  id, item from  survery_options where activeid=" + activeid + " and id=" + id + "";
+                    ddlConn.Open();
 
                     SqlDataReader dr2;
 
 
 
-                    dr2 = ww.ExecuteReader();
+                    dr2 = ddlCmd.ExecuteReader();
                     while (dr2.Read())
                     {
 
-                        ListItem portItem = new ListItem(dr2["item"].ToString());
-                        ddl.Items.Add(portItem);
+                        ListItem item = new ListItem(dr2["item"].ToString());
+                        ddl.Items.Add(item);
                     }
 
-                    toto.Close();
+                    ddlConn.Close();
                     content.Controls.Add(ddl);
 
-                    Literal fdsfd1_1 = new Literal();
-                    fdsfd1_1.Text = "</td> ";
-                    content.Controls.Add(fdsfd1_1);
+                    Literal ddlEnd = new Literal();
+                    ddlEnd.Text = "</td> ";
+                    content.Controls.Add(ddlEnd);
                     break;
                 case "RadioButtonList":
-                    Literal gbb1_1 = new Literal();
-                    gbb1_1.Text = " <td class=gwTdLabel >" + subjects + "</td>  <td  class=tdValue> ";
-                    content.Controls.Add(gbb1_1);
+                    Literal rblStart = new Literal();
+                    rblStart.Text = " <td class=gwTdLabel >" + subjects + "</td>  <td  class=tdValue> ";
+                    content.Controls.Add(rblStart);
                     RadioButtonList rbl = new RadioButtonList();
                     rbl.ID = ctrlid;
                     rbl.RepeatColumns = col;
                     rbl.CssClass = "voteradiobuttonlist";
 
                     rbl.RepeatDirection = RepeatDirection.Horizontal;
-                    SqlCommand ww3 = new SqlCommand();
-                    SqlConnection toto3 = new SqlConnection(Helper.GetCon());
-                    ww3.Connection = toto3;
-                    ww3.CommandText = "select  itemid,  id, item from  survery_options where activeid=" + activeid + " and id=" + id + "";
-                    toto3.Open();
+                    SqlCommand rblCmd = new SqlCommand();
+                    SqlConnection rblConn = new SqlConnection(Helper.GetCon());
+                    rblCmd.Connection = rblConn;
+                    rblCmd.CommandText = "select  itemid,  id, item from  survery_options where activeid=" + activeid + " and id=" + id + "";
+                    rblConn.Open();
 
                     SqlDataReader dr3;
 
 
 
-                    dr3 = ww3.ExecuteReader();
+                    dr3 = rblCmd.ExecuteReader();
                     while (dr3.Read())
                     {
 
-                        ListItem portItem = new ListItem(dr3["item"].ToString());
-                        rbl.Items.Add(portItem);
+                        ListItem item = new ListItem(dr3["item"].ToString());
+                        rbl.Items.Add(item);
                     }
 
-                    toto3.Close();
+                    rblConn.Close();
 
                     content.Controls.Add(rbl);
 
@@ -681,21 +681,21 @@ namespace helpdesk.helpdesk
                         content.Controls.Add(rvf);
                     }
 
-                    Literal gfd11 = new Literal();
-                    gfd11.Text = "   </td> ";
-                    content.Controls.Add(gfd11);
+                    Literal rblEnd = new Literal();
+                    rblEnd.Text = "   </td> ";
+                    content.Controls.Add(rblEnd);
                     break;
                 case "FileUpload":
-                    Literal fd22 = new Literal();
-                    fd22.Text = "   <td class=tdLabel>" + subjects + "</td>  <td  class=gwTdInput  > ";
-                    content.Controls.Add(fd22);
-                    Label fd1 = new Label();
-                    fd1.ID = ctrlid;
-                    fd1.ClientIDMode = ClientIDMode.Static;
+                    Literal uploadStart = new Literal();
+                    uploadStart.Text = "   <td class=tdLabel>" + subjects + "</td>  <td  class=gwTdInput  > ";
+                    content.Controls.Add(uploadStart);
+                    Label uploadLabel = new Label();
+                    uploadLabel.ID = ctrlid;
+                    uploadLabel.ClientIDMode = ClientIDMode.Static;
 
-                    fd1.Text = "<div style='display:none' id=copy_" + ctrlid + "></div><p><a href=# onclick=\"window.open('../SimlpeUploadFile.aspx?t=customlist&cid=" + ctrlid + "','','width=700px,height=350px,left=200px,top=100px');return false;\">上传</a></p>";
-                    fd1.CssClass = "upload";
-                    content.Controls.Add(fd1);
+                    uploadLabel.Text = "<div style='display:none' id=copy_" + ctrlid + "></div><p><a href=# onclick=\"window.open('../SimlpeUploadFile.aspx?t=customlist&cid=" + ctrlid + "','','width=700px,height=350px,left=200px,top=100px');return false;\">上传</a></p>";
+                    uploadLabel.CssClass = "upload";
+                    content.Controls.Add(uploadLabel);
                     HiddenField hf = new HiddenField();
                     hf.ID = "hfatta_" + ctrlid;
                     hf.ClientIDMode = ClientIDMode.Static;
@@ -703,9 +703,9 @@ namespace helpdesk.helpdesk
 
 
 
-                    Literal fds3 = new Literal();
-                    fds3.Text = "</td> ";
-                    content.Controls.Add(fds3);
+                    Literal uploadEnd = new Literal();
+                    uploadEnd.Text = "</td> ";
+                    content.Controls.Add(uploadEnd);
                     break;
                 default:
                     break;
@@ -791,19 +791,19 @@ namespace helpdesk.helpdesk
                     case "FileUpload":
                         value = Request["hfatta_" + ctrlid];
                         DataSet dsx = DBHelper.Instance.ExeDataSet(" SELECT mustfilled, subject  FROM survery_subjects where id=" + id + " and activeid=" + activeid + "");
-                        string csdsf = dsx.Tables[0].Rows[0]["mustfilled"].ToString();
-                        string ddd = dsx.Tables[0].Rows[0]["subject"].ToString();
-                        if (csdsf == "1" && !value.ToLower().Contains("<a"))
+                        string mustfilled = dsx.Tables[0].Rows[0]["mustfilled"].ToString();
+                        string subject = dsx.Tables[0].Rows[0]["subject"].ToString();
+                        if (mustfilled == "1" && !value.ToLower().Contains("<a"))
                         {
 
-                            Helper.Result(this, ddd + "必须上传附件");
+                            Helper.Result(this, subject + "必须上传附件");
                             return;
                         }
                         break;
                     case "GroupOption":
-                        string taita = "";
-                        DataSet dstata = DBHelper.Instance.ExeDataSet(" SELECT itemid, item FROM survery_options where id=" + id + " and activeid=" + activeid + "");
-                        foreach (DataRow dr5 in dstata.Tables[0].Rows)
+                        string itemvalues = "";
+                        DataSet dsoptions = DBHelper.Instance.ExeDataSet(" SELECT itemid, item FROM survery_options where id=" + id + " and activeid=" + activeid + "");
+                        foreach (DataRow dr5 in dsoptions.Tables[0].Rows)
                         {
                             string itemvalue = Request["groupoption" + dr5["itemid"]];
                             if (string.IsNullOrEmpty(itemvalue))
@@ -811,9 +811,9 @@ namespace helpdesk.helpdesk
                                 Helper.Result(this, dr5["item"].ToString() + " 必须选择");
                                 return;
                             }
-                            taita += itemvalue + ";";
+                            itemvalues += itemvalue + ";";
                         }
-                        value = taita;
+                        value = itemvalues;
                         break;
                     default:
                         break;
@@ -822,18 +822,18 @@ namespace helpdesk.helpdesk
                 ht.Add(ctrlidx, value);
             }
 
-            SqlCommand ww = new SqlCommand();
-            SqlConnection toto = new SqlConnection(Helper.GetCon());
-            ww.Connection = toto;
-            ww.CommandText = "insert into survery_lists(treeid,uid,activeid,username,dept,email,mobile,ctrl1,ctrl2,ctrl3,ctrl4,ctrl5,ctrl6,ctrl7,ctrl8,ctrl9,ctrl10,ctrl11,ctrl12,ctrl13,ctrl14,ctrl15,ctrl16,ctrl17,ctrl18,ctrl19,ctrl20,ctrl21,ctrl22,ctrl23,ctrl24,ctrl25,ctrl26,ctrl27,ctrl28,ctrl29,ctrl30) values(@treeid,@uid,@activeid,@username,@dept,@email,@mobile,@ctrl1,@ctrl2,@ctrl3,@ctrl4,@ctrl5,@ctrl6,@ctrl7,@ctrl8,@ctrl9,@ctrl10,@ctrl11,@ctrl12,@ctrl13,@ctrl14,@ctrl15,@ctrl16,@ctrl17,@ctrl18,@ctrl19,@ctrl20,@ctrl21,@ctrl22,@ctrl23,@ctrl24,@ctrl25,@ctrl26,@ctrl27,@ctrl28,@ctrl29,@ctrl30)";
+            SqlCommand cmd = new SqlCommand();
+            SqlConnection conn = new SqlConnection(Helper.GetCon());
+            cmd.Connection = conn;
+            cmd.CommandText = "insert into survery_lists(treeid,uid,activeid,username,dept,email,mobile,ctrl1,ctrl2,ctrl3,ctrl4,ctrl5,ctrl6,ctrl7,ctrl8,ctrl9,ctrl10,ctrl11,ctrl12,ctrl13,ctrl14,ctrl15,ctrl16,ctrl17,ctrl18,ctrl19,ctrl20,ctrl21,ctrl22,ctrl23,ctrl24,ctrl25,ctrl26,ctrl27,ctrl28,ctrl29,ctrl30) values(@treeid,@uid,@activeid,@username,@dept,@email,@mobile,@ctrl1,@ctrl2,@ctrl3,@ctrl4,@ctrl5,@ctrl6,@ctrl7,@ctrl8,@ctrl9,@ctrl10,@ctrl11,@ctrl12,@ctrl13,@ctrl14,@ctrl15,@ctrl16,@ctrl17,@ctrl18,@ctrl19,@ctrl20,@ctrl21,@ctrl22,@ctrl23,@ctrl24,@ctrl25,@ctrl26,@ctrl27,@ctrl28,@ctrl29,@ctrl30)";
 
-            ww.Parameters.AddWithValue("activeid", int.Parse(activeid));
-            ww.Parameters.AddWithValue("treeid", "0");
-            ww.Parameters.AddWithValue("username", this.truename.Text);
-            ww.Parameters.AddWithValue("dept", this.dept.Text);
-            ww.Parameters.AddWithValue("email", this.email.Text);
-            ww.Parameters.AddWithValue("mobile", this.mobile.Text);
-            ww.Parameters.AddWithValue("uid", UserHelper.GetUserId);
+            cmd.Parameters.AddWithValue("activeid", int.Parse(activeid));
+            cmd.Parameters.AddWithValue("treeid", "0");
+            cmd.Parameters.AddWithValue("username", this.truename.Text);
+            cmd.Parameters.AddWithValue("dept", this.dept.Text);
+            cmd.Parameters.AddWithValue("email", this.email.Text);
+            cmd.Parameters.AddWithValue("mobile", this.mobile.Text);
+            cmd.Parameters.AddWithValue("uid", UserHelper.GetUserId);
 
             bool contain = false;
             for (int i = 1; i < 31; i++)
@@ -843,21 +843,21 @@ namespace helpdesk.helpdesk
                 {
                     if (de.Key.ToString() == "ctrl" + i)
                     {
-                        ww.Parameters.AddWithValue(de.Key.ToString(), de.Value.ToString());
+                        cmd.Parameters.AddWithValue(de.Key.ToString(), de.Value.ToString());
                         contain = true;
                         break;
                     }
                 }
                 if (!contain)
                 {
-                    ww.Parameters.AddWithValue("ctrl" + i, "");
+                    cmd.Parameters.AddWithValue("ctrl" + i, "");
                 }
             }
 
-            toto.Open();
-            ww.CommandText = ww.CommandText + "   ; select SCOPE_IDENTITY() ";
-            ww.ExecuteScalar();
-            toto.Close();
+            conn.Open();
+            cmd.CommandText = cmd.CommandText + "   ; select SCOPE_IDENTITY() ";
+            cmd.ExecuteScalar();
+            conn.Close();
             Button1.Enabled = false;
 
             if (isvote)
