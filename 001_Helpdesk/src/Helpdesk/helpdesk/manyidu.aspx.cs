@@ -120,7 +120,7 @@ namespace helpdesk.helpdesk
                 DataTable dt = ds.Tables[i + 5];
                 cur_bl = getManyiDu(dt);
                 tb =tb+ "<td>"+cur_bl + "</td>";
-                c<string, string, string> item = new c<string, string, string>(startyear + "年", cur_bl, "年");
+                ChartItem<string, string, string> item = new ChartItem<string, string, string>(startyear + "年", cur_bl, "年");
                 values.Add(item);
             }
             tb += "</tr><tr><td colspan=20></td></tr></table>";
@@ -171,7 +171,7 @@ namespace helpdesk.helpdesk
                 DataTable dt = ds.Tables[i - 1];
                 cur_bl = getManyiDu(dt);
                 tb = tb + "<td>" + cur_bl + "</td>";
-                c<string, string, string> item = new c<string, string, string>(i + "季", cur_bl, "季");
+                ChartItem<string, string, string> item = new ChartItem<string, string, string>(i + "季", cur_bl, "季");
                 values.Add(item);
             }
             tb += "</tr><tr><td colspan=20></td></tr></table>";
@@ -221,7 +221,7 @@ namespace helpdesk.helpdesk
                 DataTable dt = ds.Tables[i - 1];
                 cur_bl = getManyiDu(dt);
               tb =tb+ "<td>"+cur_bl + "</td>";
-                c<string, string, string> item = new c<string, string, string>(i + "月", cur_bl, "月");
+                ChartItem<string, string, string> item = new ChartItem<string, string, string>(i + "月", cur_bl, "月");
                 values.Add(item);
             }
         tb += "</tr><tr><td colspan=20></td></tr></table>";
@@ -305,12 +305,12 @@ namespace helpdesk.helpdesk
     /// <summary>
     /// 图表数据项 {name, value, group}
     /// </summary>
-    public class c<T1, T2, T3>
+    public class ChartItem<T1, T2, T3>
     {
         public T1 name;
         public T2 value;
         public T3 group;
-        public c(T1 name, T2 value, T3 group)
+        public ChartItem(T1 name, T2 value, T3 group)
         {
             this.name = name;
             this.value = value;
