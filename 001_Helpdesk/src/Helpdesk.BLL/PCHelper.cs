@@ -258,7 +258,7 @@ namespace Helpdesk.BLL
             return pcstr;
         }
 
-        public static object AddPc(string pcname, string assettag, string sepc, string Serial, string dept, string euduser, string usetype, string usestatus, string os, string office, DateTime buydate, DateTime expiredate, string display, string mainboardserialno, string mainboardmanufacture, string storeplace, string ip, string prezver1, string prezver2, string note, string addby, int adduid, DateTime adddate)
+        public static object AddPc(string pcname, string assettag, string spec, string Serial, string dept, string enduser, string usetype, string usestatus, string os, string office, DateTime buydate, DateTime expiredate, string display, string mainboardserialno, string mainboardmanufacture, string storeplace, string ip, string prezver1, string prezver2, string note, string addby, int adduid, DateTime adddate)
         {
 
             string sql = @"
@@ -294,7 +294,7 @@ INSERT INTO [helpdesk_pc]
            ( 
             @pcname
            ,@assettag
-           ,@sepc
+           ,@spec
            ,@Serial
            ,@dept
            ,@enduser
@@ -323,10 +323,10 @@ select scope_identity();
 
             SqlParameter[] pars ={      new SqlParameter("@pcname",pcname),
                                              new SqlParameter("@assettag",assettag),
-                                             new SqlParameter("@sepc",sepc),
+                                             new SqlParameter("@spec",spec),
                                               new SqlParameter("@Serial",Serial),
                                               new SqlParameter("@dept",dept),
-                                              new SqlParameter("@enduser",euduser),
+                                              new SqlParameter("@enduser",enduser),
                                               new SqlParameter("@usetype",usetype),
                                               new SqlParameter("@usestatus",usestatus),
                                               new SqlParameter("@os",os),
@@ -353,7 +353,7 @@ select scope_identity();
 
 
 
-        public static void UpdatePc(string pcname, string assettag, string spec, string Serial, string dept, string euduser, string usetype, string usestatus, string os, string office, DateTime buydate, DateTime expiredate, string display, string mainboardserialno, string mainboardmanufacture, string storeplace, string ip, string prezver1, string prezver2, string note, string addby, int adduid, DateTime adddate, int id)
+        public static void UpdatePc(string pcname, string assettag, string spec, string Serial, string dept, string enduser, string usetype, string usestatus, string os, string office, DateTime buydate, DateTime expiredate, string display, string mainboardserialno, string mainboardmanufacture, string storeplace, string ip, string prezver1, string prezver2, string note, string addby, int adduid, DateTime adddate, int id)
         {
 
             string sql = @"
@@ -361,7 +361,7 @@ select scope_identity();
 update helpdesk_pc
            set pcname=@pcname
            ,[assettag]=@assettag
-           ,[spec]=@sepc
+           ,[spec]=@spec
            ,[Serial]=@Serial
            ,[dept]=@dept
            ,[enduser]=@enduser
@@ -388,10 +388,10 @@ update helpdesk_pc
 
             SqlParameter[] pars ={      new SqlParameter("@pcname",pcname),
                                              new SqlParameter("@assettag",assettag),
-                                             new SqlParameter("@sepc",spec),
+                                             new SqlParameter("@spec",spec),
                                               new SqlParameter("@Serial",Serial),
                                               new SqlParameter("@dept",dept),
-                                              new SqlParameter("@enduser",euduser),
+                                              new SqlParameter("@enduser",enduser),
                                               new SqlParameter("@usetype",usetype),
                                               new SqlParameter("@usestatus",usestatus),
                                               new SqlParameter("@os",os),
@@ -453,7 +453,7 @@ delete from helpdesk_pc_details where pcid=@id";
 
 
 
-        public static object AddAsset(  string assetname, string manufacture, string serialno, DateTime buydate, DateTime exipredate, string types, string usestatus, string storein, string prev1, string prev2, string notes,string lastopusername)
+        public static object AddAsset(  string assetname, string manufacture, string serialno, DateTime buydate, DateTime expiredate, string types, string usestatus, string storein, string prev1, string prev2, string notes,string lastopusername)
         {
 
             string sql = @"
@@ -478,7 +478,7 @@ notes,lastopusername
 @manufacture,
 @serialno,
 @buydate,
-@exipredate,
+@expiredate,
 @types,
 @usestatus,
 @storein,
@@ -495,7 +495,7 @@ select scope_identity();
                                              new SqlParameter("@manufacture",manufacture),
                                              new SqlParameter("@serialno",serialno),
                                              new SqlParameter("@buydate",buydate),
-                                             new SqlParameter("@exipredate",exipredate),
+                                             new SqlParameter("@expiredate",expiredate),
                                              new SqlParameter("@types",types),
                                              new SqlParameter("@usestatus",usestatus),
                                              new SqlParameter("@storein",storein),
@@ -509,7 +509,7 @@ select scope_identity();
             return DBHelper.Instance.ExeScalar(sql, pars);
         }
 
-        public static void UpdateAsset(string assetname, string manufacture, string serialno, DateTime buydate, DateTime exipredate, string types, string usestatus, string storein, string prev1, string prev2, string notes, string lastopusername, int id)
+        public static void UpdateAsset(string assetname, string manufacture, string serialno, DateTime buydate, DateTime expiredate, string types, string usestatus, string storein, string prev1, string prev2, string notes, string lastopusername, int id)
         {
             string sql = @"
   
@@ -519,7 +519,7 @@ update helpdesk_pc_asset
 manufacture=@manufacture,
 serialno=@serialno,
 buydate=@buydate,
-expiredate=@exipredate,
+expiredate=@expiredate,
 types=@types,
 usestatus=@usestatus,
 storein=@storein,
@@ -532,7 +532,7 @@ notes=@notes,lastopusername=@lastopusername where id=@id
                                              new SqlParameter("@manufacture",manufacture),
                                              new SqlParameter("@serialno",serialno),
                                              new SqlParameter("@buydate",buydate),
-                                             new SqlParameter("@exipredate",exipredate),
+                                             new SqlParameter("@expiredate",expiredate),
                                              new SqlParameter("@types",types),
                                              new SqlParameter("@usestatus",usestatus),
                                              new SqlParameter("@storein",storein),

@@ -77,12 +77,12 @@ namespace Helpdesk.Admin
 			{
 				Directory.CreateDirectory(Server.MapPath("../dbback"));
 			}
-			string pach = "../dbback/appform_" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".bak";
+			string path = "../dbback/appform_" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".bak";
 			SqlConnection c = new SqlConnection(Helper.GetCon());
 			string dbname = c.Database;
-			string _sql = " use " + dbname + "; backup database " + dbname + " to disk='" + Server.MapPath(pach) + "'";
+			string _sql = " use " + dbname + "; backup database " + dbname + " to disk='" + Server.MapPath(path) + "'";
 			DBHelper.Instance.ExeNonquery(_sql);
-			Helper.Result(this, "操作成功,请保存数据库", pach);
+			Helper.Result(this, "操作成功,请保存数据库", path);
 		}
 
 

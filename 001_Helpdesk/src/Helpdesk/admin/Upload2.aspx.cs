@@ -88,20 +88,20 @@ namespace Zennemex.Admin
             using (System.Drawing.Image thumbnail = image.GetThumbnailImage(new_width, new_height, new System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback), IntPtr.Zero))
             using (Bitmap bitmap = new Bitmap(thumbnail))
             {
-                ImageCodecInfo jgpEncoder = null;
+                ImageCodecInfo jpgEncoder = null;
                 //获得jpg的编码函数
                 System.Drawing.Imaging.ImageCodecInfo[] codecs = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
-                foreach (System.Drawing.Imaging.ImageCodecInfo cicDecoder in codecs)
+                foreach (System.Drawing.Imaging.ImageCodecInfo codec in codecs)
                 {
-                    if (cicDecoder.MimeType == "image/jpeg")
-                        jgpEncoder = cicDecoder;
+                    if (codec.MimeType == "image/jpeg")
+                        jpgEncoder = codec;
                 }
 
                 EncoderParameters encoderParams = new EncoderParameters();
                 //设置图片质量度
                 encoderParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)quality);
 
-                bitmap.Save(newImagePath, jgpEncoder, encoderParams);
+                bitmap.Save(newImagePath, jpgEncoder, encoderParams);
             }
 
 

@@ -135,14 +135,14 @@ namespace helpdesk.helpdesk
                 }
             }
             DataTable dt = ExcelHelper.ExcelToTable(path);
-            BuckCopy(hf_tablename.Value, dt);
+            BulkCopy(hf_tablename.Value, dt);
             Helper.Result(this, "操作成功");
         }
         #region 数据批量导入
         /// <summary>
         /// 数据批量导入
         /// </summary>
-        public void BuckCopy(string strTableName, DataTable dtData)
+        public void BulkCopy(string strTableName, DataTable dtData)
         {
             string conn = Helper.GetCon("connectionString");
             DataTable dt = new DataTable();

@@ -125,7 +125,7 @@ namespace helpdesk.helpdesk
             Session["parentid"] = parentid;
             if(!editflag)
             {
-                if (IsDeptConflit(int.Parse(parentid), cname))
+                if (IsCategoryConflict(int.Parse(parentid), cname))
                 {
                     Helper.Result(this, "类别名称已经存在");
                     return;
@@ -352,7 +352,7 @@ insert into helpdesk_kbcategory
 
 
 
-        public static bool IsDeptConflit(int pid, string catname)
+        public static bool IsCategoryConflict(int pid, string catname)
         {
             string sql = "select count(*) from helpdesk_kbcategory  where parentid=" + pid + " and catname=@catname";
             SqlParameter[] param = new SqlParameter[]{ 

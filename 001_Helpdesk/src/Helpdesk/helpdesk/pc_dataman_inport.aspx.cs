@@ -46,7 +46,7 @@ namespace Helpdesk.Helpdesk
             this.fudExcel.SaveAs(fp);
 
             //取得待导入文件的格式，sheet名称
-            bool boll = false; //是否存在工作表
+            bool hasSheet = false; //是否存在工作表
             string ra = rbl_exptype.SelectedItem.Value;
 
 
@@ -71,7 +71,7 @@ namespace Helpdesk.Helpdesk
                 {
                     if (dr[2].ToString() == tableName)
                     {
-                        boll = true;
+                        hasSheet = true;
                         break;
                     }
                 }
@@ -99,7 +99,7 @@ namespace Helpdesk.Helpdesk
             string note = "";
 
             string s = "";
-            if (boll)//验证是否存在工作表
+            if (hasSheet)//验证是否存在工作表
             {
 
                 OleDbDataAdapter oda = new OleDbDataAdapter("select * from [" + tableName + "]", connstr);

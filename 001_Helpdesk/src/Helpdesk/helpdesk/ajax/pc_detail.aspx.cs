@@ -19,8 +19,8 @@ namespace helpdesk.helpdesk.ajax
             string strsql = @"  select pcname, enduser, display, id,ip,mac,cpu,mem,spec, harddisk,mouse,keyboard,cd, netcard,sound,note    from helpdesk_pc ";
 
             DataSet ds = DBHelper.Instance.ExeDataSet(strsql);
-            string pcressult = JsonHelper.DateTableToJson(ds.Tables[0]);
-            Response.Write(pcressult);
+            string result = JsonHelper.DateTableToJson(ds.Tables[0]);
+            Response.Write(result);
         }
     }
 }

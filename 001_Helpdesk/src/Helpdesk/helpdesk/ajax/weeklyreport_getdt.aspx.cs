@@ -16,7 +16,7 @@ namespace Worklog.Worklog.ajax
 
             if (Request["types"] == "weekly")
             {
-                dt = GetWeeyStart(dt, 1);
+                dt = GetWeekStart(dt, 1);
                  result = "{ 'd1':'" + dt.ToString("yyyy-MM-dd") + "', 'd2':'" + dt.AddDays(4).ToString("yyyy-MM-dd") + "' ,";
                  result = result + "  'd3':'" + dt.AddDays(7).ToString("yyyy-MM-dd") + "', 'd4':'" + dt.AddDays(11).ToString("yyyy-MM-dd") + "' } ";
                 Response.Write(result);
@@ -86,16 +86,16 @@ namespace Worklog.Worklog.ajax
 
         /// <param name="startDate">日期</param>
 
-        /// <param name="weeekStart">0表示周日至周六为一周, 1表示周一至周日为一周</param>
+        /// <param name="weekStart">0表示周日至周六为一周, 1表示周一至周日为一周</param>
 
         /// <returns></returns> 
-        public DateTime GetWeeyStart(DateTime startDate, int weeekStart) {
-            int weekend = (int)startDate.DayOfWeek;
+        public DateTime GetWeekStart(DateTime startDate, int weekStart) {
+            int weekday = (int)startDate.DayOfWeek;
 
-            if (weekend > weeekStart) {
-                return startDate.AddDays(weeekStart - weekend);
-            } else if (weekend < weeekStart) {
-                return startDate.AddDays(weeekStart - weekend - 7);
+            if (weekday > weekStart) {
+                return startDate.AddDays(weekStart - weekday);
+            } else if (weekday < weekStart) {
+                return startDate.AddDays(weekStart - weekday - 7);
             }
 
 
