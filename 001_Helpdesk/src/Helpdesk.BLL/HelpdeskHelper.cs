@@ -469,10 +469,7 @@ namespace Helpdesk.BLL
             DataColumn[] keyColumn2 = new DataColumn[1];
             keyColumn2[0] = SJC;
 
-            DataTable First1 = First;
-            DataTable Second2 = Second;
-
-            return HelpdeskHelper.Join(First1, Second2, keyColumn1, keyColumn2);
+            return HelpdeskHelper.Join(First, Second, keyColumn1, keyColumn2);
         }
 
         public static DataTable Join(DataTable First, DataTable Second, string FJC, string SJC)
@@ -483,10 +480,7 @@ namespace Helpdesk.BLL
             DataColumn[] keyColumn2 = new DataColumn[1];
             keyColumn2[0] = Second.Columns[SJC];
 
-            DataTable First1 = First;
-            DataTable Second2 = Second;
-
-            return HelpdeskHelper.Join(First1, Second2, keyColumn1, keyColumn2);
+            return HelpdeskHelper.Join(First, Second, keyColumn1, keyColumn2);
         } 
         #endregion
     }

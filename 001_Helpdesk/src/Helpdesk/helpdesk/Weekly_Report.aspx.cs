@@ -335,9 +335,9 @@ namespace helpdesk.helpdesk
             int weekOfYear = 0;
 
             System.DateTime dt1 = System.DateTime.Parse(dtime.Year.ToString() + "-1-1");
-            System.DayOfWeek vDiN = dt1.DayOfWeek;
-            int days = dtime.DayOfYear - 1 + (int)vDiN;
-            weekOfYear = (int)(days / 7);
+            System.DayOfWeek firstDayOfWeek = dt1.DayOfWeek;
+            int days = dtime.DayOfYear - 1 + (int)firstDayOfWeek;
+            weekOfYear = days / 7;
             if (days >= 0)
             {
                 weekOfYear = weekOfYear + 1;

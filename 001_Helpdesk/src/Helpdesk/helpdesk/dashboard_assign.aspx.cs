@@ -16,7 +16,7 @@ namespace helpdesk.helpdesk
         protected void Page_Load(object sender, EventArgs e)
         {
             ContentPlaceHolder cph = (ContentPlaceHolder)this.Master.Master.FindControl("ContentPlaceHolder1");
-            DashboardNav nav = (DashboardNav)cph.FindControl("Dashboard1") as DashboardNav;
+            DashboardNav nav = cph.FindControl("Dashboard1") as DashboardNav;
             if(Request.QueryString["types"]=="iassign")
             {
                 nav.CurrentIndex = 7;

@@ -37,7 +37,7 @@ namespace helpdesk.helpdesk
             }
 
             ContentPlaceHolder cph = (ContentPlaceHolder)this.Master.Master.FindControl("ContentPlaceHolder1");
-            DashboardNav nav = (DashboardNav)cph.FindControl("Dashboard1") as DashboardNav;
+            DashboardNav nav = cph.FindControl("Dashboard1") as DashboardNav;
 
             string _status = Request.QueryString["status"] == null ? "" : Request.QueryString["status"];
             switch (_status)

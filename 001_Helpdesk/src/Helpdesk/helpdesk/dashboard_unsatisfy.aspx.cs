@@ -14,7 +14,7 @@ namespace helpdesk.helpdesk
         protected void Page_Load(object sender, EventArgs e)
         {
             ContentPlaceHolder cph = (ContentPlaceHolder)this.Master.Master.FindControl("ContentPlaceHolder1");
-            DashboardNav nav = (DashboardNav)cph.FindControl("Dashboard1") as DashboardNav;
+            DashboardNav nav = cph.FindControl("Dashboard1") as DashboardNav;
             nav.CurrentIndex = 9;
         }
 

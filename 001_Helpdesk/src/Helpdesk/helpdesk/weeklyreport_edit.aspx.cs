@@ -49,7 +49,7 @@ namespace helpdesk.helpdesk
       select scope_identity(); ";
             SqlParameter[] parameters = {
                                           new SqlParameter("@contents",txt_contents.Text),
-                                          new SqlParameter("@id",(int) id),
+                                          new SqlParameter("@id",id),
                                           new SqlParameter("@username",username),
                                           new SqlParameter("@subject",subject),
                                           new SqlParameter("@types",types),

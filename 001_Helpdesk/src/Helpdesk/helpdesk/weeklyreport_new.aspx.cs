@@ -37,7 +37,7 @@ namespace helpdesk.helpdesk
       select scope_identity(); ";
             SqlParameter[] parameters = {
                                           new SqlParameter("@contents",txt_contents.Text),
-                                          new SqlParameter("@uid",(int) uid),
+                                          new SqlParameter("@uid",uid),
                                           new SqlParameter("@username",username),
                                           new SqlParameter("@subject",subject),
                                           new SqlParameter("@types",types),
