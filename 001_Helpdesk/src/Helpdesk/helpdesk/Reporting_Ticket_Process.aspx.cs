@@ -54,10 +54,10 @@ namespace helpdesk.helpdesk
         public void InitYear()
         {
             int NowYear = DateTime.Now.Year;
-            int InitYear;
-            for (InitYear = NowYear - 5; InitYear <= NowYear + 2; InitYear++)
+            int year;
+            for (year = NowYear - 5; year <= NowYear + 2; year++)
             {
-                ddl_year.Items.Add(InitYear.ToString());
+                ddl_year.Items.Add(year.ToString());
             }
         }
         public void setCurrentMonth(int month)

@@ -291,7 +291,7 @@ namespace helpdesk.helpdesk
             string title = "";
             string priority = "";
             string status = "";
-            string conents = "";
+            string contents = "";
             string contactname = txt_contactname.Text;
             string contactdept = txt_contactdept.Text;
             string contacttel = txt_contacttel.Text;
@@ -322,7 +322,7 @@ namespace helpdesk.helpdesk
             title = txt_title.Text;
             priority = ddl_priority.SelectedItem.Text;
             status = ddl_status.SelectedItem.Text;
-            conents = txt_contents.Text;
+            contents = txt_contents.Text;
             
             assettag = this.assettag.Text;
             pcserial = serial.Text;
@@ -357,7 +357,7 @@ namespace helpdesk.helpdesk
                     title,
                     priority,
                     status,
-                    conents,
+                    contents,
                     contactname,
                     contactdept,
                     contacttel,
@@ -389,7 +389,7 @@ namespace helpdesk.helpdesk
                     title,
                     priority,
                     status,
-                    conents,
+                    contents,
                     contactname,
                     contactdept,
                     contacttel,
@@ -458,7 +458,7 @@ namespace helpdesk.helpdesk
                        mailcontent = mailcontent.Replace("$title$", title);
                        mailcontent = mailcontent.Replace("$class$", cat1name + " / " + cat2name + " / " + cat3name);
                        mailcontent = mailcontent.Replace("$submitdate$", DateTime.Now.ToString("yyyy-MM-dd HH:mm"));
-                       mailcontent = mailcontent.Replace("$contents$", conents);
+                       mailcontent = mailcontent.Replace("$contents$", contents);
 
                        //发送合适的类型的邮件
                        if (isedit)
