@@ -75,13 +75,13 @@ public class PurchaseStatus
     /// <param name="status"></param>
     public static void FillAuditStatus(ListControl status)
     {
-        ListItem item = new ListItem("Pass", "1");
+        ListItem item = new ListItem("Pass", SetPass);
         item.Attributes.Add("style", "color:green");
 
-        ListItem item1 = new ListItem("Deny", "-1");
+        ListItem item1 = new ListItem("Deny", SetDeny);
         item1.Attributes.Add("style", "color:red");
 
-        ListItem item2 = new ListItem("Wait", "0");
+        ListItem item2 = new ListItem("Wait", SetWait);
         item2.Attributes.Add("style", "color:orange");
         status.Items.Add(item);
         status.Items.Add(item1);
@@ -112,15 +112,15 @@ public class PurchaseHelper
     /// <returns></returns>
     public static string FormatAudit(string status)
     {
-        if (status == "1")
+        if (status == PurchaseStatus.SetPass)
         {
             return "<font color=green>pass</font>";
         }
-        if (status == "-1")
+        if (status == PurchaseStatus.SetDeny)
         {
             return "<font color=red>deny</font>";
         }
-        if (status == "0")
+        if (status == PurchaseStatus.SetWait)
         {
             return "<font color=blue>waiting</font>";
         }
